@@ -1,0 +1,62 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Web;
+using System.Web.SessionState;
+
+namespace Sample1
+{
+    public class Global : System.Web.HttpApplication
+    {
+        /// <summary>
+        ///        Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        public Global()
+        {
+            InitializeComponent();
+        }
+
+        public void Application_Start(Object sender, EventArgs e)
+        {
+
+        }
+
+        public void Session_Start(Object sender, EventArgs e)
+        {
+
+        }
+
+        public void Application_BeginRequest(Object sender, EventArgs e)
+        {
+
+        }
+
+        public void Application_AuthenticateRequest(Object sender, EventArgs e)
+        {
+
+        }
+
+        public void Application_Error(Object sender, EventArgs e)
+        {
+
+        }
+
+        public void Session_End(Object sender, EventArgs e)
+        {
+
+        }
+
+        public void Application_End(Object sender, EventArgs e)
+        {
+
+        }
+
+        [System.Diagnostics.DebuggerStepThrough]
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+        }
+    }
+}

@@ -1,0 +1,302 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+namespace Dalrivex.Charting.Components
+{
+	/// <summary>
+	/// Represents axis view with category axis horizontal and value axis vertical.
+	/// </summary>
+	internal partial class CLineView : CVerticalNumberView
+	{
+		#region Members
+
+		#endregion
+
+		#region Implementation
+
+		public override uint ItemsCount()
+		{
+			switch (m_pProps.Animation.Type)
+			{
+				case ViewAnimation.AppearSequential: 
+				case ViewAnimation.GrowSequential: 
+					return (uint) m_pData.GetLength(1);
+        
+				case ViewAnimation.AppearSequentialSimultaneous: 
+					return (uint) (m_pData.GetLength(0) - 1);
+        
+				case ViewAnimation.GrowSequentialSimultaneous: 
+					return (uint) ((m_pData.GetLength(0) - 1) * m_pData.GetLength(1));
+			}
+			return 1;
+		}
+
+
+		#endregion
+
+		#region Overrides
+
+		protected override void InitLabels()
+		{
+			m_pLabels.Strings.Clear();
+			m_pLabels.Points.Clear();
+		}
+
+		#endregion
+
+		#region Private Helpers
+
+		protected ArrayList GetLinePoints(int nCategory)
+		{
+			int nX, nY, i;
+			ArrayList list = new ArrayList();
+
+			if (nCategory >= 0 && nCategory <= m_pData.GetLength(1))
+			{
+				Point pt2;
+				int nCount;
+				int nMajorUnitLength;
+				double fAxisMajorUnitLength;
+				Point pt = m_pHorizontalAxis.Tick(0);
+				nX = pt.X;
+				pt = m_pHorizontalAxis.Tick(0);
+				nY = pt.Y;
+				nCount = m_pData.GetLength(0);
+				nMajorUnitLength = (int)m_pHorizontalAxis.MajorUnitLength;
+				fAxisMajorUnitLength = (m_pVerticalAxis.MajorUnitLength / (double)m_fNumAxisMajorUnits);
+				nX += nMajorUnitLength / 2;
+				for (i = 0; i < nCount; ++i)
+				{
+					pt2 = new Point(nX, nY - (int)(m_pData[i, nCategory] * fAxisMajorUnitLength));
+					list.Add(pt2);
+					nX += nMajorUnitLength;
+				}
+				return list;
+			}
+			return list;
+		}
+
+		protected unsafe void Animation0(uint frameNumber)
+		{
+			if (frameNumber == m_nFirstFrame)
+			{
+				int i;
+				int nCount;
+
+				nCount = m_pData.GetLength(1);
+				for (i = 0; i < nCount; ++i)
+				{
+					WriteTag(false, i, GetLinePoints(i));
+					Module.sz(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535));
+				}
+				m_nCurrentItem = ItemsCount();
+			}
+		}
+
+		protected unsafe void Animation1(uint frameNumber)
+		{
+			int i, nCount;
+
+			nCount = m_pData.GetLength(1);
+			if (frameNumber == m_nFirstFrame)
+			{
+				for (i = 0; i < nCount; ++i)
+					WriteTag(true, i, GetLinePoints(i) );
+			}
+
+			for (i = 0; i < nCount; ++i)
+				Module.sz(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535) );
+
+		}
+
+		protected unsafe void Animation2(uint frameNumber)
+		{
+			int nCount = m_pData.GetLength(1);
+			if (m_nCurrentItemFrame == 0)
+			{
+				WriteTag(true, nCount - 1 - (int) m_nCurrentItem, GetLinePoints(nCount - 1 - (int) m_nCurrentItem));
+			}
+			Module.sz(m_pSWFBuilder, 1 - nCount - (int)m_pLabels.DepthLayers() + (int)m_nDepth + (int)m_nCurrentItem, 
+				(int) (CurrentRatio() * 65535) );
+		}
+
+		protected unsafe void Animation3(uint frameNumber)
+		{
+			int i, nCount;
+
+			nCount = m_pData.GetLength(1);
+			if (frameNumber == m_nFirstFrame)
+			{
+				int nMajorUnitLength = (int)m_pHorizontalAxis.MajorUnitLength;
+				Point pt = m_pHorizontalAxis.Tick(0);
+				int nX = pt.X + nMajorUnitLength / 2;
+				pt = m_pHorizontalAxis.Tick(0);
+				int nY = pt.Y + 1;
+				int nCount2;
+				uint j;
+				ArrayList list;
+				Point pt2;
+
+				nCount2 = m_pData.GetLength(0);
+				list = new ArrayList();
+				for (j = (uint)nCount2; j > 0; --j)
+				{
+					pt2 = new Point(nX, nY);
+					list.Add(pt2);
+					nX += nMajorUnitLength;
+				}
+				for (i = 0; i < nCount; ++i)
+					WriteTag(false, i, list);
+			}
+
+			for (i = 0; i < nCount; ++i)
+				Module.sz(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535) );
+		}
+
+		protected unsafe void Animation4(uint frameNumber)
+		{
+			int nCount = m_pData.GetLength(1);
+      
+			if (m_nCurrentItemFrame == 0)
+			{
+				uint j;
+				int nX, nY;
+				ArrayList list;
+				int nMajorUnitLength, nCount2;
+				Point pt = m_pHorizontalAxis.Tick(0);
+				nX = pt.X;
+				pt = m_pHorizontalAxis.Tick(0);
+				nY = pt.Y + 1;
+				nMajorUnitLength = (int)m_pHorizontalAxis.MajorUnitLength;
+				nX += nMajorUnitLength / 2;
+				nCount2 = m_pData.GetLength(0);
+				list = new ArrayList();
+				for (j = (uint)nCount2; j > 0; --j)
+				{
+					Point pt2 = new Point(nX, nY);
+					list.Add(pt2);
+					nX += nMajorUnitLength;
+				}
+				WriteTag(false, nCount - 1 - (int)m_nCurrentItem, list);
+			}
+			Module.sz(m_pSWFBuilder, 1 - nCount - (int)m_pLabels.DepthLayers() + (int)m_nDepth + (int)m_nCurrentItem, 
+				(int) (CurrentRatio() * 65535) );
+		}
+
+		#endregion
+	}
+
+
+	/// <summary>
+	/// Represents simple line view. Each value is drawn as a point and line.
+	/// </summary>
+	internal class CSimpleLineView : CLineView
+	{
+		#region Overrides
+
+		protected override void InitData()
+		{
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// Represents sum line view. Each value is drawn as a point and line and the first drawning is the sum of all other.
+	/// </summary>
+	internal class CSumLineView : CLineView
+	{
+		#region Overrides
+
+		protected override void InitData()
+		{
+			InitDataSum();
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// Represents normalized sum line view. Each value is drawn as a point and line and the first drawning is the normalized sum.
+	/// </summary>
+	internal class CNormSumLineView : CLineView
+	{
+		#region Overrides
+
+		protected override void InitData()
+		{
+			InitDataNormSum();
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// Represents area view with category axis horizontal and value axis vertical.
+	/// </summary>
+	internal class CAreaView : CLineView
+	{
+		#region Members
+
+		#endregion
+
+		#region Implementation
+
+		public override uint ItemsCount()
+		{
+			ViewAnimation type = m_pProps.Animation.Type;
+			switch (type)
+			{
+				case ViewAnimation.AppearSequential: 
+				case ViewAnimation.GrowSequential:
+					return (uint)m_pData.GetLength(1);
+        
+				default: 
+					return 1;
+			}
+		}
+		
+		#endregion
+
+	}
+
+	/// <summary>
+	/// Represents simple area view. Each value is drawn as a area.
+	/// </summary>
+	internal class CSimpleAreaView : CAreaView
+	{
+		#region Overrides
+
+		protected override void InitData()
+		{
+		}
+
+		#endregion
+	}
+
+	/// <summary>
+	/// Represents sum area view. Each value is drawn as an area and the first drawning is the sum of all other.
+	/// </summary>
+	internal class CSumAreaView : CAreaView
+	{
+		#region Overrides
+
+		protected override void InitData()
+		{
+			InitDataSum();
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// Represents normalized sum area view. Each value is drawn as an area and the first drawning is the normalized sum.
+	/// </summary>
+	internal class CNormSumAreaView : CAreaView
+	{
+		#region Overrides
+
+		protected override void InitData()
+		{
+			InitDataNormSum();
+		}
+		#endregion
+	}
+}

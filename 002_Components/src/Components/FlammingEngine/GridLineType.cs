@@ -1,0 +1,8 @@
+namespace Dalrivex.Charting
+{
+	public enum GridLineType
+	{
+		MajorMinor = 0,
+		Major = 1
+	}
+}

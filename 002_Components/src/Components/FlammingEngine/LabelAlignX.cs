@@ -1,0 +1,9 @@
+namespace Dalrivex.Charting
+{
+	internal enum LabelAlignX
+	{
+		LabelXCenter = 0,
+		LabelXLeft = 1,
+		LabelXRight = 2
+	}
+}

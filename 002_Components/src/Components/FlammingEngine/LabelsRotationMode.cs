@@ -1,0 +1,8 @@
+namespace Dalrivex.Charting
+{
+	public enum LabelsRotationMode
+	{
+		Automatic = 0,
+		Manual = 1
+	}
+}

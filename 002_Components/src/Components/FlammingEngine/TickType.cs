@@ -1,0 +1,9 @@
+namespace Dalrivex.Charting
+{
+	public enum TickType
+	{
+		Cross = 0,
+		Inside = 1,
+		Outside = 2
+	}
+}

@@ -1,0 +1,320 @@
+using System;
+using System.Drawing;
+using Dalrivex.Charting.Components;
+
+namespace Dalrivex.Charting.Components
+{
+	internal abstract class CGrid : CComponent
+	{
+		protected GridProperties m_pProps;
+		protected Point m_pntFirstLine; 
+		protected uint m_nLength;
+		protected double m_fMajorStep;
+		protected uint  m_nMajorCount;
+		protected uint m_nMinorCount;
+		protected abstract void WriteTags();		
+		public GridProperties Properties
+		{
+			get
+			{
+				return m_pProps;
+			}
+		}
+		public Point FirstLinePoint
+		{
+			get
+			{
+				return m_pntFirstLine;
+			}
+			set
+			{
+				m_pntFirstLine = value;
+			}
+		}
+		public uint Length
+		{
+			get
+			{
+				return m_nLength;
+			}
+			set
+			{
+				m_nLength = value;
+			}
+		}
+		public double MajorLinesStep
+		{
+			get
+			{
+				return m_fMajorStep;
+			}
+			set
+			{
+				m_fMajorStep = Math.Abs( value );
+			}
+		}
+		public uint MajorLinesCount
+		{
+			get
+			{
+				return  m_nMajorCount;
+			}
+			set
+			{
+				m_nMajorCount = value;
+			}
+		}
+		public uint MinorLinesCount
+		{
+			get
+			{
+				return m_nMinorCount;
+			}
+			set
+			{
+				m_nMinorCount = value;
+			}
+		}
+		public override void Initialize()
+		{
+			InitAnimation( 0.0, 0.0 );
+		}
+		public override bool IsWroteToSWF()
+		{
+			if( m_pProps.Enabled == false || Math.Abs( m_fMajorStep ) < 1.0 || m_nLength == 0 )
+			{
+				return true;
+			}
+			return base.IsWroteToSWF(); 
+		}
+		public override uint DepthLayers()
+		{
+			return 2;
+		}
+		public override void WriteSWFFrame( uint frameNumber )
+		{ 
+			if( !IsWroteToSWF() )
+			{
+				if( frameNumber == 0 )
+				{
+					Initialize();
+				}
+				if( frameNumber == m_nFirstFrame )
+				{
+					WriteTags();
+				}
+				base.WriteSWFFrame( frameNumber );
+			}
+		}
+	}
+
+	internal class CVerticalGrid : CGrid
+	{ 
+		public override System.Drawing.Size ComponentSize()
+		{	
+			return ComponentRectangle().Size;
+		}
+		public override Rectangle ComponentRectangle()
+		{
+			if( !m_pProps.Enabled )
+			{
+				return Rectangle.Empty;
+			}
+			if( m_nMajorCount == 0 || m_nLength == 0 )
+			{
+				return Rectangle.Empty;
+			}
+			Initialize();
+			Rectangle rect;
+			rect = new Rectangle();
+			rect = new Rectangle( m_pntFirstLine.X, m_pntFirstLine.Y, (int)( ( m_nMajorCount - 1 ) * m_fMajorStep ), (int)m_nLength ); 
+			return rect;
+		}
+		protected override unsafe void WriteTags()
+		{
+			double startX;
+			int vlinesCount;
+			int linelength;
+			double lineOffset;
+			int stripe;
+			uint counter;
+			FDTDefineShape* shape;
+			FDTDefineShape* shape2;
+			FDTDefineShape* shape3;
+			FDTDefineShape* shape4;
+			int incrementX;
+			Point pnt1, pnt2;
+			Rectangle r;
+			r = new Rectangle();
+			if( GridType.GT_EXTENDED == m_pProps.Type )
+			{
+				uint dx;
+				if( m_nMinorCount > 0 )
+				{
+					dx = m_nMinorCount + 1;
+				}
+				else
+				{ 
+					dx = 1;
+				}
+				lineOffset = m_fMajorStep / dx;
+				uint count;
+				if( m_nMinorCount > 0 )
+				{
+					count = m_nMinorCount + 1;
+				}
+				else
+				{
+					count = 1;
+				}
+				vlinesCount = ( (int)m_nMajorCount - 1 ) * (int)count;
+			}
+			else
+			{
+				lineOffset = m_fMajorStep;
+				vlinesCount = (int)m_nMajorCount - 1;
+			}
+			startX = m_pntFirstLine.X;
+			linelength = m_pntFirstLine.Y;
+			if( vlinesCount > 0 )
+			{
+				incrementX = (int)lineOffset;
+				stripe = vlinesCount + 1;
+				counter = (uint)vlinesCount;
+				do
+				{
+					stripe--;
+					r = new Rectangle( (int)startX, linelength, incrementX, (int)m_nLength );
+					if( 0 == stripe % 2 && m_pProps.OddStripes.Enabled )
+					{
+						shape = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
+						if( shape != null )
+						{ 
+							Module.PlaceObject( m_pSWFBuilder, (FDT*)shape, (int)m_nDepth - 1, 0, 255 );
+						}
+					}
+					else if( 1 == stripe % 2 && m_pProps.EvenStripes.Enabled )
+					{
+						shape2 = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
+						if( shape2 != null )
+						{ 
+							Module.PlaceObject( m_pSWFBuilder, (FDT*)shape2, (int)m_nDepth - 1, 0, 255 );
+						}
+					}
+					pnt2 = new Point( (int)startX, (int)( m_nLength + linelength ) );
+					pnt1 = new Point( (int)startX, (int)( linelength ) );
+					shape3 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)shape3, (int)m_nDepth, 0, 255 );
+					startX += lineOffset;
+					counter--;
+				}while( counter > 0 );
+			}
+			pnt2 = new Point( (int)startX, ( (int)m_nLength + linelength ) );
+			pnt1 = new Point( (int)startX, ( linelength ) );
+			shape4 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+			Module.PlaceObject( m_pSWFBuilder, (FDT*)shape4, (int)m_nDepth, 0, 255 );
+		}
+	}
+
+	internal class CHorizontalGrid : CGrid
+	{
+		public override System.Drawing.Size ComponentSize()
+		{			
+			return ComponentRectangle().Size;
+		}
+		public override Rectangle ComponentRectangle()
+		{
+			if( !m_pProps.Enabled )
+			{
+				return Rectangle.Empty;
+			}
+			if( m_nMajorCount == 0 || m_nLength == 0 )
+			{
+				return Rectangle.Empty;
+			}
+			Initialize();
+			Rectangle rect;
+			rect = new Rectangle();
+			rect = new Rectangle( m_pntFirstLine.X, m_pntFirstLine.Y, (int)m_nLength, (int)( ( m_nMajorCount - 1 ) * m_fMajorStep ) );				
+			return rect;
+		}
+		protected override unsafe void WriteTags()
+		{
+			double startY;
+			int hlinesCount;
+			int linelength;
+			double lineOffset;
+			int stripe;
+			uint counter;
+			FDTDefineShape* shape;
+			FDTDefineShape* shape2;
+			FDTDefineShape* shape3;
+			FDTDefineShape* shape4;
+			int incrementY;
+			Point pnt1, pnt2;
+			Rectangle r;
+			r = new Rectangle();
+			if( GridType.GT_EXTENDED == m_pProps.Type )
+			{
+				uint dx;
+				if( m_nMinorCount > 0 )
+				{
+					dx = m_nMinorCount + 1;
+				}
+				else
+				{ 
+					dx = 1;
+				}
+				lineOffset = m_fMajorStep / dx;
+				uint count;
+				if( m_nMinorCount > 0 )
+				{
+					count = m_nMinorCount + 1;
+				}
+				else
+				{
+					count = 1;
+				}
+				hlinesCount = ( (int)m_nMajorCount - 1 ) * (int)count;
+			}
+			else
+			{
+				lineOffset = m_fMajorStep;
+				hlinesCount = (int)m_nMajorCount - 1;
+			}
+			linelength = m_pntFirstLine.X;
+			startY = m_pntFirstLine.Y;
+			if( hlinesCount > 0 )
+			{
+				incrementY = (int)lineOffset;
+				stripe = hlinesCount + 1;
+				counter = (uint)hlinesCount;
+				do
+				{
+					stripe--;
+					r = new Rectangle( linelength, (int)startY, (int)m_nLength, incrementY );
+					if( 0 == stripe % 2 && m_pProps.OddStripes.Enabled )
+					{
+						shape = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
+						Module.PlaceObject( m_pSWFBuilder, (FDT*)shape, (int)m_nDepth - 1, 0, 255 );
+					}
+					else if( 1 == stripe % 2 && m_pProps.EvenStripes.Enabled )
+					{
+						shape2 = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
+						Module.PlaceObject( m_pSWFBuilder, (FDT*)shape2, (int)m_nDepth - 1, 0, 255 );
+					}
+					pnt2 = new Point( (int)( m_nLength + linelength ), (int)startY );
+					pnt1 = new Point( (int)( linelength ), (int)startY );
+					shape3 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)shape3, (int)m_nDepth, 0, 255 );
+					startY += lineOffset;
+					counter--;
+				}while( counter > 0 );
+			}
+			pnt2 = new Point( (int)( m_nLength + linelength ), (int)startY );
+			pnt1 = new Point( (int)( linelength ), (int)startY );
+			shape4 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+			Module.PlaceObject( m_pSWFBuilder, (FDT*)shape4, (int)m_nDepth, 0, 255 );
+		}
+	}
+}

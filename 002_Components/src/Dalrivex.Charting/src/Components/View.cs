@@ -1,0 +1,158 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using Dalrivex.Charting.Components;
+
+namespace Dalrivex.Charting.Components
+{
+	internal class CNonAxisView : CComponent
+	{ 
+		protected double[,] m_pData;
+		protected ViewProperties m_pProps;
+		protected CLabels m_pLabels;
+		protected Rectangle m_Rectangle;
+		protected CVerticalAxis m_pVerticalAxis; 
+		protected CHorizontalAxis m_pHorizontalAxis;
+		protected CVerticalGrid m_pVerticalGrid;
+		protected CHorizontalGrid m_pHorizontalGrid;
+		protected double m_fNumAxisMinValue;
+		protected double m_fNumAxisMaxValue;
+		protected double m_fNumAxisMajorUnits;
+		public ViewProperties Properties
+		{
+			get
+			{
+				return m_pProps;
+			}
+		}
+		public virtual System.Collections.ArrayList Series
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+			}
+		}
+		public double[,] Data
+		{ 
+			get
+			{
+				return m_pData; 
+			}
+			set
+			{ 
+				m_pData = value.Clone() as Double[,];
+			}
+		}
+		public Rectangle ViewRectangle
+		{
+			get
+			{
+				return m_Rectangle;
+			}
+			set
+			{ 
+				m_Rectangle = value;
+			}
+		}
+		public override uint DepthLayers()
+		{ 
+			return ((uint)(m_pData.GetLength( 1 )*m_pData.GetLength( 0 )) + m_pLabels.DepthLayers());
+		}
+		public override Size ComponentSize()
+		{		
+			Size size = m_Rectangle.Size;
+			return size;
+		}
+		public override Rectangle ComponentRectangle()
+		{ 
+			return m_Rectangle; 
+		}
+		public override void WriteSWFFrame( uint frameNumber )
+		{ 	
+			if( frameNumber == 0 )
+			{
+				Initialize();
+			}
+			if( !m_pLabels.IsWroteToSWF() )
+			{
+				m_pLabels.WriteSWFFrame( frameNumber );
+			}
+		}
+		protected string DoubleToFormattedString( double value )
+		{
+			return value.ToString( m_pProps.DecimalFormat );
+		}
+		protected virtual void InitLabels()
+		{}
+		protected virtual void InitData()
+		{}
+		protected void InitDataSum()
+		{
+			int count1, count2;
+			double sumBAZ, sumABZ;
+			count1 = m_pData.GetLength( 0 );
+			count2 = m_pData.GetLength( 1 );
+			for( int i = 0; i < count1; i++ )
+			{
+				sumABZ = 0;
+				sumBAZ = 0;
+				for( int j = 0; j < count2; j++ )
+				{
+					if( m_pData[ i, j ] >= 0 )
+					{
+						sumABZ += m_pData[ i, j ];
+						m_pData[ i, j ] = sumABZ;
+					}
+					else
+					{
+						sumBAZ += m_pData[ i, j ];
+						m_pData[ i, j ] = sumBAZ;
+					}
+				}
+			}
+
+		}
+		protected void InitDataNormSum()
+		{ 
+			int countI, countJ;
+			double nextValueAZ;
+			int j;
+			double abSum;
+			int i;
+			double nextValueBZ;
+			countI = m_pData.GetLength( 0 );
+			countJ = m_pData.GetLength( 1 );
+			for( i = 0; i < countI; i++ )
+			{
+				nextValueBZ = 0;
+				abSum = 0;
+				for( j = 0; j < countJ; j++ )
+				{
+					if( m_pData[ i, j ] >= 0 )
+					{
+						abSum += m_pData[ i, j ];
+						nextValueAZ = abSum;
+					}
+					else
+					{
+						nextValueBZ += m_pData[ i, j ];
+						nextValueAZ = nextValueBZ;
+					}
+					m_pData[ i, j ] = nextValueAZ;
+				}
+				abSum += Math.Abs( nextValueBZ );
+				if( abSum == 0 )
+				{
+					continue;
+				}
+				for( j = 0; j < countJ; j++ )
+				{
+					m_pData[ i, j ] = ( (int)( m_pData[ i, j ] / abSum * 10000 ) ) * 0.01;
+				}
+			}
+		}
+	}
+}

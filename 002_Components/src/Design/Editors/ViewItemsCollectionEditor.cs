@@ -1,0 +1,16 @@
+using System;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+
+namespace Dalrivex.Charting.Design
+{
+	internal class ViewItemsCollectionEditor : CustomCollectionEditor
+	{
+		protected override Type CreateCollectionItemType()
+		{
+			return typeof(ViewItemProperties);
+		}
+
+		protected override bool CanSelectMultipleInstances() { return false; }
+	}
+}

@@ -1,0 +1,1088 @@
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Text;
+using Dalrivex.Charting;
+
+internal partial class Module
+{
+	#region Native methods
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void char_traits_assign(sbyte* left, sbyte* right);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint char_traits_length(sbyte* text);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* char_traits_copy(sbyte* destination, sbyte* source, uint count);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* char_traits_move(sbyte* destination, sbyte* source, uint count);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* @new(uint size, void* where);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void delete(void* pointer, void* where);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.bi* std_bi_copy_constructor(std.bi* e, std.bi* source);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_Lockit_destructor(std._Lockit* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std._Lockit* std_Lockit_constructor(std._Lockit* e, int _Kind);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void delete(void* pointer);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_destructor(SWFBuilder* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern int __CxxQueryExceptionSize();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe int __CxxDetectRethrow(void* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint std_string_size(std.d* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* std_string_c_str(std.d* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.bk* std_allocator_char_constructor(std.bk* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.bk* std_allocator_char_constructor(std.bk* e, std.bk* source);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* std_string_Myptr(std.d* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_allocator_char_deallocate(std.bk* e, sbyte* _Ptr, uint _Count);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern unsafe bool std_string_Inside(std.d* e, sbyte* _Ptr);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint std_allocator_char_max_size(std.bk* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* @new(uint size);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.bj* std_String_val_constructor(std.bj* e, std.bk* _Al);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_string_Eos(std.d* e, uint _Newsize);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint std_string_max_size(std.d* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* std_allocator_char_allocate(std.bk* e, uint _Count, void* hint);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe SWFBuilder* FSWFBuilder_init(SWFBuilder* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_scalar_destructor(SWFBuilder* e, int flags);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_initialize(SWFBuilder* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_finish(SWFBuilder* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_deleteText(SWFBuilder* e, FDTDefineText2* text, int p2, int p3, int p4, int p5, int p6);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineText2* FSWFBuilder_createSimpleText(SWFBuilder* e, sbyte* text, FColor* color, int font, int height);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe int FSWFBuilder_getFontPtr(SWFBuilder* e, int p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe int FSWFBuilder_getFontPtr(SWFBuilder* e, sbyte* fontName, bool bold, bool italic);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_placeObject(SWFBuilder* e, FDT* p1, int p2, FMatrix* p3, byte p4);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern unsafe bool FSWFBuilder_bounds(SWFBuilder* e, sbyte* p1, int p2, int p3, int p4);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe byte* FSWFBuilder_getBinary(SWFBuilder* e, int* p1, int p2, int p3, int p4);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_string_Tidy(std.d* e, bool _Built);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_string_Copy(std.d* e, uint p1, uint p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_string_destructor(std.d* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern unsafe bool std_string_Grow(std.d* e, uint _Newsize, bool _Trim);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_logic_error_destructor(std.logic_error* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* std_logic_error_what(std.logic_error* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* std_string_data(std.d* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* std_logic_error_deleting_destructor(std.logic_error* e, uint flags);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_runtime_error_destructor(std.runtime_error* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe sbyte* std_runtime_error_what(std.runtime_error* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* std_runtime_error_deleting_destructor(std.runtime_error* e, uint flags);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.d* std_string_erase(std.d* e, uint _Off, uint _Count);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.d* std_string_assign(std.d* e, std.d* _Right, uint _Roff, uint _Count);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.d* std_string_assign(std.d* e, sbyte* _Ptr, uint _Count);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.d* std_string_constructor(std.d* e, std.d* _Right);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.d* std_string_assign(std.d* e, sbyte* _Ptr);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.logic_error* std_logic_error_constructor(std.logic_error* e, std.d* _Message);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.length_error* std_length_error_constructor(std.length_error* e, std.d* _Message);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* std_length_error_deleting_destructor(std.length_error* e, uint flags);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_length_error_destructor(std.length_error* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.logic_error* std_logic_error_constructor(std.logic_error* e, std.logic_error* source);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.out_of_range* std_out_of_range_constructor(std.out_of_range* e, std.out_of_range* source);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* std_out_of_range_deleting_destructor(std.out_of_range* e, uint flags);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void std_out_of_range_destructor(std.out_of_range* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.runtime_error* std_runtime_error_constructor(std.runtime_error* e, std.runtime_error* source);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.d* std_string_constructor(std.d* e, sbyte* _Ptr);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.length_error* std_length_error_constructor(std.length_error* e, std.length_error* source);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void free_buffer(void* pointer);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void* allocate_buffer(uint size);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FColor* FColor_init(FColor* e, uint r, uint g, uint b);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FColor* FColor_init(FColor* e, uint r, uint g, uint b, uint a);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FShapeRecEdgeStraight* FShapeRecEdgeStraight_init(FShapeRecEdgeStraight* e, int dx, int dy);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FShapeRecChange* FShapeRecChange_init(FShapeRecChange* e, uint p1, uint p2, uint p3, uint p4, uint p5, int p6, int p7, uint p8, uint p9, uint p10, FFillStyleArray* p11, FLineStyleArray* p12);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FDTDefineMorphShape_addShapeRec(FDTDefineMorphShape* e, FShapeRec* shapeRec);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FDTDefineMorphShape_addEndShapeRec(FDTDefineMorphShape* e, FShapeRec* shapeRec);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FDTDefineMorphShape_finishEndEdges(FDTDefineMorphShape* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint FDTDefineMorphShape_getNumPointsChange(FDTDefineMorphShape* e, uint p1, FColor* p2, uint p3, FColor* p4);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineShape* FSWFBuilder_createShapePack(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, FColor* p6, FFillStyle* p7);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FFillStyleSolid* FSWFBuilder_createSolidFillStyle(SWFBuilder* e, FColor* color);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern double ceil(double value);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FFillStyleGradient* FSWFBuilder_createGradientFillStyle(SWFBuilder* e, bool negWidth, bool negHeight, int width, int height, int centerX, int centerY, FColor* startColor, FColor* endColor);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineShape* FSWFBuilder_createLineW(SWFBuilder* e, int x1, int y1, int x2, int y2, int width, FColor* color);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineShape* FSWFBuilder_createPackWDash(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, FColor* p6, FFillStyle* p7);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineShape* FSWFBuilder_createRectangle(SWFBuilder* e, int p1, int p2, int p3, int p4, FColor* p5, FFillStyle* p6);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineShape* FSWFBuilder_createPackWDash(SWFBuilder* e, int p1, int p2, int p3, int p4, double p5, double p6, int p7, FColor* p8, FFillStyle* p9);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FMorphFillStyleSolid* FSWFBuilder_createMorphSolidFillStyle(SWFBuilder* e, FColor* startColor, FColor* endColor);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FMorphFillStyleGradient* FSWFBuilder_createMorphGradientFillStyle(SWFBuilder* e, bool p1, bool p2, int p3, int p4, int p5, int p6, int p7, int p8, int p9, int p10, FColor* p11, FColor* p12, FColor* p13, FColor* p14);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineMorphShape* FSWFBuilder_startDefineMorphShape(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, int p6, int p7, int p8, int p9, int p10, FColor* p11, FColor* p12);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineMorphShape* FSWFBuilder_startDefineMorphShape(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, int p6, int p7, int p8, int p9, int p10, FColor* p11, FColor* p12, FMorphFillStyle* p13);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineMorphShape* FSWFBuilder_defineMorphWLine(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, int p6, int p7, int p8, int p9, int p10, FColor* p11, FColor* p12, FMorphFillStyle* p13);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineMorphShape* FSWFBuilder_createMorphWDash(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, int p6, int p7, int p8, FColor* p9, FColor* p10, FMorphFillStyle* p11);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineMorphShape* FSWFBuilder_createMorphWDash(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, int p6, int p7, int p8, double p9, double p10, int p11, FColor* p12, int p13, FColor* p14, FMorphFillStyle* p15);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static extern unsafe bool FSWFBuilder_defineText(SWFBuilder* e, sbyte* text, int* width, int* height, int p4, int p5, int p6);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_deleteText(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, int p6);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_endEdgeStraight(SWFBuilder* e, FDT* p1);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_endEdges(SWFBuilder* e, int p1, int p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FShapeRecEnd* FShapeRecEnd_init(FShapeRecEnd* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FDTDefineMorphShape* FDTDefineMorphShape_init(FDTDefineMorphShape* e, FRect* startBounds, FRect* endBounds);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe FRect* FRect_init(FRect* e, int xmin, int ymin, int xmax, int ymax);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe void FSWFBuilder_endEdgeChange(SWFBuilder* e, int p1, int p2);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint FDTDefineMorphShape_getNumPointsChange(FDTDefineMorphShape* e, FMorphFillStyle* fillStyle);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe int memcpy(void* p0, uint p1, void* p2);
+
+	#endregion
+
+	#region _Timevec
+
+	[SpecialName]
+	public static unsafe std._Timevec* std__Timevec__op_assign(std._Timevec* e, /* const*/ std._Timevec* _Right)
+	{
+		*((int*)e) = *((int*)_Right);
+		*((int*)_Right) = 0;
+		return e;
+	}
+
+	public static unsafe std._Timevec* std__Timevec__assign(std._Timevec* e, std._Timevec* _Right)
+	{
+		*((int*)e) = *((int*)_Right);
+		*((int*)_Right) = 0;
+		return e;
+	}
+
+	#endregion
+
+	#region locale
+
+	[SpecialName]
+	public static unsafe std.locale* std__locale__op_assign(std.locale* e, /* const*/ std.locale* _Right)
+	{
+		int ____locimp = *((int*)_Right);
+		*((int*)e) = ____locimp;
+		Module.std_Lockit_addref(____locimp);
+		return e;
+	}
+
+	#endregion
+
+	public static unsafe void* FSWFBuilder_deleting_destructor(SWFBuilder* p, uint which)
+	{
+		FSWFBuilder_destructor(p);
+		if ((which & 1) != 0)
+			Module.delete(p);
+		return p;
+	}
+
+	#region _Vector_val
+
+	public static unsafe std.a* std__Vector_val__Myfirst_const(std.aw* e, std.a* result)
+	{
+		*((int*)result) = *(int*)((byte*)e + 4);
+		return result;
+	}
+
+	public static unsafe uint std__Vector_val__Mysize_const(std.aw* e)
+	{
+		uint __first = *(uint*)((byte*)e + 4);
+		int size;
+		if (__first == 0)
+			size = 0;
+		else
+			size = *(int*)((byte*)e + 8) - (int)__first >> 2;
+		return (uint)size;
+	}
+
+	public static unsafe uint std__Vector_val__Max_size_const(std.aw* e)
+	{
+		return 0x3fffffff;
+	}
+
+	#endregion
+
+	#region allocator
+
+	[SpecialName]
+	public static unsafe std.c* std__allocator__op_assign(std.c* e, std.c* source)
+	{
+		return e;
+	}
+
+	public static unsafe uint* std__allocator__Allocate(std.c* e, uint _Count, void* hint)
+	{
+		return (uint*)Module.@new(_Count << 2);
+	}
+
+	public static unsafe void std__allocator__Deallocate(std.c* e, uint* _Ptr, uint _Count)
+	{
+		Module.delete((void*)_Ptr);
+	}
+
+	public static unsafe uint std__allocator__Max_size_const(std.c* e)
+	{
+		return 0x3fffffff;
+	}
+
+	#endregion
+
+	#region vector
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool std__vector__Buy(std.aw* e, uint _Capacity)
+	{
+		*(int*)((byte*)e + 4) = 0;
+		*(int*)((byte*)e + 8) = 0;
+		*(int*)((byte*)e + 12) = 0;
+		if (_Capacity == 0)
+			return false;
+		if (0x3fffffff < _Capacity)
+			std__vector__Xlen(e);
+		else
+		{
+			uint __bytes;
+			int __first;
+			__bytes = _Capacity * 4;
+			__first = (int)Module.@new(__bytes);
+			*(int*)((byte*)e + 4) = __first;
+			*(int*)((byte*)e + 8) = __first;
+			*(int*)((byte*)e + 12) = (int)__bytes + __first;
+		}
+		return true;
+	}
+
+	public static unsafe void std__vector__Destroy(std.aw* e, uint* _First, uint* _Last)
+	{
+	}
+
+	public static unsafe void std__vector__Tidy(std.aw* e)
+	{
+		uint __first = *(uint*)((byte*)e + 4);
+		if (__first != 0)
+			Module.delete((void*)__first);
+		*(int*)((byte*)e + 4) = 0;
+		*(int*)((byte*)e + 8) = 0;
+		*(int*)((byte*)e + 12) = 0;
+	}
+
+	[SpecialName]
+	public static unsafe std.ba* std__Vector_alloc__Vector_alloc(std.ba* e, std.c* _Al)
+	{
+		return e;
+	}
+
+	[SpecialName]
+	public static unsafe std.b* std__vector_const_iterator__op_assign(std.b* e, /* const*/ std.b* _Iter)
+	{
+		*((int*)e) = *((int*)_Iter);
+		return e;
+	}
+
+	public static unsafe uint* std__vector_const_iterator__Myptr(/* const*/ std.b* e)
+	{
+		return *(uint**)e;
+	}
+
+	[SpecialName]
+	public static unsafe std.a* std__vector_iterator__constructor(std.a* e, /* const*/ uint* _Ptr)
+	{
+		*(uint**)e = _Ptr;
+		return e;
+	}
+
+	#endregion
+
+	public static unsafe void std__list__destructor(std.ay* e)
+	{
+		std__list__Tidy(e);
+	}
+
+	public static unsafe std.a* std__Vector_val__Mylast(std.aw* e, std.a* result)
+	{
+		*((int*)result) = *(int*)((byte*)e + 8);
+		return result;
+	}
+
+	#region allocator_0
+
+	[SpecialName]
+	public static unsafe std.ax* std__allocator__op_assign(std.ax* e, std.ax* source)
+	{
+		return e;
+	}
+
+	[SpecialName]
+	public static unsafe std.bd* std__allocator__rebind_constructor(std.bd* e, std.bb* _Al)
+	{
+		return e;
+	}
+
+	#endregion
+
+	#region list
+
+	public static unsafe std.bc._Node** std__list__Nextnode(std.bc._Node* _Pnode)
+	{
+		return (std.bc._Node**)_Pnode;
+	}
+
+	public static unsafe std.bc._Node** std__list__Prevnode(std.bc._Node* _Pnode)
+	{
+		return (std.bc._Node**)((byte*)_Pnode + 4);
+	}
+
+	public static unsafe std.ay.iterator* std__list__end(std.ay* e, std.ay.iterator* __result)
+	{
+		*((int*)__result) = *(int*)((byte*)e + 4);
+		return __result;
+	}
+
+	public static unsafe std.ay.const_iterator* std__list__end(std.ay* e, std.ay.const_iterator* __result)
+	{
+		*((int*)__result) = *(int*)((byte*)e + 4);
+		return __result;
+	}
+
+	[SpecialName]
+	public static unsafe std.be* std__allocator__rebind_constructor(std.be* e, std.bb* _Al)
+	{
+		return e;
+	}
+
+	[SpecialName]
+	public static unsafe std.bb* std__allocator__op_assign(std.bb* e, std.bb* source)
+	{
+		return e;
+	}
+
+	public static unsafe std.bc._Node* std__allocator__Allocate(std.bf* e, uint _Count, void* hint)
+	{
+		return (std.bc._Node*)Module.@new(_Count * 20);
+	}
+
+	public static unsafe void std__allocator__Deallocate(std.bf* e, std.bc._Node* _Ptr, uint _Count)
+	{
+		Module.delete((void*)_Ptr);
+	}
+
+	public static unsafe void std__allocator__Construct(std.bg* e, std.bc._Node** _Ptr, std.bc._Node** _Val)
+	{
+		void* __placement = Module.@new(4, _Ptr);
+		if (__placement != null)
+			*((int*)__placement) = *((int*)_Val);
+	}
+
+	public static unsafe void std__allocator__Destroy(std.bg* e, std.bc._Node** _Ptr)
+	{
+	}
+
+	[SpecialName]
+	public static unsafe std.bc* std__allocator__rebind_constructor(std.bc* e, std.bb* _Al)
+	{
+		return e;
+	}
+
+	[SpecialName]
+	public static unsafe std.ay.const_iterator* std__list_const_iterator__constructor(std.ay.const_iterator* e, std.bc._Node* _Pnode)
+	{
+		*(std.bc._Node**)e = _Pnode;
+		return e;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool std__list_const_iterator__op_inequality(std.ay.const_iterator* e, /* const*/ std.ay.const_iterator* _Right)
+	{
+		return !(*(int*)e == *(int*)_Right);
+	}
+
+	[SpecialName]
+	public static unsafe std.ay.iterator* std__list_iterator__constructor(std.ay.iterator* e, std.bc._Node* _Pnode)
+	{
+		*(std.bc._Node**)e = _Pnode;
+		return e;
+	}
+
+	[SpecialName]
+	public static unsafe std.az* std__list_wrapper__copy_constructor(std.az* e, std.az* source)
+	{
+		*(int*)e = *(int*)source;
+		std__list__copy_constructor((std.ay*)((byte*)e + 4), (std.ay*)((byte*)source + 4));
+		return e;
+	}
+
+	public static unsafe void std__allocator__Destroy(std.bf* e, std.bc._Node* _Ptr)
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool std__list_const_iterator__op_equality(std.ay.const_iterator* e, std.ay.const_iterator* _Right)
+	{
+		return *(int*)e == *(int*)_Right;
+	}
+
+	public static unsafe std.bc._Node* std__list_const_iterator__Mynode(std.ay.const_iterator* e)
+	{
+		return *(std.bc._Node**)e;
+	}
+
+	#endregion
+
+	#region helpers
+
+	public static unsafe uint* std__Allocate(uint _Count, uint* hint)
+	{
+		return (uint*)Module.@new(_Count << 2);
+	}
+
+	public static unsafe uint* std__vector__Ucopy(std.aw* e, std.a _First, std.a _Last, uint* _Ptr)
+	{
+		return std__Uninitialized_copy(_First, _Last, _Ptr, (std.c*)e);
+	}
+
+	public static unsafe void std__Destroy_range(uint* _First, uint* _Last, std.c* _Al)
+	{
+	}
+
+	public static unsafe void std__list__insert(std.ay* e, std.ay.iterator _Where, std.ay.const_iterator _First, std.ay.const_iterator _Last)
+	{
+		std.forward_iterator_tag category = default(std.forward_iterator_tag);
+		std__list__Insert_range(e, _Where, _First, _Last, category);
+	}
+
+	[SpecialName]
+	public static unsafe std.bg* std__allocator__rebind_constructor(std.bg* e, std.bb* source)
+	{
+		return e;
+	}
+
+	public static unsafe std.bc._Node* std__Allocate(uint _Count, std.bc._Node* hint)
+	{
+		return (std.bc._Node*)Module.@new(_Count * 20);
+	}
+
+	public static unsafe void std__Construct(std.bc._Node** _Ptr, std.bc._Node** _Val)
+	{
+		void* __placement = Module.@new(4, _Ptr);
+		if (__placement != null)
+			*((int*)__placement) = *((int*)_Val);
+	}
+
+	public static unsafe void std__Destroy(std.bc._Node** _Ptr)
+	{
+	}
+
+	public static unsafe sbyte* std__Allocate(uint _Count, sbyte* hint)
+	{
+		return (sbyte*)Module.@new(_Count);
+	}
+
+	[SpecialName]
+	public static unsafe std.bf* std__allocator__rebind_constructor(std.bf* e, std.bb* source)
+	{
+		return e;
+	}
+
+	public static unsafe void std__Destroy(std.bc._Node* _Ptr)
+	{
+	}
+
+	public static unsafe uint* std__Uninitialized_copy(std.a _First, std.a _Last, uint* _Dest, std.c* _Al)
+	{
+		std._Nonscalar_ptr_iterator_tag category = default(std._Nonscalar_ptr_iterator_tag);
+		return std__Uninit_copy(_First, _Last, _Dest, _Al, category);
+	}
+
+	public static unsafe std._Nonscalar_ptr_iterator_tag std__Ptr_cat(std.a* first, uint** dest)
+	{
+		return default(std._Nonscalar_ptr_iterator_tag);
+	}
+
+	public static unsafe std._Nonscalar_ptr_iterator_tag std__Ptr_cat(uint** first, uint** dest)
+	{
+		return default(std._Nonscalar_ptr_iterator_tag);
+	}
+
+	public static unsafe void std__Destroy_range(uint* _First, uint* _Last, std.c* _Al, std._Nonscalar_ptr_iterator_tag category)
+	{
+	}
+
+	public static unsafe void std__allocator__Construct(std.c* e, uint* _Ptr, uint* _Val)
+	{
+		void* __placement = Module.@new(4, _Ptr);
+		if (__placement != null)
+			*((int*)__placement) = *((int*)_Val);
+	}
+
+	public static unsafe void std__allocator__Destroy(std.c* e, uint* _Ptr)
+	{
+	}
+
+	public static unsafe uint* std__vector_iterator__deref(std.a* e)
+	{
+		return *(uint**)e;
+	}
+
+	public static unsafe std.a* std__vector_iterator__increment(std.a* e)
+	{
+		*(int*)e = *(int*)e + 4;
+		return e;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool std__vector_iterator__op_equality(std.a* e, std.a* _Right)
+	{
+		return *(int*)e == *(int*)_Right;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	public static unsafe bool std__vector_iterator__op_inequality(std.a* e, std.a* _Right)
+	{
+		return !(*(int*)e == *(int*)_Right);
+	}
+
+	public static unsafe AddRemoveEvent* std__list_const_iterator__deref(std.ay.const_iterator* e)
+	{
+		return (AddRemoveEvent*)((byte*)*(std.bc._Node**)e + 8);
+	}
+
+	public static unsafe AddRemoveEvent* std__list__Myval(std.bc._Node* _Pnode)
+	{
+		return (AddRemoveEvent*)((byte*)_Pnode + 8);
+	}
+
+	public static unsafe uint std__list__size(std.ay* e)
+	{
+		return (uint)(*(int*)((byte*)e + 8));
+	}
+
+	public static unsafe uint std__list__max_size(std.ay* e)
+	{
+		return 357913941;
+	}
+
+	public static unsafe uint std__allocator__Max_size_const(std.bb* e)
+	{
+		return 357913941;
+	}
+
+	public static unsafe void std__Construct(uint* _Ptr, uint* _Val)
+	{
+		void* __placement = Module.@new(4, _Ptr);
+		if (__placement != null)
+			*((int*)__placement) = *((int*)_Val);
+	}
+
+	public static unsafe void std__Destroy(uint* _Ptr)
+	{
+	}
+
+	#endregion
+
+	#region SWF wrappers
+
+	public static unsafe FFillStyle* CreateFillStyleObj(SWFBuilder* swfBuilder, Rectangle rect, AreaSettings areaSettings)
+	{
+		if (swfBuilder != null && areaSettings != null)
+		{
+			int centerX;
+			int centerY;
+			bool negWidth = true;
+			bool negHeight = true;
+			switch (areaSettings.FillStyle)
+			{
+				case FillStyle.Vertical:
+					centerX = (rect.Right + rect.Left) / 2;
+					centerY = (rect.Bottom + rect.Top) / 2;
+					break;
+
+				case FillStyle.Horizontal:
+					negHeight = false;
+					centerX = (rect.Right + rect.Left) / 2;
+					centerY = (rect.Bottom + rect.Top) / 2;
+					break;
+
+				case FillStyle.FromCenter:
+					negWidth = false;
+					negHeight = false;
+					centerX = (rect.Right + rect.Left) / 2;
+					centerY = (rect.Bottom + rect.Top) / 2;
+					break;
+
+				case FillStyle.FromLeftTop:
+					negWidth = false;
+					negHeight = false;
+					if (rect.Left < rect.Right)
+						centerX = rect.Left;
+					else
+						centerX = rect.Right;
+					if (rect.Top < rect.Bottom)
+						centerY = rect.Top;
+					else
+						centerY = rect.Bottom;
+					break;
+
+				case FillStyle.FromRightTop:
+					negWidth = false;
+					negHeight = false;
+					if (rect.Left > rect.Right)
+						centerX = rect.Left;
+					else
+						centerX = rect.Right;
+					if (rect.Top < rect.Bottom)
+						centerY = rect.Top;
+					else
+						centerY = rect.Bottom;
+					break;
+
+				case FillStyle.FromLeftBottom:
+					negWidth = false;
+					negHeight = false;
+					if (rect.Left < rect.Right)
+						centerX = rect.Left;
+					else
+						centerX = rect.Right;
+					if (rect.Top > rect.Bottom)
+						centerY = rect.Top;
+					else
+						centerY = rect.Bottom;
+					break;
+
+				case FillStyle.FromRightBottom:
+					negWidth = false;
+					negHeight = false;
+					if (rect.Left > rect.Right)
+						centerX = rect.Left;
+					else
+						centerX = rect.Right;
+					if (rect.Top > rect.Bottom)
+						centerY = rect.Top;
+					else
+						centerY = rect.Bottom;
+					break;
+
+				default:
+					return (FFillStyle*)FSWFBuilder_createSolidFillStyle(swfBuilder, CreateFColor(areaSettings.Color));
+			}
+			Color endColor = areaSettings.SecondaryColor;
+			return (FFillStyle*)FSWFBuilder_createGradientFillStyle(swfBuilder, negWidth, negHeight, rect.Width, rect.Height, centerX, centerY, CreateFColor(areaSettings.Color), CreateFColor(endColor));
+		}
+		return null;
+	}
+
+	public static unsafe FDTDefineShape* CreateLine(SWFBuilder* swfBuilder, Point point1, Point point2, LineProperties lineProperties)
+	{
+		if (swfBuilder != null && lineProperties != null)
+		{
+			Color lineColor = lineProperties.Color;
+			return FSWFBuilder_createLineW(swfBuilder, point1.X, point1.Y, point2.X, point2.Y, lineProperties.WidthInTwips, CreateFColor(lineColor));
+		}
+		return null;
+	}
+
+	public static unsafe Rectangle GetTextRectangle(SWFBuilder* swfBuilder, string text, Point point, FontSettings font, int degRotation)
+	{
+		Size fontSize = MeasureText(swfBuilder, text, font, 0);
+		if (degRotation == 0)
+			return new Rectangle(point.X, point.Y, fontSize.Width, fontSize.Height);
+
+		Size resultSize = MeasureText(swfBuilder, text, font, degRotation);
+		return new Rectangle(fontSize.Width/2 - resultSize.Width/2 + point.X, fontSize.Height/2 - resultSize.Height/2 + point.Y, resultSize.Width, resultSize.Height);
+	}
+
+	public static unsafe FDTDefineText2* CreateText(SWFBuilder* swfBuilder, string text, FontSettings font)
+	{
+		if (swfBuilder != null && text != null && font != null)
+		{
+			sbyte* swfFontNamePtr = CreateNativeStr(font.Name);
+			sbyte* swfTextPtr = CreateNativeStr(text);
+			int swfFontPtr = FSWFBuilder_getFontPtr(swfBuilder, swfFontNamePtr, font.Bold, font.Italic);
+			Color fontColor = font.Color;
+			FDTDefineText2* retPtr = FSWFBuilder_createSimpleText(swfBuilder, swfTextPtr, CreateFColor(fontColor), swfFontPtr, font.HeightInTwips);
+			Module.delete(swfTextPtr);
+			Module.delete(swfFontNamePtr);
+			return retPtr;
+		}
+		return null;
+	}
+
+	public static unsafe sbyte* CreateNativeStr(string text)
+	{
+		byte[] textBytes = Encoding.Default.GetBytes(text);
+		sbyte* retPtr =(sbyte*)allocate_buffer((uint)(textBytes.Length + 1));
+		for (int i = 0;i<textBytes.Length;i++)
+			*(retPtr + i) = (sbyte)textBytes[i];
+		*(retPtr + textBytes.Length) = 0;
+		return retPtr;
+	}
+
+	public static unsafe FColor* CreateFColor(Color color)
+	{
+		unsafe
+		{
+			void* fakePtr = Module.@new(20);
+			bool objectCreatedSuccessfully = false;
+			try
+			{
+				if (fakePtr != null)
+				{
+					FColor* result = FColor_init((FColor*)fakePtr, color.R, color.G, color.B);
+					objectCreatedSuccessfully = true;
+					return result;
+				}
+				else
+				{
+					objectCreatedSuccessfully = true;
+					return null;
+				}
+			}
+			finally
+			{
+				if (!objectCreatedSuccessfully)
+					Module.delete(fakePtr);
+			}
+		}
+	}
+
+	public static unsafe FColor* CreateFColor2(Color color)
+	{
+		unsafe
+		{
+			void* fakePtr = Module.@new(20);
+			bool objectCreatedSuccessfully = false;
+			try
+			{
+				if (fakePtr != null)
+				{
+					FColor* result = FColor_init((FColor*)fakePtr, color.R, color.G, color.B, color.A);
+					objectCreatedSuccessfully = true;
+					return result;
+				}
+				else
+				{
+					objectCreatedSuccessfully = true;
+					return null;
+				}
+			}
+			finally
+			{
+				if (!objectCreatedSuccessfully)
+					Module.delete(fakePtr);
+			}
+		}
+	}
+
+	#endregion
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Drawing;
+
+namespace Dalrivex.Charting.Components
+{
+	///<summary>
+	///Forms a program interface for work with any axis view.
+	///</summary>
+	internal abstract class CAxisView : CNonAxisView
+	{			
+		protected abstract void		InitAxes();
+
+		///<summary>
+		///Returns number of depth layers. It is calculated as sum of
+		///depth layers numbers of element axes.
+		///</summary>
+		///<returns>Number of depth layers used by view.</returns>
+		public override uint DepthLayers()
+		{
+			return (m_pHorizontalAxis.DepthLayers() + m_pVerticalAxis.DepthLayers() + m_pHorizontalGrid.DepthLayers() + m_pVerticalGrid.DepthLayers() + base.DepthLayers());
+		}
+
+		///<summary>
+		///Displays a new frame of animation with given sequence number.
+		///</summary>
+		///<param name="frameNumber">Sequence number of frame.</param>
+		public override void WriteSWFFrame(uint frameNumber)
+		{
+			if (frameNumber == 0)
+			{
+				Initialize();			  
+			}
+			if (!m_pLabels.IsWroteToSWF())
+			{
+				m_pLabels.WriteSWFFrame(frameNumber);
+			}
+			if (!m_pVerticalAxis.IsWroteToSWF())
+			{
+				m_pVerticalAxis.WriteSWFFrame(frameNumber);
+			}
+			if (!m_pHorizontalAxis.IsWroteToSWF())
+			{	
+				m_pHorizontalAxis.WriteSWFFrame(frameNumber);
+			}
+			if (!m_pVerticalGrid.IsWroteToSWF())
+			{
+				m_pVerticalGrid.WriteSWFFrame(frameNumber);
+			}
+			if (!m_pHorizontalGrid.IsWroteToSWF())
+			{
+				m_pHorizontalGrid.WriteSWFFrame(frameNumber);
+			}
+		}
+
+		///<summary>
+		///Initializes programm interface CGrid.
+		///</summary>
+		protected void		InitGrids()
+		{
+			Point left, 
+				right,
+				top,
+				bottom,
+				best,
+				difference,
+				bestV,
+				differenceV;
+
+			difference = new Point();
+			bottom = m_pVerticalAxis.Tick(0);								
+			best = bottom;
+			top = m_pHorizontalAxis.BeginPoint;
+			bestV = top;
+			difference = new Point(bestV.X, best.Y);
+			m_pHorizontalGrid.FirstLinePoint = difference;
+			m_pHorizontalGrid.Length = m_pHorizontalAxis.Length;
+			m_pHorizontalGrid.MajorLinesCount = m_pVerticalAxis.MajorTicksCount;
+			m_pHorizontalGrid.MajorLinesStep = m_pVerticalAxis.MajorUnitLength;
+			m_pHorizontalGrid.MinorLinesCount = m_pVerticalAxis.MinorTicksCount;
+
+			differenceV = new Point();
+			left = m_pVerticalAxis.BeginPoint;
+			difference = left;
+			right = m_pHorizontalAxis.Tick(0);					
+			best = right;
+			differenceV = new Point(best.X, difference.Y);						
+			m_pVerticalGrid.FirstLinePoint = differenceV;
+			m_pVerticalGrid.Length = m_pVerticalAxis.Length;
+			m_pVerticalGrid.MajorLinesCount = m_pHorizontalAxis.MajorTicksCount;
+			m_pVerticalGrid.MajorLinesStep = m_pHorizontalAxis.MajorUnitLength;
+			m_pVerticalGrid.MinorLinesCount = m_pHorizontalAxis.MinorTicksCount;
+		}			  
+		
+		///<summary>
+		///Returns index of ticks to be treated as points where lines of horizontal axis
+		///and vertical axis cross.
+		///</summary>
+		///<returns>Index of ticks to be treated as points where lines of horizontal axis
+		///and vertical axis cross.</returns>
+		protected int	NumAxisGetZeroIndex()
+		{
+				return (int)(Math.Abs(m_fNumAxisMinValue)/m_fNumAxisMajorUnits);
+		}
+		
+	}
+}

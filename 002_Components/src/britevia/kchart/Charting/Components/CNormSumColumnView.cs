@@ -1,0 +1,16 @@
+namespace Dalrivex.Charting.Components
+{
+	///<summary>
+	///Defines an interface of programming for column histogram, which have a state "NormSum".
+	///</summary>
+	internal class CNormSumColumnView : CSumColumnView
+	{
+		///<summary>
+		///Gets distribution presentation depending on its status.
+		///</summary>
+		protected override void		InitData()
+		{
+			InitDataNormSum();
+		}
+	}
+}
