@@ -5,6 +5,10 @@ namespace Dalrivex.Charting.Components
 {
 	internal class CHorizontalNumberView : CAxisView
 	{
+		public CHorizontalNumberView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 	
 
 		#region Drawing

@@ -9,6 +9,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal partial class CLineView : CVerticalNumberView
 	{
+		public CLineView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Members
 
 		#endregion
@@ -23,10 +27,10 @@ namespace Dalrivex.Charting.Components
 				case ViewAnimation.GrowSequential: 
 					return (uint) m_pData.GetLength(1);
         
-				case ViewAnimation.AppearSequentialSimultaneous: 
+				case ViewAnimation.LineDrawTogether: 
 					return (uint) (m_pData.GetLength(0) - 1);
         
-				case ViewAnimation.GrowSequentialSimultaneous: 
+				case ViewAnimation.LineDrawSequential: 
 					return (uint) ((m_pData.GetLength(0) - 1) * m_pData.GetLength(1));
 			}
 			return 1;
@@ -88,7 +92,7 @@ namespace Dalrivex.Charting.Components
 				for (i = 0; i < nCount; ++i)
 				{
 					WriteTag(false, i, GetLinePoints(i));
-					Module.sz(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535));
+					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535));
 				}
 				m_nCurrentItem = ItemsCount();
 			}
@@ -106,7 +110,7 @@ namespace Dalrivex.Charting.Components
 			}
 
 			for (i = 0; i < nCount; ++i)
-				Module.sz(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535) );
+				Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535) );
 
 		}
 
@@ -117,7 +121,7 @@ namespace Dalrivex.Charting.Components
 			{
 				WriteTag(true, nCount - 1 - (int) m_nCurrentItem, GetLinePoints(nCount - 1 - (int) m_nCurrentItem));
 			}
-			Module.sz(m_pSWFBuilder, 1 - nCount - (int)m_pLabels.DepthLayers() + (int)m_nDepth + (int)m_nCurrentItem, 
+			Module.PlaceObject(m_pSWFBuilder, 1 - nCount - (int)m_pLabels.DepthLayers() + (int)m_nDepth + (int)m_nCurrentItem, 
 				(int) (CurrentRatio() * 65535) );
 		}
 
@@ -151,7 +155,7 @@ namespace Dalrivex.Charting.Components
 			}
 
 			for (i = 0; i < nCount; ++i)
-				Module.sz(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535) );
+				Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - (int)m_pLabels.DepthLayers(), (int)(CurrentRatio() * 65535) );
 		}
 
 		protected unsafe void Animation4(uint frameNumber)
@@ -180,7 +184,7 @@ namespace Dalrivex.Charting.Components
 				}
 				WriteTag(false, nCount - 1 - (int)m_nCurrentItem, list);
 			}
-			Module.sz(m_pSWFBuilder, 1 - nCount - (int)m_pLabels.DepthLayers() + (int)m_nDepth + (int)m_nCurrentItem, 
+			Module.PlaceObject(m_pSWFBuilder, 1 - nCount - (int)m_pLabels.DepthLayers() + (int)m_nDepth + (int)m_nCurrentItem, 
 				(int) (CurrentRatio() * 65535) );
 		}
 
@@ -193,6 +197,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CSimpleLineView : CLineView
 	{
+		public CSimpleLineView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()
@@ -206,6 +214,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CSumLineView : CLineView
 	{
+		public CSumLineView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()
@@ -220,6 +232,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CNormSumLineView : CLineView
 	{
+		public CNormSumLineView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()
@@ -234,6 +250,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CAreaView : CLineView
 	{
+		public CAreaView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Members
 
 		#endregion
@@ -263,6 +283,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CSimpleAreaView : CAreaView
 	{
+		public CSimpleAreaView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()
@@ -277,6 +301,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CSumAreaView : CAreaView
 	{
+		public CSumAreaView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()
@@ -291,6 +319,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CNormSumAreaView : CAreaView
 	{
+		public CNormSumAreaView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Drawing;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -9,6 +10,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal abstract class CRowView : CHorizontalNumberView
 	{
+		protected CRowView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Implementation
 
 		protected abstract Rectangle GetRectangle(int nSeries, int nCategory);
@@ -32,7 +37,7 @@ namespace Dalrivex.Charting.Components
 						{
 							switch (m_pProps.Animation.Type)
 							{
-								case ViewAnimation.AppearSimultaneous: 
+								case ViewAnimation.AppearTogether: 
 									Animation1(frameNumber);
 									break;
         
@@ -40,7 +45,7 @@ namespace Dalrivex.Charting.Components
 									Animation2(frameNumber);
 									break;
         
-								case ViewAnimation.GrowSimultaneous: 
+								case ViewAnimation.GrowTogether: 
 									Animation3(frameNumber);
 									break;
         
@@ -90,7 +95,7 @@ namespace Dalrivex.Charting.Components
 						ap = null;
           
 					FDTDefineMorphShape* pMorphShape = MorphShapeCreateRectangleTag(isAppearing, fromRect, rect, item, ap);
-					Module.qx(m_pSWFBuilder, (FDT*)pMorphShape, (int)m_nDepth - m_pData.GetLength(1) * nSeries - nCategory - (int) m_pLabels.DepthLayers() , 0, 255);
+					Module.PlaceObject(m_pSWFBuilder, (FDT*)pMorphShape, (int)m_nDepth - m_pData.GetLength(1) * nSeries - nCategory - (int) m_pLabels.DepthLayers() , 0, 255);
 				}
 			}
 		}
@@ -105,6 +110,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CSimpleRowView : CRowView
 	{
+		public CSimpleRowView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		public override uint ItemsCount()
@@ -210,7 +219,7 @@ namespace Dalrivex.Charting.Components
 						Rectangle rc = GetRectangle(j, i);
 						Rectangle rect = rc;
 						WriteTag(false, j, i, rect);
-						Module.sz(m_pSWFBuilder, (int)m_nDepth - i - j - (int)m_pLabels.DepthLayers(), 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - j - (int)m_pLabels.DepthLayers(), 65535);
 					}
 				m_nCurrentItem = ItemsCount();
 			}
@@ -236,7 +245,7 @@ namespace Dalrivex.Charting.Components
 			int column;
 			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
-					Module.sz(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
+					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
 						(int)(CurrentRatio() * 65535) );
 		}
 
@@ -251,7 +260,7 @@ namespace Dalrivex.Charting.Components
 				Rectangle rect = rc;
 				WriteTag(true, i, j, rect);
 			}
-			Module.sz(m_pSWFBuilder, (int)(m_nDepth - m_pLabels.DepthLayers() - m_nCurrentItem), (int) (CurrentRatio() * 65535) );
+			Module.PlaceObject(m_pSWFBuilder, (int)(m_nDepth - m_pLabels.DepthLayers() - m_nCurrentItem), (int) (CurrentRatio() * 65535) );
 		}
 
 		protected override unsafe void Animation3(uint frameNumber)
@@ -276,7 +285,7 @@ namespace Dalrivex.Charting.Components
 			int column;
 			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
-					Module.sz(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
+					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
 						(int) (CurrentRatio() * 65535) );
 		}
 
@@ -292,7 +301,7 @@ namespace Dalrivex.Charting.Components
 				tmpRect.Width = 1;
 				WriteTag(false, i, j, tmpRect );
 			}
-			Module.sz(m_pSWFBuilder, (int)(m_nDepth - m_pLabels.DepthLayers() - m_nCurrentItem), 
+			Module.PlaceObject(m_pSWFBuilder, (int)(m_nDepth - m_pLabels.DepthLayers() - m_nCurrentItem), 
 				(int) (CurrentRatio() * 65535) );
 		}
 		#endregion
@@ -303,6 +312,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CSumRowView : CRowView
 	{
+		public CSumRowView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		public override uint ItemsCount()
@@ -375,7 +388,7 @@ namespace Dalrivex.Charting.Components
 						Rectangle rc = GetRectangle(j, i);
 						Rectangle rect = rc;
 						WriteTag(false, j, i, rect);
-						Module.sz(m_pSWFBuilder, (int)m_nDepth - i - j - (int)m_pLabels.DepthLayers(), 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - j - (int)m_pLabels.DepthLayers(), 65535);
 					}
 				m_nCurrentItem = ItemsCount();
 			}
@@ -401,7 +414,7 @@ namespace Dalrivex.Charting.Components
 			int column;
 			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
-					Module.sz(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), (int) (CurrentRatio() * 65535) );
+					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), (int) (CurrentRatio() * 65535) );
 		}
 
 		protected override unsafe void Animation2(uint frameNumber)
@@ -421,7 +434,7 @@ namespace Dalrivex.Charting.Components
 			int nEnd = ((int)m_nCurrentItem + 1) * nCount;
 			int column;
 			for (column = (int)m_nCurrentItem * nCount; column < nEnd; ++column)
-				Module.sz(m_pSWFBuilder, (int)m_nDepth - column - (int)m_pLabels.DepthLayers(), 
+				Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - (int)m_pLabels.DepthLayers(), 
 					(int) (CurrentRatio() * 65535) );
 		}
 
@@ -451,7 +464,7 @@ namespace Dalrivex.Charting.Components
 			int column;
 			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
-					Module.sz(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
+					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
 						(int) (CurrentRatio() * 65535) );
 		}
 
@@ -479,7 +492,7 @@ namespace Dalrivex.Charting.Components
 			int nEnd = ((int)m_nCurrentItem + 1) * nCount;
 			int column;
 			for (column = (int)m_nCurrentItem * nCount; column < nEnd; ++column)
-				Module.sz(m_pSWFBuilder, (int)m_nDepth - column - (int)m_pLabels.DepthLayers(), 
+				Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - (int)m_pLabels.DepthLayers(), 
 					(int) (CurrentRatio() * 65535) );
 		}
 		#endregion
@@ -490,6 +503,10 @@ namespace Dalrivex.Charting.Components
 	/// </summary>
 	internal class CNormSumRowView : CSumRowView
 	{
+		public CNormSumRowView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		#region Overrides
 
 		protected override void InitData()

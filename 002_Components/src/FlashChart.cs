@@ -16,6 +16,7 @@ using System.Windows.Forms;
 
 using Dalrivex.Charting.Components;
 using Dalrivex.Charting.Design;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting
 {

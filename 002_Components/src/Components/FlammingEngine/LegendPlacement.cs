@@ -5,6 +5,7 @@ namespace Dalrivex.Charting
 		Right = 0,
 		Left = 1,
 		Bottom = 2,
-		Top = 3
+		Top = 3,
+		None = 4
 	}
 }

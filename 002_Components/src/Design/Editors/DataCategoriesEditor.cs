@@ -7,6 +7,10 @@ namespace Dalrivex.Charting.Design
 {
 	internal class DataCategoriesEditor : CustomCollectionEditor
 	{
+		public DataCategoriesEditor(Type type) : base(type)
+		{
+		}
+
 		public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, System.IServiceProvider provider, object value)
 		{
 			

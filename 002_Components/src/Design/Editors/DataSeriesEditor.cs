@@ -6,6 +6,10 @@ namespace Dalrivex.Charting.Design
 {
 	internal class DataSeriesEditor : CustomCollectionEditor
 	{
+		public DataSeriesEditor(Type type) : base(type)
+		{
+		}
+
 		protected override Type CreateCollectionItemType()
 		{
 			return typeof(DataSeriesItem);

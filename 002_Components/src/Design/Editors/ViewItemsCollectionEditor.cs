@@ -6,6 +6,10 @@ namespace Dalrivex.Charting.Design
 {
 	internal class ViewItemsCollectionEditor : CustomCollectionEditor
 	{
+		public ViewItemsCollectionEditor(Type type) : base(type)
+		{
+		}
+
 		protected override Type CreateCollectionItemType()
 		{
 			return typeof(ViewItemProperties);

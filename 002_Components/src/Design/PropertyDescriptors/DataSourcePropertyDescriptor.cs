@@ -8,6 +8,10 @@ namespace Dalrivex.Charting.Design
 {
 	internal class DataSourcePropertyDescriptor : PropertyDescriptor
 	{
+		public DataSourcePropertyDescriptor(string name, Attribute[] attrs) : base(name, attrs)
+		{
+		}
+
 		public override bool IsReadOnly
 		{
 			get { return false; }

@@ -5,6 +5,10 @@ namespace Dalrivex.Charting.Design
 {
 	internal class StyleSchemaPropertyDescriptor : PropertyDescriptor
 	{
+		public StyleSchemaPropertyDescriptor(string name, Attribute[] attrs) : base(name, attrs)
+		{
+		}
+
 		public override bool IsReadOnly
 		{
 			get { return false; }

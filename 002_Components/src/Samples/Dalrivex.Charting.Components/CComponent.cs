@@ -1,4 +1,5 @@
 using System.Drawing;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -124,14 +125,14 @@ namespace Dalrivex.Charting.Components
 		
 		protected unsafe FFillStyle* FillStyleCreateTag(Rectangle rect, AreaSettings areaSettings)
 		{
-			return Module.FillStyleCreateTag(m_pSWFBuilder, rect, areaSettings);
+			return Module.CreateFillStyleObj(m_pSWFBuilder, rect, areaSettings);
 		}
 
 		protected unsafe FDTDefineShape* ShapeCreateLineTag(
 			Point point1, Point point2, LineProperties lineProperties)
 
 		{
-			return Module.ShapeCreateLineTag(m_pSWFBuilder, point1, point2, lineProperties);
+			return Module.CreateLine(m_pSWFBuilder, point1, point2, lineProperties);
 		}
 		
 		protected unsafe FDTDefineShape* ShapeCreateRectangleTag(

@@ -1,4 +1,5 @@
 using System.Drawing;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -98,7 +99,7 @@ namespace Dalrivex.Charting.Components
 		unsafe protected Size StringSize(string @string, FontSettings fontSettings,
 			int degRotation)
 		{
-			return Module.LabelSize(m_pSWFBuilder, @string, fontSettings, degRotation);
+			return Module.MeasureText(m_pSWFBuilder, @string, fontSettings, degRotation);
 		}
 
 		protected Rectangle StringRectangle(string @string, LabelProperties labelProps, 
@@ -113,7 +114,7 @@ namespace Dalrivex.Charting.Components
 			if (@string != null && fontSettings != null && @string.Length != 0)
 			{
 				Point  labelPoint = StringPoint(@string, fontSettings, point, degRotation);
-				return Module.LabelRectangle(m_pSWFBuilder, @string, 
+				return Module.GetTextRectangle(m_pSWFBuilder, @string, 
 					labelPoint, fontSettings, degRotation);
 			}
 			return new Rectangle();
@@ -121,12 +122,12 @@ namespace Dalrivex.Charting.Components
 
 		unsafe protected FDTDefineText2* StringCreateTag(string @string, FontSettings fontSettings)
 		{
-			return Module.LabelCreateTag(m_pSWFBuilder, @string, fontSettings);
+			return Module.CreateText(m_pSWFBuilder, @string, fontSettings);
 		}
 
 		unsafe protected FDTDefineText2* StringCreateTag(string @string, LabelProperties labelProps)
 		{
-			return Module.LabelCreateTag(m_pSWFBuilder, 
+			return Module.CreateText(m_pSWFBuilder, 
 				Module.LabelDecorate(@string, labelProps.Prefix, labelProps.Suffix), labelProps.Font);
 		}
 

@@ -782,6 +782,10 @@ namespace Dalrivex.Charting {
 			}
 		}
 
+		internal void DecreaseDimension(int index) {
+			throw new NotImplementedException("Chart data: collections and data binding");
+		}
+
 
 		private string		m_pCaption;
 		private double[]	m_pValues;

@@ -5,6 +5,9 @@ namespace Dalrivex.Charting.Components
 {
 	internal class CHorizontalAxis : CAxis
 	{
+		public CHorizontalAxis(CComponent parent, AxisProperties props) : base(parent, props)
+		{
+		}
 		public override Point EndPoint
 		{
 			get
@@ -93,7 +96,7 @@ namespace Dalrivex.Charting.Components
 			tickPnt = Tick( 0 );
 			pnt = tickPnt;
 			pnt.Y += m_pProps.LabelsMarginInTwips;
-			if( LabelsPositionType.UTY_BOTTOM == m_nAxisLabelType )
+			if( AxisLabelType.LabelsBetweenTicks == m_nAxisLabelType )
 			{
 				pnt.X -= (int)(MajorUnitLength * -0.5);
 			}
@@ -125,28 +128,28 @@ namespace Dalrivex.Charting.Components
 						if( m_nItemFramesCount < 2 )
 						{
 							WriteTag( false,false,BeginPoint,EndPoint ); 
-							Module.SetPlacedObjectRatio( m_pSWFBuilder, (int)m_nDepth, 65535 );
+							Module.PlaceObject( m_pSWFBuilder, (int)m_nDepth, 65535 );
 							m_nCurrentItem = ItemsCount();
 						}
 						else
 						{
 							switch( (int)m_pProps.Animation.Type )
 							{ 
-								case (int)ViewAnimationType.ANIM_FROM_TOP:
+								case (int)AxisAnimation.Appear:
 									WriteTag( false, true, BeginPoint, EndPoint );
 									break;
-								case (int)ViewAnimationType.ANIM_FROM_INSIDE:
+								case (int)AxisAnimation.MiddleDraw:
 									WriteTag( false, false, new Point( BeginPoint.X + ((int)Length >> 1) - 1,BeginPoint.Y ), new Point( BeginPoint.X + ((int)Length >> 1) + 1,BeginPoint.Y ) );
 									break;		
-								case (int)ViewAnimationType.ANIM_FROM_LEFT:
+								case (int)AxisAnimation.SlideForward:
 									WriteTag( false, false, new Point( BeginPoint.X,BeginPoint.Y ), new Point( BeginPoint.X,BeginPoint.Y + 1 ) );
 									break;
-								case (int)ViewAnimationType.ANIM_FROM_BOTTOM:
+								case (int)AxisAnimation.SlideBackward:
 									WriteTag( false, false, new Point( EndPoint.X,EndPoint.Y ), new Point( EndPoint.X,EndPoint.Y - 1 ) );
 									break;
 								default:
 									WriteTag( false, false, BeginPoint,EndPoint ); 
-									Module.SetPlacedObjectRatio( m_pSWFBuilder, (int)m_nDepth, 65535 );
+									Module.PlaceObject( m_pSWFBuilder, (int)m_nDepth, 65535 );
 									m_nCurrentItem = ItemsCount();
 									break;
 							}
@@ -154,7 +157,7 @@ namespace Dalrivex.Charting.Components
 					}
 					else
 					{
-						Module.SetPlacedObjectRatio( m_pSWFBuilder, (int)m_nDepth, (int)(CurrentRatio() * 65535 ) );
+						Module.PlaceObject( m_pSWFBuilder, (int)m_nDepth, (int)(CurrentRatio() * 65535 ) );
 					}
 					base.WriteSWFFrame( frameNumber );
 				}

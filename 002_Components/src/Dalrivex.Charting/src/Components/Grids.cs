@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Dalrivex.Charting.Components;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -12,6 +13,10 @@ namespace Dalrivex.Charting.Components
 		protected double m_fMajorStep;
 		protected uint  m_nMajorCount;
 		protected uint m_nMinorCount;
+		protected CGrid(CComponent parent, GridProperties props) : base(parent)
+		{
+			m_pProps = props;
+		}
 		protected abstract void WriteTags();		
 		public GridProperties Properties
 		{
@@ -110,6 +115,9 @@ namespace Dalrivex.Charting.Components
 
 	internal class CVerticalGrid : CGrid
 	{ 
+		public CVerticalGrid(CComponent parent, GridProperties props) : base(parent, props)
+		{
+		}
 		public override System.Drawing.Size ComponentSize()
 		{	
 			return ComponentRectangle().Size;
@@ -146,7 +154,7 @@ namespace Dalrivex.Charting.Components
 			Point pnt1, pnt2;
 			Rectangle r;
 			r = new Rectangle();
-			if( GridType.GT_EXTENDED == m_pProps.Type )
+			if( GridLineType.MajorMinor == m_pProps.Type )
 			{
 				uint dx;
 				if( m_nMinorCount > 0 )
@@ -218,6 +226,9 @@ namespace Dalrivex.Charting.Components
 
 	internal class CHorizontalGrid : CGrid
 	{
+		public CHorizontalGrid(CComponent parent, GridProperties props) : base(parent, props)
+		{
+		}
 		public override System.Drawing.Size ComponentSize()
 		{			
 			return ComponentRectangle().Size;
@@ -254,7 +265,7 @@ namespace Dalrivex.Charting.Components
 			Point pnt1, pnt2;
 			Rectangle r;
 			r = new Rectangle();
-			if( GridType.GT_EXTENDED == m_pProps.Type )
+			if( GridLineType.MajorMinor == m_pProps.Type )
 			{
 				uint dx;
 				if( m_nMinorCount > 0 )

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Collections;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {	
@@ -11,6 +12,19 @@ namespace Dalrivex.Charting.Components
 		protected CLabels m_pLabels;
 		protected System.Collections.ArrayList m_pItems; 
 		protected LegendProperties m_pProps;
+		public unsafe CViewLegend(SWFBuilder* swfBuilder) : base(swfBuilder)
+		{
+			m_pProps = new LegendProperties();
+			m_pItems = new System.Collections.ArrayList();
+			m_pLabels = new CLabels(this, new LabelProperties());
+		}
+		public CViewLegend(CViewLegend pOldLegend) : base(pOldLegend)
+		{
+			m_pProps = pOldLegend.m_pProps;
+			m_pItems = pOldLegend.m_pItems;
+			m_pLabels = pOldLegend.m_pLabels;
+			m_Point = pOldLegend.m_Point;
+		}
 		public LegendProperties Properties
 		{
 			get
@@ -187,7 +201,7 @@ namespace Dalrivex.Charting.Components
 					rect = new Rectangle();
 					col = new System.Drawing.Color();
 					rect = new Rectangle( m_Point,size );
-					pFill = (FFillStyle*)Module.CreateAreaFillStyle( m_pSWFBuilder, rect, bgProps );
+					pFill = (FFillStyle*)Module.CreateFillStyleObj( m_pSWFBuilder, rect, bgProps );
 					col = m_pProps.Border.Color;
 					System.Drawing.Color color;
 					color = col;
@@ -199,8 +213,8 @@ namespace Dalrivex.Charting.Components
 					{
 						borderSize = -1;
 					}
-					pShape2I = Module.CreateRectangleShape( m_pSWFBuilder, m_Point.X, m_Point.Y, m_Point.X + size.Width, m_Point.Y + size.Height, 
-						borderSize, Module.ToSWFColor( color ), pFill );
+					pShape2I = Module.FSWFBuilder_createShapePack( m_pSWFBuilder, m_Point.X, m_Point.Y, m_Point.X + size.Width, m_Point.Y + size.Height, 
+						borderSize, Module.CreateFColor( color ), pFill );
 					Module.PlaceObject( m_pSWFBuilder, (FDT*)pShape2I, -1 - (int)m_pLabels.DepthLayers() + (int)m_nDepth, 0, 255 );
 					WriteTags();
 				}
@@ -260,6 +274,9 @@ namespace Dalrivex.Charting.Components
 
 	internal class CLineViewLegend : CViewLegend
 	{		
+		public CLineViewLegend(CViewLegend pOldLegend) : base(pOldLegend)
+		{
+		}
 		protected override unsafe void WriteTags()
 		{ 
 			int fsize;
@@ -300,11 +317,11 @@ namespace Dalrivex.Charting.Components
 					col = new System.Drawing.Color();
 					col = item.Color;
 					color = col;
-					fillStyle = (FFillStyle*)Module.CreateSolidFillStyle( m_pSWFBuilder, Module.ToSWFColor( color ) );
+					fillStyle = (FFillStyle*)Module.FSWFBuilder_createSolidFillStyle( m_pSWFBuilder, Module.CreateFColor( color ) );
 					colFill = item.Color;
 					color = colFill;
-					p = Module.CreateRectangleShape( m_pSWFBuilder, xCoord, yCoord, xCoord + fsize, yCoord + fsize, item.WidthInTwips, 
-						Module.ToSWFColor( color ), fillStyle );
+					p = Module.FSWFBuilder_createShapePack( m_pSWFBuilder, xCoord, yCoord, xCoord + fsize, yCoord + fsize, item.WidthInTwips, 
+						Module.CreateFColor( color ), fillStyle );
 					Module.PlaceObject( m_pSWFBuilder, (FDT*)p, (int)m_nDepth, 0, 255 );
 					yCoord += incrementY;
 				}

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Dalrivex.Charting.Components;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -18,6 +19,27 @@ namespace Dalrivex.Charting.Components
 		protected double m_fNumAxisMinValue;
 		protected double m_fNumAxisMaxValue;
 		protected double m_fNumAxisMajorUnits;
+		public unsafe CNonAxisView(SWFBuilder* swfBuilder) : base(swfBuilder)
+		{
+			m_pProps = new ViewProperties();
+			m_pData = new double[0, 0];
+			m_pLabels = new CLabels(this, m_pProps.Labels);
+			m_pVerticalAxis = new CVerticalAxis(this, m_pProps.VerticalAxis);
+			m_pHorizontalAxis = new CHorizontalAxis(this, m_pProps.HorizontalAxis);
+			m_pVerticalGrid = new CVerticalGrid(this, m_pProps.VerticalGrid);
+			m_pHorizontalGrid = new CHorizontalGrid(this, m_pProps.HorizontalGrid);
+		}
+		public CNonAxisView(CNonAxisView pOldView) : base(pOldView)
+		{
+			m_pProps = pOldView.m_pProps;
+			m_pData = pOldView.m_pData;
+			m_Rectangle = pOldView.m_Rectangle;
+			m_pLabels = pOldView.m_pLabels;
+			m_pVerticalAxis = pOldView.m_pVerticalAxis;
+			m_pHorizontalAxis = pOldView.m_pHorizontalAxis;
+			m_pVerticalGrid = pOldView.m_pVerticalGrid;
+			m_pHorizontalGrid = pOldView.m_pHorizontalGrid;
+		}
 		public ViewProperties Properties
 		{
 			get
@@ -69,6 +91,10 @@ namespace Dalrivex.Charting.Components
 		public override Rectangle ComponentRectangle()
 		{ 
 			return m_Rectangle; 
+		}
+		public override void Initialize()
+		{
+			throw new NotImplementedException("Chart components: every chart type and every animation draws");
 		}
 		public override void WriteSWFFrame( uint frameNumber )
 		{ 	

@@ -176,6 +176,15 @@ namespace Dalrivex.Charting.Design
 	}
 
 
+	internal class NoTitleExpandableObjectConverter : ExpandableObjectConverter {
+		public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType) {
+			if (destinationType.Equals(typeof(string))) {
+				return "";
+			}
+			return base.ConvertTo(context, culture, value, destinationType);
+		}
+	}
+
 	internal class CustomCollectionEditor : System.ComponentModel.Design.CollectionEditor 
 	{
 		public CustomCollectionEditor(Type type) : base(type)

@@ -14,6 +14,11 @@ namespace Dalrivex.Charting.Components
 		protected uint m_nLength;
 		protected uint m_nEdgeTicksMargin;
 		protected uint m_nMinorTicksCount;
+		protected CAxis(CComponent parent, AxisProperties props) : base(parent)
+		{
+			m_pProps = props;
+			m_pLabels = new CLabels(this, props.Labels);
+		}
 
 		protected unsafe FShapeRec **CreateTickRecord (bool isVertical, Point point, TickProperties props)
 		{
@@ -37,16 +42,16 @@ namespace Dalrivex.Charting.Components
 					break;
 			}
 			
-			FShapeRec **edgeRecords = (FShapeRec **) Module.rx (8);
+			FShapeRec **edgeRecords = (FShapeRec **) Module.allocate_buffer ((uint)(sizeof(FShapeRec *) * 2));
 			if (isVertical)
 			{
-				int styleChangeRecordPtr = Module.@new (64);
-				int styleChangeRecord = 0;
+				void *styleChangeRecordPtr = Module.@new (64);
+				FShapeRecChange *styleChangeRecord = null;
 				bool styleChangeCreated = false;
 				try
 				{
-					if (styleChangeRecordPtr != 0)
-						styleChangeRecord = Module.sa (styleChangeRecordPtr, 0, 0, 0, 0, (uint)(1), tickX, point.Y, 0, 0, 0, 0, 0);
+					if (styleChangeRecordPtr != null)
+						styleChangeRecord = Module.FShapeRecChange_init ((FShapeRecChange *)styleChangeRecordPtr, 0, 0, 0, 0, (uint)(1), tickX, point.Y, 0, 0, 0, null, null);
 					styleChangeCreated = true;
 				}
 				finally 
@@ -54,15 +59,15 @@ namespace Dalrivex.Charting.Components
 					if (!styleChangeCreated)
 						Module.delete (styleChangeRecordPtr);
 				}
-				*(int *)(edgeRecords) = styleChangeRecord;
+				*edgeRecords = (FShapeRec *)styleChangeRecord;
 
-				int lineCharRecord = Module.@new (36);
-				int lineRecord = 0;
+				void *lineCharRecord = Module.@new (36);
+				FShapeRecEdgeStraight *lineRecord = null;
 				bool lineCreated = false;
 				try
 				{
-					if (lineCharRecord != 0)
-						lineRecord = Module.rz (lineCharRecord, lengthInTwips, 0);
+					if (lineCharRecord != null)
+						lineRecord = Module.FShapeRecEdgeStraight_init ((FShapeRecEdgeStraight *)lineCharRecord, lengthInTwips, 0);
 					lineCreated = true;
 				}
 				finally 
@@ -70,17 +75,17 @@ namespace Dalrivex.Charting.Components
 					if (!lineCreated)
 						Module.delete (lineCharRecord);
 				}
-				*(((int *)edgeRecords) + 1) = lineRecord;
+				*(edgeRecords + 1) = (FShapeRec *)lineRecord;
 			}
 			else
 			{
-				int styleChangeRecordPtr = Module.@new (64);
-				int styleChangeRecord = 0;
+				void *styleChangeRecordPtr = Module.@new (64);
+				FShapeRecChange *styleChangeRecord = null;
 				bool styleChangeCreated = false;
 				try
 				{
-					if (styleChangeRecordPtr != 0)
-						styleChangeRecord = Module.sa (styleChangeRecordPtr, 0, 0, 0, 0, (uint)(1), point.X, tickY, 0, 0, 0, 0, 0);
+					if (styleChangeRecordPtr != null)
+						styleChangeRecord = Module.FShapeRecChange_init ((FShapeRecChange *)styleChangeRecordPtr, 0, 0, 0, 0, (uint)(1), point.X, tickY, 0, 0, 0, null, null);
 					styleChangeCreated = true;
 				}
 				finally 
@@ -88,15 +93,15 @@ namespace Dalrivex.Charting.Components
 					if (!styleChangeCreated)
 						Module.delete (styleChangeRecordPtr);
 				}
-				*(int *)(edgeRecords) = styleChangeRecord;
+				*edgeRecords = (FShapeRec *)styleChangeRecord;
 
-				int lineCharRecord = Module.@new (36);
-				int lineRecord = 0;
+				void *lineCharRecord = Module.@new (36);
+				FShapeRecEdgeStraight *lineRecord = null;
 				bool lineCreated = false;
 				try
 				{
-					if (lineCharRecord != 0)
-						lineRecord = Module.rz (lineCharRecord, 0, lengthInTwips);
+					if (lineCharRecord != null)
+						lineRecord = Module.FShapeRecEdgeStraight_init ((FShapeRecEdgeStraight *)lineCharRecord, 0, lengthInTwips);
 					lineCreated = true;
 				}
 				finally 
@@ -104,10 +109,16 @@ namespace Dalrivex.Charting.Components
 					if (!lineCreated)
 						Module.delete (lineCharRecord);
 				}
-				*(((int *)edgeRecords) + 1) = lineRecord;
+				*(edgeRecords + 1) = (FShapeRec *)lineRecord;
 			}
 			return edgeRecords;
 		}
+
+		protected unsafe void WriteTag(bool isVertical, bool isAppearing, Point from, Point to)
+		{
+			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+		}
+
 
 		protected unsafe void WriteTicks(bool isVertical, FDTDefineMorphShape *pDefineShape)
 		{
@@ -117,25 +128,25 @@ namespace Dalrivex.Charting.Components
 			Color endColor = Color.FromArgb (255, Properties.Color);
 
 
-			majorStroke = (int)Module.se(pDefineShape, 
-				(uint)Properties.MajorTicks.WidthInTwips, Module.pw(begColor), 
-				(uint)Properties.MajorTicks.WidthInTwips, Module.pw(endColor));
-			minorStroke = (int)Module.se(pDefineShape, 
-				(uint)Properties.MinorTicks.WidthInTwips, Module.pw(begColor), 
-				(uint)Properties.MinorTicks.WidthInTwips, Module.pw(endColor));
+			majorStroke = (int)Module.FDTDefineMorphShape_getNumPointsChange(pDefineShape, 
+				(uint)Properties.MajorTicks.WidthInTwips, Module.CreateFColor2(begColor), 
+				(uint)Properties.MajorTicks.WidthInTwips, Module.CreateFColor2(endColor));
+			minorStroke = (int)Module.FDTDefineMorphShape_getNumPointsChange(pDefineShape, 
+				(uint)Properties.MinorTicks.WidthInTwips, Module.CreateFColor2(begColor), 
+				(uint)Properties.MinorTicks.WidthInTwips, Module.CreateFColor2(endColor));
 
-			Module.sd(pDefineShape);
+			Module.FDTDefineMorphShape_finishEndEdges(pDefineShape);
 
 			if (Properties.MajorTicks.Enabled && Properties.MajorTicks.LengthInTwips >0)
 			{
-				int strokeStylePtr = Module.@new(64);
-				int strokeStyle = 0;
+				void *strokeStylePtr = Module.@new(64);
+				FShapeRecChange *strokeStyle = null;
 				bool strokeStyleCreated = false;
 				try
 				{
-					if (strokeStylePtr != 0)
-						strokeStyle = (int)Module.sa(strokeStylePtr, 0, 1, 0, 0, 0, 0, 0, 0, 0, 
-							(uint)majorStroke, 0, 0);
+					if (strokeStylePtr != null)
+						strokeStyle = Module.FShapeRecChange_init((FShapeRecChange *)strokeStylePtr, 0, 1, 0, 0, 0, 0, 0, 0, 0, 
+							(uint)majorStroke, null, null);
 					strokeStyleCreated = true;
 				}
 				finally
@@ -143,7 +154,7 @@ namespace Dalrivex.Charting.Components
 					if (!strokeStyleCreated)
 						Module.delete(strokeStylePtr);
 				}
-				Module.sc(pDefineShape, strokeStyle);
+				Module.FDTDefineMorphShape_addShapeRec(pDefineShape, (FShapeRec *)strokeStyle);
 
 				int i, majorTicksCount = (int)MajorTicksCount;
 				Point ticksPoint = Tick(0);
@@ -158,13 +169,13 @@ namespace Dalrivex.Charting.Components
 					for (i = majorTicksCount-1; i >=0 ; i--)
 					{
 						FShapeRec ** begRecord = CreateTickRecord (isVertical, ticksPoint,Properties.MajorTicks);
-						Module.sc(pDefineShape, *(int *)begRecord);
-						Module.sc(pDefineShape, *(((int *)begRecord)+1));
+						Module.FDTDefineMorphShape_addShapeRec(pDefineShape, *begRecord);
+						Module.FDTDefineMorphShape_addShapeRec(pDefineShape, *(begRecord+1));
 						Module.delete((void *)begRecord);
 
 						FShapeRec ** endRecord = CreateTickRecord (isVertical, ticksPoint,Properties.MajorTicks);
-						Module.sb(pDefineShape, *(int *)endRecord);
-						Module.sb(pDefineShape,*(((int *)endRecord)+1));
+						Module.FDTDefineMorphShape_addEndShapeRec(pDefineShape, *endRecord);
+						Module.FDTDefineMorphShape_addEndShapeRec(pDefineShape, *(endRecord+1));
 						Module.delete((void *)endRecord);
 
 						if (isVertical)
@@ -181,14 +192,14 @@ namespace Dalrivex.Charting.Components
 			}
 			if (Properties.MinorTicks.Enabled && Properties.MinorTicks.LengthInTwips > 0)
 			{
-				int strokeStylePtr = Module.@new(64);
-				int strokeStyle = 0;
+				void *strokeStylePtr = Module.@new(64);
+				FShapeRecChange *strokeStyle = null;
 				bool strokeStyleCreated = false;
 				try
 				{
-					if (strokeStylePtr != 0)
-						strokeStyle = (int)Module.sa(strokeStylePtr, 0, 1, 0, 0, 0, 0, 0, 0, 0, 
-							(uint)minorStroke, 0, 0);
+					if (strokeStylePtr != null)
+						strokeStyle = Module.FShapeRecChange_init((FShapeRecChange *)strokeStylePtr, 0, 1, 0, 0, 0, 0, 0, 0, 0, 
+							(uint)minorStroke, null, null);
 					strokeStyleCreated = true;
 				}
 				finally
@@ -196,7 +207,7 @@ namespace Dalrivex.Charting.Components
 					if (!strokeStyleCreated)
 						Module.delete(strokeStylePtr);
 				}
-				Module.sc(pDefineShape, strokeStyle);
+				Module.FDTDefineMorphShape_addShapeRec(pDefineShape, (FShapeRec *)strokeStyle);
 
 				int j, minorTicksCount = (int)(TicksCount-MajorTicksCount);
 				Point ticksPoint = Tick(1);
@@ -216,14 +227,14 @@ namespace Dalrivex.Charting.Components
 						{
 							FShapeRec ** begRecord = CreateTickRecord (isVertical, ticksPoint,
 								Properties.MinorTicks);
-							Module.sc(pDefineShape, *(int *)begRecord);
-							Module.sc(pDefineShape, *(((int *)begRecord)+1));
+							Module.FDTDefineMorphShape_addShapeRec(pDefineShape, *begRecord);
+							Module.FDTDefineMorphShape_addShapeRec(pDefineShape, *(begRecord+1));
 							Module.delete((void *)begRecord);
 
 							FShapeRec ** endRecord = CreateTickRecord (isVertical, ticksPoint,
 								Properties.MinorTicks);
-							Module.sb(pDefineShape, *(int *)endRecord);
-							Module.sb(pDefineShape,*(((int *)endRecord)+1));
+							Module.FDTDefineMorphShape_addEndShapeRec(pDefineShape, *endRecord);
+							Module.FDTDefineMorphShape_addEndShapeRec(pDefineShape, *(endRecord+1));
 							Module.delete((void *)endRecord);
 
 							cur++;

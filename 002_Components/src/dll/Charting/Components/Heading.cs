@@ -9,6 +9,10 @@ namespace Dalrivex.Charting.Components
 		protected Point m_Point = new Point();
 		protected Point m_HeadingPoint = new Point();
 		protected HeadingProperties m_pProps;
+		public unsafe CHeading(SWFBuilder* swfBuilder) : base(swfBuilder)
+		{
+			m_pProps = new HeadingProperties();
+		}
 		public HeadingProperties Properties
 		{
 			get { return m_pProps;}
@@ -98,7 +102,7 @@ namespace Dalrivex.Charting.Components
 			if (frameNumber == m_nFirstFrame)
 			{
 				WriteTextTag();
-				Module.sv(m_pSWFBuilder,(int)m_nDepth,254);
+				Module.SetPlacedObjectAlpha(m_pSWFBuilder,(int)m_nDepth,254);
 				m_nCurrentItem = ItemsCount();
 			}
 		}
@@ -113,7 +117,7 @@ namespace Dalrivex.Charting.Components
 				WriteTextTag();
 			if (frameNumber >= m_nFirstFrame && !IsWroteToSWFEx())
 			{
-				Module.sv(m_pSWFBuilder, (int)m_nDepth,
+				Module.SetPlacedObjectAlpha(m_pSWFBuilder, (int)m_nDepth,
 					(int)(CurrentRatio()*254d));
 			}
 		}

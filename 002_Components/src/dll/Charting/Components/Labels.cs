@@ -12,6 +12,13 @@ namespace Dalrivex.Charting.Components
 		protected LabelProperties m_pProps;
 		protected int m_nDegRotation = 0;
 		protected ArrayList m_pStringsPoints = new ArrayList();
+		public unsafe CLabels() : base((SWFBuilder*)null)
+		{
+		}
+		public CLabels(CComponent parent, LabelProperties props) : base(parent)
+		{
+			m_pProps = props;
+		}
 
 		public LabelProperties Properties
 		{
@@ -63,7 +70,7 @@ namespace Dalrivex.Charting.Components
 			InitAnimation(m_pProps.Animation.Start, m_pProps.Animation.End);
 			switch (m_pProps.RotationMode)
 			{
-				case LabelsRotationMode.Auto :
+				case LabelsRotationMode.Automatic :
 					m_nDegRotation = 0;
 					Rectangle firstString = StringRectangle(0);
 					Rectangle currString;
@@ -236,7 +243,7 @@ namespace Dalrivex.Charting.Components
 					Count = m_pPoints.Count;
 				for(int i = 0; i < Count; i++)
 				{
-					Module.sv(m_pSWFBuilder,(int)m_nDepth-i,254);
+					Module.SetPlacedObjectAlpha(m_pSWFBuilder,(int)m_nDepth-i,254);
 				}
 				m_nCurrentItem = ItemsCount();
 			}
@@ -260,7 +267,7 @@ namespace Dalrivex.Charting.Components
 	
 				for(int i=0; i < Count; i++)
 				{
-					Module.sv(m_pSWFBuilder,(int)m_nDepth-i, 
+					Module.SetPlacedObjectAlpha(m_pSWFBuilder,(int)m_nDepth-i, 
 						(int)(CurrentRatio()*254d));
 				}
 			}
@@ -275,7 +282,7 @@ namespace Dalrivex.Charting.Components
 				WriteTextTags();
 			if (frameNumber >= m_nFirstFrame && !IsWroteToSWFEx())
 			{
-				Module.sv(m_pSWFBuilder, (int)(m_nDepth-m_nCurrentItem),
+				Module.SetPlacedObjectAlpha(m_pSWFBuilder, (int)(m_nDepth-m_nCurrentItem),
 					(int)(CurrentRatio()*254d));
 			}
 		}
@@ -290,7 +297,7 @@ namespace Dalrivex.Charting.Components
 				WriteTextTags();
 			if (frameNumber >= m_nFirstFrame && !IsWroteToSWFEx())
 			{
-				Module.sv(m_pSWFBuilder,
+				Module.SetPlacedObjectAlpha(m_pSWFBuilder,
 					(int)(1-ItemsCount()+m_nCurrentItem+m_nDepth),
 					(int)(CurrentRatio()*254d));
 			}

@@ -7,6 +7,9 @@ namespace Dalrivex.Charting.Components
 {
 	internal class CVerticalAxis : CAxis
 	{
+		public CVerticalAxis(CComponent parent, AxisProperties props) : base(parent, props)
+		{
+		}
 		#region Public properties
 		public virtual System.Collections.ArrayList Strings
 		{
@@ -75,7 +78,7 @@ namespace Dalrivex.Charting.Components
 			Point point = Tick(TicksCount-1);
 			LabelsPoints = point;
 			LabelsPoints.X-= m_pProps.LabelsMarginInTwips;
-			if (m_nAxisLabelType == AxisLabelType.LabelsOnStrokes)
+			if (m_nAxisLabelType == AxisLabelType.LabelsBetweenTicks)
 				LabelsPoints.Y-=(int)(MajorUnitLength*0.5);
 			for(int i = 0; i < MajorTicksCount; i++)
 			{
@@ -101,43 +104,43 @@ namespace Dalrivex.Charting.Components
 					if (m_nItemFramesCount <2)
 					{
 						WriteTag(true,false,BeginPoint,EndPoint);
-						Module.sz (m_pSWFBuilder, (int)m_nDepth, 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth, 65535);
 						m_nCurrentItem = ItemsCount();
 					}
 					else
 					{
 						switch (m_pProps.Animation.Type)
 						{
-							case LabelsAnimation.Appear:
+							case AxisAnimation.Appear:
 								WriteTag(true,true,BeginPoint,EndPoint);
 								break;
-							case LabelsAnimation.AppearForward:
+							case AxisAnimation.MiddleDraw:
 								Point endPoint = new Point
 									(BeginPoint.X, BeginPoint.Y+(int)Length/2 + 1);
 								Point startPoint = new Point
 									(BeginPoint.X, BeginPoint.Y+(int)Length/2 - 1);
 								WriteTag(true,false,startPoint, endPoint);
 								break;
-							case LabelsAnimation.AppearBackward:
+							case AxisAnimation.SlideBackward:
 								Point startPointVanishFw = new Point(EndPoint.X, EndPoint.Y-1);
 								Point endPointVanishFw = new Point(EndPoint.X, EndPoint.Y);
 								WriteTag(true,false,endPointVanishFw, startPointVanishFw);
 								break;
-							case LabelsAnimation.VanishBackward:
+							case AxisAnimation.SlideForward:
 								Point startPointVanish = new Point(BeginPoint.X, BeginPoint.Y + 1);
 								Point endPointVanish = new Point(BeginPoint.X, BeginPoint.Y);
 								WriteTag(true,false, endPointVanish,startPointVanish );
 								break;
 						default:
 							WriteTag(true,false,BeginPoint,EndPoint);
-							Module.sz (m_pSWFBuilder, (int)m_nDepth, 65535);
+							Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth, 65535);
 							m_nCurrentItem = ItemsCount();
 							break;
 						}
 					}
 				}
 				else
-					Module.sz(m_pSWFBuilder, (int)m_nDepth, (int)(CurrentRatio()*65535d));
+					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth, (int)(CurrentRatio()*65535d));
 				base.WriteSWFFrame(frameNumber);
 			}
 		}

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
 using Dalrivex.Charting;
+using Dalrivex.Charting.Components.Interop;
 
 internal partial class Module
 {
@@ -891,6 +892,74 @@ internal partial class Module
 
 	#endregion
 
+	#region std helpers
+
+	public static unsafe void std_Lockit_addref(int locimp)
+	{
+		if (locimp != 0)
+			*(int*)((byte*)locimp + 4) += 1;
+	}
+
+	public static unsafe void std__vector__Xlen(std.aw* e)
+	{
+		throw new System.ArgumentOutOfRangeException("vector<T> too long");
+	}
+
+	public static unsafe void std__list__Tidy(std.ay* e)
+	{
+		std.bc._Node* head = *(std.bc._Node**)((byte*)e + 4);
+		std.bc._Node* node = *std__list__Nextnode(head);
+		while (node != head)
+		{
+			std.bc._Node* next = *std__list__Nextnode(node);
+			Module.delete(node);
+			node = next;
+		}
+		Module.delete(head);
+		*(int*)((byte*)e + 4) = 0;
+		*(int*)((byte*)e + 8) = 0;
+	}
+
+	public static unsafe std.ay* std__list__copy_constructor(std.ay* e, std.ay* source)
+	{
+		std.bc._Node* head = (std.bc._Node*)Module.@new(20);
+		*std__list__Nextnode(head) = head;
+		*std__list__Prevnode(head) = head;
+		*(std.bc._Node**)((byte*)e + 4) = head;
+		*(int*)((byte*)e + 8) = 0;
+		std.ay.iterator where;
+		std.ay.const_iterator first, last;
+		std__list_iterator__constructor(&where, head);
+		std__list_const_iterator__constructor(&first, *std__list__Nextnode(*(std.bc._Node**)((byte*)source + 4)));
+		std__list__end(source, &last);
+		std__list__insert(e, where, first, last);
+		return e;
+	}
+
+	public static unsafe void std__list__Insert_range(std.ay* e, std.ay.iterator _Where, std.ay.const_iterator _First, std.ay.const_iterator _Last, std.forward_iterator_tag category)
+	{
+		std.bc._Node* where = *(std.bc._Node**)&_Where;
+		for (; std__list_const_iterator__op_inequality(&_First, &_Last); *(std.bc._Node**)&_First = *std__list__Nextnode(std__list_const_iterator__Mynode(&_First)))
+		{
+			std.bc._Node* node = (std.bc._Node*)Module.@new(20);
+			*std__list__Myval(node) = *std__list_const_iterator__deref(&_First);
+			*std__list__Nextnode(node) = where;
+			*std__list__Prevnode(node) = *std__list__Prevnode(where);
+			*std__list__Nextnode(*std__list__Prevnode(where)) = node;
+			*std__list__Prevnode(where) = node;
+			*(int*)((byte*)e + 8) += 1;
+		}
+	}
+
+	public static unsafe uint* std__Uninit_copy(std.a _First, std.a _Last, uint* _Dest, std.c* _Al, std._Nonscalar_ptr_iterator_tag category)
+	{
+		for (; std__vector_iterator__op_inequality(&_First, &_Last); std__vector_iterator__increment(&_First), _Dest++)
+			std__allocator__Construct(_Al, _Dest, std__vector_iterator__deref(&_First));
+		return _Dest;
+	}
+
+	#endregion
+
 	#region SWF wrappers
 
 	public static unsafe FFillStyle* CreateFillStyleObj(SWFBuilder* swfBuilder, Rectangle rect, AreaSettings areaSettings)
@@ -903,25 +972,25 @@ internal partial class Module
 			bool negHeight = true;
 			switch (areaSettings.FillStyle)
 			{
-				case FillStyle.Vertical:
+				case FillType.LinearGradientVertical:
 					centerX = (rect.Right + rect.Left) / 2;
 					centerY = (rect.Bottom + rect.Top) / 2;
 					break;
 
-				case FillStyle.Horizontal:
+				case FillType.LinearGradientHorizontal:
 					negHeight = false;
 					centerX = (rect.Right + rect.Left) / 2;
 					centerY = (rect.Bottom + rect.Top) / 2;
 					break;
 
-				case FillStyle.FromCenter:
+				case FillType.RadialGradientCenter:
 					negWidth = false;
 					negHeight = false;
 					centerX = (rect.Right + rect.Left) / 2;
 					centerY = (rect.Bottom + rect.Top) / 2;
 					break;
 
-				case FillStyle.FromLeftTop:
+				case FillType.RadialGradientTopLeft:
 					negWidth = false;
 					negHeight = false;
 					if (rect.Left < rect.Right)
@@ -934,7 +1003,7 @@ internal partial class Module
 						centerY = rect.Bottom;
 					break;
 
-				case FillStyle.FromRightTop:
+				case FillType.RadialGradientTopRight:
 					negWidth = false;
 					negHeight = false;
 					if (rect.Left > rect.Right)
@@ -947,7 +1016,7 @@ internal partial class Module
 						centerY = rect.Bottom;
 					break;
 
-				case FillStyle.FromLeftBottom:
+				case FillType.RadialGradientBottomLeft:
 					negWidth = false;
 					negHeight = false;
 					if (rect.Left < rect.Right)
@@ -960,7 +1029,7 @@ internal partial class Module
 						centerY = rect.Bottom;
 					break;
 
-				case FillStyle.FromRightBottom:
+				case FillType.RadialGradientBottomRight:
 					negWidth = false;
 					negHeight = false;
 					if (rect.Left > rect.Right)
@@ -1082,6 +1151,83 @@ internal partial class Module
 					Module.delete(fakePtr);
 			}
 		}
+	}
+
+	public const double PI = 3.14159265358979323846;
+
+	public static string LabelDecorate(string text, string prefix, string suffix)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe Size MeasureText(SWFBuilder* swfBuilder, string text, FontSettings font, int degRotation)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineShape* ShapeCreateRectangleTag(SWFBuilder* swfBuilder, Rectangle rectangle, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineShape* ShapeCreateEllipseTag(SWFBuilder* swfBuilder, Rectangle rectangle, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineShape* ShapeCreateCircleTag(SWFBuilder* swfBuilder, Point center, uint radius, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineShape* ShapeCreatePieTag(SWFBuilder* swfBuilder, Point center, uint radius, double startAngle, double sweepAngle, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FMorphFillStyle* MorphFillStyleCreateTag(SWFBuilder* swfBuilder, bool isAppearing, Rectangle rect1, Rectangle rect2, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineMorphShape* MorphShapeCreateLineTag(SWFBuilder* swfBuilder, bool isAppearing, Point point11, Point point12, Point point21, Point point22, LineProperties lineProperties)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineMorphShape* MorphShapeCreateRectangleTag(SWFBuilder* swfBuilder, bool isAppearing, Rectangle rectangle1, Rectangle rectangle2, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineMorphShape* MorphShapeCreateEllipseTag(SWFBuilder* swfBuilder, bool isAppearing, Rectangle rectangle1, Rectangle rectangle2, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineMorphShape* MorphShapeCreateCircleTag(SWFBuilder* swfBuilder, bool isAppearing, Point center1, uint radius1, Point center2, uint radius2, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe FDTDefineMorphShape* MorphShapeCreatePieTag(SWFBuilder* swfBuilder, bool isAppearing, Point center1, uint radius1, Point center2, uint radius2, double startAngle, double sweepAngle, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe void PlaceObject(SWFBuilder* swfBuilder, FDT* character, int depth, int ratio, int alpha)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe void PlaceObject(SWFBuilder* swfBuilder, int depth, int ratio)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+	}
+
+	public static unsafe void SetPlacedObjectAlpha(SWFBuilder* swfBuilder, int depth, int alpha)
+	{
+		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
 	}
 
 	#endregion

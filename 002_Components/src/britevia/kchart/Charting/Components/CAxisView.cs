@@ -8,7 +8,21 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal abstract class CAxisView : CNonAxisView
 	{			
+		protected CAxisView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		protected abstract void		InitAxes();
+
+		///<summary>
+		///Sets the minimum, maximum and major unit of the value axis and returns its labels.
+		///</summary>
+		///<returns>Labels of the value axis.</returns>
+		protected System.Collections.ArrayList NumAxisGenerateLabels()
+		{
+			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+		}
+
 
 		///<summary>
 		///Returns number of depth layers. It is calculated as sum of

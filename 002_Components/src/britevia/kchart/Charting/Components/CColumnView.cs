@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -8,6 +9,10 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal abstract class CColumnView : CVerticalNumberView
 	{
+		protected CColumnView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 
 		protected abstract Rectangle	GetRectangle(int nSeries, int nCategory);
 
@@ -38,16 +43,16 @@ namespace Dalrivex.Charting.Components
 					{
 						switch (this.m_pProps.Animation.Type)
 						{
-							case ViewAnimation.AppearSequential:
+							case ViewAnimation.AppearTogether:
 								Animation1(frameNumber);
 								break;
-							case ViewAnimation.AppearInOrder:
+							case ViewAnimation.AppearSequential:
 								Animation2(frameNumber);
 								break;
-							case ViewAnimation.GrowSequential:
+							case ViewAnimation.GrowTogether:
 								Animation3(frameNumber);
 								break;
-							case ViewAnimation.GrowInOrder:
+							case ViewAnimation.GrowSequential:
 								Animation4(frameNumber);
 								break;
 							default:
@@ -95,7 +100,7 @@ namespace Dalrivex.Charting.Components
 
 					pMorph = MorphShapeCreateRectangleTag(isAppearing, fromRect, rect, viewItem, areaProp);
 
-					Module.AddFrame(m_pSWFBuilder, (FDT *) pMorph, (int)m_nDepth - m_pData.GetLength(1)*nSeries - (int)nCategory - (int)m_pLabels.DepthLayers(), 0, 255);
+					Module.PlaceObject(m_pSWFBuilder, (FDT *) pMorph, (int)m_nDepth - m_pData.GetLength(1)*nSeries - (int)nCategory - (int)m_pLabels.DepthLayers(), 0, 255);
 				}
 			}
 		}

@@ -5,6 +5,10 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal class CNormSumColumnView : CSumColumnView
 	{
+		public CNormSumColumnView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		///<summary>
 		///Gets distribution presentation depending on its status.
 		///</summary>

@@ -8,6 +8,10 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal partial class CPieView : CNonAxisView
 	{
+		public CPieView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		///<summary>
 		///Returns number of components, for which it is necessary to write
 		///sequence of SWF tags in a file.
@@ -55,16 +59,16 @@ namespace Dalrivex.Charting.Components
 					{
 						switch (this.m_pProps.Animation.Type)
 						{
-							case ViewAnimation.AppearSequential:
+							case ViewAnimation.AppearTogether:
 								Animation1(frameNumber);
 								break;
-							case ViewAnimation.AppearInOrder:
+							case ViewAnimation.AppearSequential:
 								Animation2(frameNumber);
 								break;
-							case ViewAnimation.GrowSequential:
+							case ViewAnimation.GrowTogether:
 								Animation3(frameNumber);
 								break;
-							case ViewAnimation.GrowInOrder:
+							case ViewAnimation.GrowSequential:
 								Animation4(frameNumber);
 								break;
 							default:

@@ -8,6 +8,10 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal class CSimpleColumnView : CColumnView
 	{
+		public CSimpleColumnView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		///<summary>
 		///Returns number of components, for which it is necessary to write
 		///sequence of SWF tags in a file.

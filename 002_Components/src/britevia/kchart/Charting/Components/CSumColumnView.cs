@@ -8,6 +8,10 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal class CSumColumnView : CColumnView
 	{
+		public CSumColumnView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 
 		///<summary>
 		///Returns number of components, for which it is necessary to write

@@ -8,6 +8,10 @@ namespace Dalrivex.Charting.Components
 	///</summary>
 	internal class CVerticalNumberView : CAxisView
 	{
+		public CVerticalNumberView(CNonAxisView pOldView) : base(pOldView)
+		{
+		}
+
 		public override ArrayList Series 
 		{
 			get 

@@ -1,0 +1,49 @@
+using System.Runtime.InteropServices;
+
+// Layouts of the native STL types that StlWrapper.cs reaches through pointers (32-bit layouts, as its offsets use).
+namespace std
+{
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Lockit { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _Nonscalar_ptr_iterator_tag { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Timevec { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct a { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct aw { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ax { }
+
+	[StructLayout(LayoutKind.Sequential, Size = 12)]
+	internal struct ay
+	{
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iterator { }
+		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
+	}
+
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct az { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct b { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ba { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bb { }
+
+	[StructLayout(LayoutKind.Sequential, Size = 1)]
+	internal struct bc
+	{
+		[StructLayout(LayoutKind.Sequential, Size = 20)] internal struct _Node { }
+	}
+
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bd { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct be { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bf { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bg { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct bi { }
+	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct bj { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bk { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct c { }
+	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct d { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct forward_iterator_tag { }
+	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct logic_error { }
+	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct length_error { }
+	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct out_of_range { }
+	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct runtime_error { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct locale { }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct _s__ThrowInfo { }
+[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct AddRemoveEvent { }
