@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Dalrivex.Charting.Components.Interop
 {
 	/// <summary>
-	/// The SWF builder of one movie; m_pHandle holds the managed SWFMovie that does the work.
+	/// The SWF builder of one movie; m_pHandle holds the managed SwfMovie that does the work.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
 	internal struct SWFBuilder

@@ -50,14 +50,6 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void delete(void* pointer);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FSWFBuilder_destructor(SWFBuilder* e);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -112,10 +104,6 @@ internal partial class Module
 	public static extern unsafe uint std_allocator_char_max_size(std.bk* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void* @new(uint size);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std.bj* std_String_val_constructor(std.bj* e, std.bk* _Al);
@@ -137,21 +125,8 @@ internal partial class Module
 	public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe SWFBuilder* FSWFBuilder_init(SWFBuilder* e);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void FSWFBuilder_scalar_destructor(SWFBuilder* e, int flags);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FSWFBuilder_initialize(SWFBuilder* e);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FSWFBuilder_finish(SWFBuilder* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -159,28 +134,12 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FDTDefineText2* FSWFBuilder_createSimpleText(SWFBuilder* e, sbyte* text, FColor* color, int font, int height);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int FSWFBuilder_getFontPtr(SWFBuilder* e, int p1);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe int FSWFBuilder_getFontPtr(SWFBuilder* e, sbyte* fontName, bool bold, bool italic);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FSWFBuilder_placeObject(SWFBuilder* e, FDT* p1, int p2, FMatrix* p3, byte p4);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern unsafe bool FSWFBuilder_bounds(SWFBuilder* e, sbyte* p1, int p2, int p3, int p4);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe byte* FSWFBuilder_getBinary(SWFBuilder* e, int* p1, int p2, int p3, int p4);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -301,67 +260,7 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void free_buffer(void* pointer);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void* allocate_buffer(uint size);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FColor* FColor_init(FColor* e, uint r, uint g, uint b);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FColor* FColor_init(FColor* e, uint r, uint g, uint b, uint a);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FShapeRecEdgeStraight* FShapeRecEdgeStraight_init(FShapeRecEdgeStraight* e, int dx, int dy);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FShapeRecChange* FShapeRecChange_init(FShapeRecChange* e, uint p1, uint p2, uint p3, uint p4, uint p5, int p6, int p7, uint p8, uint p9, uint p10, FFillStyleArray* p11, FLineStyleArray* p12);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FDTDefineMorphShape_addShapeRec(FDTDefineMorphShape* e, FShapeRec* shapeRec);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FDTDefineMorphShape_addEndShapeRec(FDTDefineMorphShape* e, FShapeRec* shapeRec);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FDTDefineMorphShape_finishEndEdges(FDTDefineMorphShape* e);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe uint FDTDefineMorphShape_getNumPointsChange(FDTDefineMorphShape* e, uint p1, FColor* p2, uint p3, FColor* p4);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FDTDefineShape* FSWFBuilder_createShapePack(SWFBuilder* e, int p1, int p2, int p3, int p4, int p5, FColor* p6, FFillStyle* p7);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FFillStyleSolid* FSWFBuilder_createSolidFillStyle(SWFBuilder* e, FColor* color);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
 	public static extern double ceil(double value);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FFillStyleGradient* FSWFBuilder_createGradientFillStyle(SWFBuilder* e, bool negWidth, bool negHeight, int width, int height, int centerX, int centerY, FColor* startColor, FColor* endColor);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FDTDefineShape* FSWFBuilder_createLineW(SWFBuilder* e, int x1, int y1, int x2, int y2, int width, FColor* color);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -374,14 +273,6 @@ internal partial class Module
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe FDTDefineShape* FSWFBuilder_createPackWDash(SWFBuilder* e, int p1, int p2, int p3, int p4, double p5, double p6, int p7, FColor* p8, FFillStyle* p9);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FMorphFillStyleSolid* FSWFBuilder_createMorphSolidFillStyle(SWFBuilder* e, FColor* startColor, FColor* endColor);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe FMorphFillStyleGradient* FSWFBuilder_createMorphGradientFillStyle(SWFBuilder* e, bool p1, bool p2, int p3, int p4, int p5, int p6, int p7, int p8, int p9, int p10, FColor* p11, FColor* p12, FColor* p13, FColor* p14);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1157,77 +1048,168 @@ internal partial class Module
 
 	public static string LabelDecorate(string text, string prefix, string suffix)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		return prefix + text + suffix;
 	}
 
+	/// <summary>
+	/// The size (twips) of a text's box (advance width x font height), or of the bounding box of that box turned by degRotation degrees.
+	/// </summary>
 	public static unsafe Size MeasureText(SWFBuilder* swfBuilder, string text, FontSettings font, int degRotation)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		int[] positions = SwfFace.Get(font.Name, font.Bold, font.Italic).Positions(text == null ? "" : text, font.HeightInTwips);
+		int width = positions[positions.Length - 1], height = font.HeightInTwips;
+		double cos = System.Math.Abs(System.Math.Cos(degRotation * PI / 180)), sin = System.Math.Abs(System.Math.Sin(degRotation * PI / 180));
+		return new Size((int)System.Math.Round(width * cos + height * sin), (int)System.Math.Round(width * sin + height * cos));
+	}
+
+	static Rectangle Normalize(Rectangle r)
+	{
+		return Rectangle.FromLTRB(System.Math.Min(r.Left, r.Right), System.Math.Min(r.Top, r.Bottom), System.Math.Max(r.Left, r.Right), System.Math.Max(r.Top, r.Bottom));
+	}
+
+	static unsafe FDTDefineShape* ShapeTag(SWFBuilder* swfBuilder, SwfPath path, Rectangle bounds, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		bool line = lineProperties != null && lineProperties.Enabled;
+		return CreateShape(swfBuilder, path, line ? lineProperties.WidthInTwips : -1, line ? CreateFColor(lineProperties.Color) : null, CreateFillStyleObj(swfBuilder, bounds, areaSettings));
 	}
 
 	public static unsafe FDTDefineShape* ShapeCreateRectangleTag(SWFBuilder* swfBuilder, Rectangle rectangle, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Rectangle r = Normalize(rectangle);
+		return ShapeTag(swfBuilder, SwfPath.Rectangle(r.Left, r.Top, r.Right, r.Bottom), r, lineProperties, areaSettings);
 	}
 
 	public static unsafe FDTDefineShape* ShapeCreateEllipseTag(SWFBuilder* swfBuilder, Rectangle rectangle, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Rectangle r = Normalize(rectangle);
+		return ShapeTag(swfBuilder, SwfPath.Pie(r.X + r.Width / 2.0, r.Y + r.Height / 2.0, r.Width / 2.0, r.Height / 2.0, 0, 2 * PI), r, lineProperties, areaSettings);
 	}
 
 	public static unsafe FDTDefineShape* ShapeCreateCircleTag(SWFBuilder* swfBuilder, Point center, uint radius, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		return ShapeCreatePieTag(swfBuilder, center, radius, 0, 2 * PI, lineProperties, areaSettings);
 	}
 
 	public static unsafe FDTDefineShape* ShapeCreatePieTag(SWFBuilder* swfBuilder, Point center, uint radius, double startAngle, double sweepAngle, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		return ShapeTag(swfBuilder, SwfPath.Pie(center.X, center.Y, radius, radius, startAngle, sweepAngle), Square(center, radius), lineProperties, areaSettings);
 	}
 
+	static Rectangle Square(Point center, uint radius)
+	{
+		return new Rectangle(center.X - (int)radius, center.Y - (int)radius, 2 * (int)radius, 2 * (int)radius);
+	}
+
+	/// <summary>
+	/// The morph fill of areaSettings mapped on rect1 at the start and on rect2 at the end; transparent at the start when isAppearing.
+	/// </summary>
 	public static unsafe FMorphFillStyle* MorphFillStyleCreateTag(SWFBuilder* swfBuilder, bool isAppearing, Rectangle rect1, Rectangle rect2, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		if (swfBuilder == null || areaSettings == null)
+			return null;
+		int alpha = isAppearing ? 0 : 255;
+		if (areaSettings.FillStyle == FillType.Solid)
+			return (FMorphFillStyle*)FSWFBuilder_createMorphSolidFillStyle(swfBuilder, CreateFColor2(Color.FromArgb(alpha, areaSettings.Color)), CreateFColor(areaSettings.Color));
+		Point center1 = GradientCenter(Normalize(rect1), areaSettings.FillStyle), center2 = GradientCenter(Normalize(rect2), areaSettings.FillStyle);
+		return (FMorphFillStyle*)FSWFBuilder_createMorphGradientFillStyle(swfBuilder, areaSettings.FillStyle < FillType.RadialGradientCenter, areaSettings.FillStyle == FillType.LinearGradientVertical,
+			rect1.Width, rect1.Height, center1.X, center1.Y, rect2.Width, rect2.Height, center2.X, center2.Y,
+			CreateFColor2(Color.FromArgb(alpha, areaSettings.Color)), CreateFColor2(Color.FromArgb(alpha, areaSettings.SecondaryColor)), CreateFColor(areaSettings.Color), CreateFColor(areaSettings.SecondaryColor));
+	}
+
+	/// <summary>
+	/// Where CreateFillStyleObj puts a gradient's centre on a normalised rectangle.
+	/// </summary>
+	static Point GradientCenter(Rectangle r, FillType fillType)
+	{
+		switch (fillType)
+		{
+			case FillType.RadialGradientTopLeft:
+				return new Point(r.Left, r.Top);
+			case FillType.RadialGradientTopRight:
+				return new Point(r.Right, r.Top);
+			case FillType.RadialGradientBottomLeft:
+				return new Point(r.Left, r.Bottom);
+			case FillType.RadialGradientBottomRight:
+				return new Point(r.Right, r.Bottom);
+		}
+		return new Point((r.Left + r.Right) / 2, (r.Top + r.Bottom) / 2);
+	}
+
+	static unsafe FDTDefineMorphShape* MorphTag(SWFBuilder* swfBuilder, bool isAppearing, SwfPath path1, SwfPath path2, Rectangle rect1, Rectangle rect2, LineProperties lineProperties, AreaSettings areaSettings)
+	{
+		bool line = lineProperties != null && lineProperties.Enabled;
+		return CreateMorphShape(swfBuilder, path1, path2, MorphFillStyleCreateTag(swfBuilder, isAppearing, rect1, rect2, areaSettings), line ? lineProperties.WidthInTwips : -1,
+			line ? CreateFColor2(Color.FromArgb(isAppearing ? 0 : 255, lineProperties.Color)) : null, line ? CreateFColor(lineProperties.Color) : null);
 	}
 
 	public static unsafe FDTDefineMorphShape* MorphShapeCreateLineTag(SWFBuilder* swfBuilder, bool isAppearing, Point point11, Point point12, Point point21, Point point22, LineProperties lineProperties)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		return MorphTag(swfBuilder, isAppearing, SwfPath.Line(point11.X, point11.Y, point12.X, point12.Y), SwfPath.Line(point21.X, point21.Y, point22.X, point22.Y),
+			Rectangle.Empty, Rectangle.Empty, lineProperties, null);
 	}
 
 	public static unsafe FDTDefineMorphShape* MorphShapeCreateRectangleTag(SWFBuilder* swfBuilder, bool isAppearing, Rectangle rectangle1, Rectangle rectangle2, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Rectangle r1 = Normalize(rectangle1), r2 = Normalize(rectangle2);
+		return MorphTag(swfBuilder, isAppearing, SwfPath.Rectangle(r1.Left, r1.Top, r1.Right, r1.Bottom), SwfPath.Rectangle(r2.Left, r2.Top, r2.Right, r2.Bottom), r1, r2, lineProperties, areaSettings);
 	}
 
 	public static unsafe FDTDefineMorphShape* MorphShapeCreateEllipseTag(SWFBuilder* swfBuilder, bool isAppearing, Rectangle rectangle1, Rectangle rectangle2, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Rectangle r1 = Normalize(rectangle1), r2 = Normalize(rectangle2);
+		return MorphTag(swfBuilder, isAppearing, SwfPath.Pie(r1.X + r1.Width / 2.0, r1.Y + r1.Height / 2.0, r1.Width / 2.0, r1.Height / 2.0, 0, 2 * PI),
+			SwfPath.Pie(r2.X + r2.Width / 2.0, r2.Y + r2.Height / 2.0, r2.Width / 2.0, r2.Height / 2.0, 0, 2 * PI), r1, r2, lineProperties, areaSettings);
 	}
 
 	public static unsafe FDTDefineMorphShape* MorphShapeCreateCircleTag(SWFBuilder* swfBuilder, bool isAppearing, Point center1, uint radius1, Point center2, uint radius2, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		return MorphShapeCreatePieTag(swfBuilder, isAppearing, center1, radius1, center2, radius2, 0, 2 * PI, lineProperties, areaSettings);
 	}
 
 	public static unsafe FDTDefineMorphShape* MorphShapeCreatePieTag(SWFBuilder* swfBuilder, bool isAppearing, Point center1, uint radius1, Point center2, uint radius2, double startAngle, double sweepAngle, LineProperties lineProperties, AreaSettings areaSettings)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		return MorphTag(swfBuilder, isAppearing, SwfPath.Pie(center1.X, center1.Y, radius1, radius1, startAngle, sweepAngle), SwfPath.Pie(center2.X, center2.Y, radius2, radius2, startAngle, sweepAngle),
+			Square(center1, radius1), Square(center2, radius2), lineProperties, areaSettings);
 	}
 
+	/// <summary>
+	/// A polyline (closed: a polygon, filled with areaSettings mapped on its bounds) morphing from points1 to points2, point by point.
+	/// </summary>
+	public static unsafe FDTDefineMorphShape* MorphShapeCreatePolygonTag(SWFBuilder* swfBuilder, bool isAppearing, Point[] points1, Point[] points2, LineProperties lineProperties, AreaSettings areaSettings, bool closed)
+	{
+		return MorphTag(swfBuilder, isAppearing, SwfPath.Polygon(points1, closed), SwfPath.Polygon(points2, closed), Bounds(points1), Bounds(points2), lineProperties, closed ? areaSettings : null);
+	}
+
+	static Rectangle Bounds(Point[] points)
+	{
+		Rectangle r = points.Length > 0 ? new Rectangle(points[0], Size.Empty) : Rectangle.Empty;
+		foreach (Point point in points)
+			r = Rectangle.Union(r, new Rectangle(point, Size.Empty));
+		return r;
+	}
+
+	/// <summary>
+	/// Places a new character at logical depth (larger = on top) in the current frame; ratio 0..65535 for morph shapes, alpha 0..255.
+	/// </summary>
 	public static unsafe void PlaceObject(SWFBuilder* swfBuilder, FDT* character, int depth, int ratio, int alpha)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Movie(swfBuilder).Place(Target(character), depth, ratio, alpha, null);
 	}
 
+	/// <summary>
+	/// Moves every morph shape placed at depth to ratio 0..65535 from this frame on.
+	/// </summary>
 	public static unsafe void PlaceObject(SWFBuilder* swfBuilder, int depth, int ratio)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Movie(swfBuilder).Change(depth, ratio, -1);
 	}
 
+	/// <summary>
+	/// Sets the opacity of everything placed at depth from this frame on: alpha 0 (invisible) to 254 (opaque).
+	/// </summary>
 	public static unsafe void SetPlacedObjectAlpha(SWFBuilder* swfBuilder, int depth, int alpha)
 	{
-		throw new System.NotImplementedException("SWF engine: the native SWF builder behind Module, in C#");
+		Movie(swfBuilder).Change(depth, -1, alpha * 256 / 254);
 	}
 
 	#endregion
