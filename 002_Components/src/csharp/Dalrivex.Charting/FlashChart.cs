@@ -320,6 +320,16 @@ namespace Dalrivex.Charting {
 		}
 
 		/// <summary>
+		/// Names the item type for declarative markup: Mono's page parser takes it from a public property named Item. Always null.
+		/// </summary>
+		[Browsable(false)]
+		public DataCategoriesItem Item {
+			get {
+				return null;
+			}
+		}
+
+		/// <summary>
 		/// Gets or sets the element at the specified index.
 		/// </summary>
 		/// <param name="index">The zero-based index of the data category to get in the collection.</param>
@@ -397,6 +407,9 @@ namespace Dalrivex.Charting {
 		public string Caption {
 			get {
 				return m_pCaption;
+			}
+			set {
+				m_pCaption = value;
 			}
 		}
 
@@ -672,6 +685,16 @@ namespace Dalrivex.Charting {
 		}
 
 		/// <summary>
+		/// Names the item type for declarative markup: Mono's page parser takes it from a public property named Item. Always null.
+		/// </summary>
+		[Browsable(false)]
+		public DataSeriesItem Item {
+			get {
+				return null;
+			}
+		}
+
+		/// <summary>
 		/// Gets or sets the element at the specified index.
 		/// </summary>
 		/// <param name="index">The zero-based index of the data series to get in the collection.</param>
@@ -755,6 +778,9 @@ namespace Dalrivex.Charting {
 			get {
 				return m_pCaption;
 			}
+			set {
+				m_pCaption = value;
+			}
 		}
 				
 		/// <summary>
@@ -773,6 +799,7 @@ namespace Dalrivex.Charting {
 			}
 			set {
 				m_pValues = value;
+				m_bDataAssigned = true;
 			}
 		}
 
@@ -783,7 +810,17 @@ namespace Dalrivex.Charting {
 		}
 
 		internal void DecreaseDimension(int index) {
-			throw new NotImplementedException("Chart data: collections and data binding");
+			double[] values = new double[m_pValues.Length - 1];
+			Array.Copy(m_pValues, 0, values, 0, index);
+			Array.Copy(m_pValues, index + 1, values, index, values.Length - index);
+			m_pValues = values;
+		}
+
+		internal void IncreaseDimension(int index) {
+			double[] values = new double[m_pValues.Length + 1];
+			Array.Copy(m_pValues, 0, values, 0, index);
+			Array.Copy(m_pValues, index, values, index + 1, m_pValues.Length - index);
+			m_pValues = values;
 		}
 
 
