@@ -94,6 +94,11 @@ namespace Dalrivex.Charting.Serializers
             this.TryToWrite();
             m_pWriter.WriteAttributeString(name, Enum.GetName(typeof(FillType), value));
         }
+        public void WriteAttribute( string name, FlashQuality value )
+        {
+            this.TryToWrite();
+            m_pWriter.WriteAttributeString(name, Enum.GetName(typeof(FlashQuality), value));
+        }
         public void WriteAttribute( string name, Color value )
         {
             this.TryToWrite();
@@ -187,6 +192,12 @@ namespace Dalrivex.Charting.Serializers
             string value )
         {
             return (ViewAnimation)Convert.ToInt32(Enum.Parse(typeof(ViewAnimation), value));
+        }
+
+        public  FlashQuality ConvertToFlashQuality( 
+            string value )
+        {
+            return (FlashQuality)Convert.ToInt32(Enum.Parse(typeof(FlashQuality), value));
         }
         private System.Xml.XmlTextReader m_pReader;
         private System.Xml.XmlTextWriter m_pWriter;
