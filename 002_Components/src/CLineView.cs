@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using Dalrivex.Charting.Components.Interop;
 
 namespace Dalrivex.Charting.Components
 {
@@ -45,6 +46,22 @@ namespace Dalrivex.Charting.Components
 		{
 			m_pLabels.Strings.Clear();
 			m_pLabels.Points.Clear();
+			for (int j = 0; j < m_pData.GetLength(1); ++j)
+			{
+				if (m_pProps.ViewItems[j].Enabled)
+				{
+					ArrayList points = GetLinePoints(j);
+					for (int i = 0; i < points.Count; ++i)
+					{
+						m_pLabels.Strings.Add(DoubleToFormattedString(m_pData[i, j]));
+						Point pt = (Point)points[i];
+						pt.Y -= m_pLabels.StringSize(m_pLabels.Strings.Count - 1).Height * ((m_pData[i, j] < 0) ? -1 : 1);
+						m_pLabels.Points.Add(pt);
+					}
+				}
+			}
+			m_pLabels.xAlign = LabelAlignX.LabelXCenter;
+			m_pLabels.yAlign = LabelAlignY.LabelYCenter;
 		}
 
 		#endregion
@@ -274,6 +291,41 @@ namespace Dalrivex.Charting.Components
 			}
 		}
 		
+		#endregion
+
+		#region Overrides
+
+		/// <summary>
+		/// Creates the morph shape of one series: the area between its line and the zero line of the value axis.
+		/// </summary>
+		protected override unsafe FDTDefineMorphShape* LineShapeTag(bool isAppearing, Point[] from, Point[] to, ViewItemProperties item)
+		{
+			int nY = m_pHorizontalAxis.Tick(0).Y;
+			return Module.MorphShapeCreatePolygonTag(m_pSWFBuilder, isAppearing, DownToAxis(from, nY), DownToAxis(to, nY), item, 
+				item.Area.Enabled ? item.Area : null, true);
+		}
+
+		/// <summary>
+		/// Areas have no segment by segment drawing: the LineDraw animations grow them together.
+		/// </summary>
+		protected override void Animation5(uint frameNumber)
+		{
+			Animation3(frameNumber);
+		}
+
+		#endregion
+
+		#region Private Helpers
+
+		private static Point[] DownToAxis(Point[] points, int nY)
+		{
+			Point[] polygon = new Point[points.Length + 2];
+			points.CopyTo(polygon, 1);
+			polygon[0] = new Point(points[0].X, nY);
+			polygon[points.Length + 1] = new Point(points[points.Length - 1].X, nY);
+			return polygon;
+		}
+
 		#endregion
 
 	}

@@ -320,7 +320,27 @@ namespace Dalrivex.Charting.Components
 
 		public override uint ItemsCount()
 		{
-			return (uint)m_pData.GetLength(0);
+			return (m_pProps.Animation.Type == ViewAnimation.AppearSequential || m_pProps.Animation.Type == ViewAnimation.GrowSequential) ? (uint)m_pData.GetLength(0) : 1;
+		}
+
+		protected override void InitLabels()
+		{
+			m_pLabels.Strings.Clear();
+			m_pLabels.Points.Clear();
+			for (int nIndex = 0; nIndex < m_pData.GetLength(0); ++nIndex)
+			{
+				for (int i = 0; i < m_pData.GetLength(1); ++i)
+				{
+					if (m_pProps.ViewItems[i].Enabled)
+					{
+						m_pLabels.Strings.Add(DoubleToFormattedString(m_pData[nIndex, i]));
+						Rectangle rc = GetRectangle(nIndex, i);
+						m_pLabels.Points.Add(new Point((rc.Left + rc.Right) / 2, (rc.Bottom + rc.Top) / 2));
+					}
+				}
+			}
+			m_pLabels.xAlign = LabelAlignX.LabelXCenter;
+			m_pLabels.yAlign = LabelAlignY.LabelYCenter;
 		}
 
 		protected override void InitData()

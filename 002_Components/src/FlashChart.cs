@@ -46,7 +46,7 @@ namespace Dalrivex.Charting
 		private bool m_bPlay;
 		private bool m_bMenu;
 
-		private string m_pSchemaName;
+		internal string m_pSchemaName;
 		private FlashChartDesigner m_pDesigner;
 
 		[

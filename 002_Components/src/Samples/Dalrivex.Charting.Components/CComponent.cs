@@ -18,6 +18,7 @@ namespace Dalrivex.Charting.Components
 			this.m_nItemFramesCount = 0;
 			this.m_nCurrentItemFrame = 0;
 			this.m_nCurrentItem = 0;
+			this.m_nLastFrame = uint.MaxValue;
 		}
 
 		public unsafe CComponent(SWFBuilder* swfBuilder)
@@ -30,6 +31,7 @@ namespace Dalrivex.Charting.Components
 			this.m_nItemFramesCount = 0;
 			this.m_nCurrentItemFrame = 0;
 			this.m_nCurrentItem = 0;
+			this.m_nLastFrame = uint.MaxValue;
 		}
 
 		public uint Depth
@@ -48,6 +50,7 @@ namespace Dalrivex.Charting.Components
 				m_nItemFramesCount = 0;
 				m_nCurrentItemFrame = 0;
 				m_nCurrentItem = 0;
+				m_nLastFrame = uint.MaxValue;
 			}
 		}
 
@@ -113,6 +116,17 @@ namespace Dalrivex.Charting.Components
 			m_nItemFramesCount = (uint)(m_nFrameRate * (end - begin) / this.ItemsCount());
 			m_nCurrentItem = 0;
 			m_nCurrentItemFrame = 0;
+		}
+
+		/// <summary>
+		/// Plays the animation between its Start and End seconds; without animation the item shows in the first frame.
+		/// </summary>
+		protected void InitAnimation(AnimationSettings animation, bool isAnimated)
+		{
+			if (isAnimated)
+				InitAnimation(animation.Start, animation.End);
+			else
+				InitAnimation(0, 0);
 		}
 
 		abstract public uint DepthLayers();
@@ -226,5 +240,6 @@ namespace Dalrivex.Charting.Components
 		protected uint m_nItemFramesCount;
 		protected uint m_nCurrentItemFrame;
 		protected uint m_nCurrentItem;
+		protected uint m_nLastFrame;
 	}
 }

@@ -131,6 +131,22 @@ namespace Dalrivex.Charting.Components
 				Module.LabelDecorate(@string, labelProps.Prefix, labelProps.Suffix), labelProps.Font);
 		}
 
+		/// <summary>
+		/// Places the text with the top-left corner of its unturned box at the given point,
+		/// turned clockwise about the box centre, invisible until its alpha is set.
+		/// </summary>
+		unsafe protected void PlaceText(FDTDefineText2* text, Size size, Point point, int degRotation, int depth)
+		{
+			double angle = degRotation * Module.PI / 180, cos = System.Math.Cos(angle), sin = System.Math.Sin(angle);
+			FMatrix matrix = new FMatrix();
+			matrix.m_nScaleX = matrix.m_nScaleY = (int)(cos * 65536);
+			matrix.m_nRotateSkew0 = (int)(sin * 65536);
+			matrix.m_nRotateSkew1 = -matrix.m_nRotateSkew0;
+			matrix.m_nTranslateX = point.X + (int)((size.Width * (1 - cos) + size.Height * sin) / 2);
+			matrix.m_nTranslateY = point.Y + (int)((size.Height * (1 - cos) - size.Width * sin) / 2);
+			Module.FSWFBuilder_placeObject(m_pSWFBuilder, (FDT*)text, depth, &matrix, 0);
+		}
+
 		protected LabelAlignX m_nxAlign;
 		protected LabelAlignY m_nyAlign;
 	}

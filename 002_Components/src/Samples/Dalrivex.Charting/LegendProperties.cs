@@ -14,6 +14,14 @@ namespace Dalrivex.Charting
 	[ClassInterface(ClassInterfaceType.AutoDual), ConstructionEnabled(false)]
 	public class LegendProperties : BaseProperties
 	{
+		public LegendProperties()
+		{
+			m_pBorderProps = new LineProperties();
+			m_pBorderProps.Color = Color.Gray;
+			m_pAreaProps = new AreaProperties();
+			m_pFontSettings = new FontSettings();
+		}
+
 		/// <summary>
 		/// Gets or sets the placement of the chart legend.
 		/// </summary>

@@ -16,6 +16,20 @@ namespace Dalrivex.Charting
 	[ClassInterface(ClassInterfaceType.AutoDual), ConstructionEnabled(false)]
 	public class GridProperties : LineProperties
 	{
+		#region Construction
+
+		public GridProperties()
+		{
+			m_Color = System.Drawing.Color.LightGray;
+			m_nGridLineType = GridLineType.Major;
+			m_pEvenStripeProps = new AreaProperties();
+			m_pEvenStripeProps.Enabled = false;
+			m_pOddStripeProps = new AreaProperties();
+			m_pOddStripeProps.Enabled = false;
+		}
+
+		#endregion
+
 		#region Properties
 
 		/// <summary>
@@ -79,6 +93,28 @@ namespace Dalrivex.Charting
 	[ClassInterface(ClassInterfaceType.AutoDual), TypeConverter(typeof(NoTitleExpandableObjectConverter))]
 	public class ViewItemProperties : LineProperties
 	{
+		#region Construction
+
+		public ViewItemProperties() : this(0)
+		{
+		}
+
+		/// <summary>
+		/// Creates a view item in the colour of the given place: hues a golden angle apart.
+		/// </summary>
+		internal ViewItemProperties(int index)
+		{
+			double h = (210 + index * 137.5) % 360 / 60, f = h - Math.Floor(h);
+			int k = (int)h, v = 217, p = 76, q = (int)(217 - 141 * f), t = (int)(76 + 141 * f);
+			m_Color = System.Drawing.Color.FromArgb(new int[] {v, q, p, p, t, v}[k], new int[] {t, v, v, q, p, p}[k], new int[] {p, p, t, v, v, q}[k]);
+			m_nWidth = 2;
+			m_pAreaProps = new AreaProperties();
+			m_pAreaProps.Color = m_Color;
+			m_pAreaProps.SecondaryColor = m_Color;
+		}
+
+		#endregion
+
 		#region Properties
 
 		/// <summary>
@@ -111,6 +147,24 @@ namespace Dalrivex.Charting
 	[ClassInterface(ClassInterfaceType.AutoDual), ConstructionEnabled(false)]
 	public class ViewProperties : BaseProperties
 	{
+		#region Construction
+
+		public ViewProperties()
+		{
+			m_pAnimationSettings = new ViewAnimationSettings();
+			m_pVAxisProps = new AxisProperties();
+			m_pHAxisProps = new AxisProperties();
+			m_pVGridProps = new GridProperties();
+			m_pHGridProps = new GridProperties();
+			m_pHGridProps.OddStripes.Enabled = true;
+			m_pHGridProps.OddStripes.Color = System.Drawing.Color.FromArgb(242, 244, 250);
+			m_pItemLabelProps = new LabelProperties();
+			m_pItemsCollection = new ViewItemsCollection();
+			m_pDecimalFormat = "0.##";
+		}
+
+		#endregion
+
 		#region Properties
 		
 		/// <summary>

@@ -24,6 +24,11 @@ namespace Dalrivex.Charting
     {		        
         protected System.Drawing.Color m_Color;
 
+        public ColorSettings()
+        {
+            m_Color = System.Drawing.Color.Black;
+        }
+
         [Description("The color of a chart element."),
             Browsable(true),
             NotifyParentProperty(true)]
@@ -43,6 +48,12 @@ namespace Dalrivex.Charting
         protected bool m_bBold;
         protected bool m_bItalic;
         protected int m_nHeight;
+
+        public FontSettings()
+        {
+            m_pName = "Arial";
+            m_nHeight = 12;
+        }
 
         [Description("The height of the font."),
             Browsable(true),
@@ -92,6 +103,12 @@ namespace Dalrivex.Charting
         protected System.Drawing.Color m_SecondaryColor;
         protected FillType m_nFillStyle;
 
+        public AreaSettings()
+        {
+            m_Color = System.Drawing.Color.White;
+            m_SecondaryColor = System.Drawing.Color.White;
+        }
+
         [Description("The secondary fill color of gradient fill."),
             Browsable(true),
             NotifyParentProperty(true)]
@@ -122,6 +139,12 @@ namespace Dalrivex.Charting
         protected int m_nLeft;
         protected int m_nHeadingView;
         protected int m_nLegendView;
+
+        public MarginSettings()
+        {
+            m_nTop = m_nRight = m_nBottom = m_nLeft = 10;
+            m_nHeadingView = m_nLegendView = 10;
+        }
 
         [Description("The top margin of a chart."),
             Browsable(true),
@@ -210,6 +233,11 @@ namespace Dalrivex.Charting
         protected double m_fStart;
         protected double m_fEnd;
 
+        public AnimationSettings()
+        {
+            m_fEnd = 2;
+        }
+
         [Description("The time at which the animation of an element begins (relatively to the movie beginning)."),
             Browsable(true),
             NotifyParentProperty(true)]
@@ -283,6 +311,11 @@ namespace Dalrivex.Charting
     {
         protected bool m_bEnabled;
 
+        public BaseProperties()
+        {
+            m_bEnabled = true;
+        }
+
         [ Description("Indicates whether the element on which these properties are applied is enabled."),
             Browsable(true),
             NotifyParentProperty(true)]
@@ -299,6 +332,11 @@ namespace Dalrivex.Charting
     public class AreaProperties : AreaSettings
     {
         protected bool m_bEnabled;
+
+        public AreaProperties()
+        {
+            m_bEnabled = true;
+        }
 
         [ Description("Indicates whether the element on which these properties are applied is enabled."),
             Browsable(true),
@@ -320,6 +358,18 @@ namespace Dalrivex.Charting
         protected String m_pSuffix;
         protected LabelsRotationMode m_nRotationMode;
         protected int m_nRotationAngle;
+
+        public LabelProperties() : this(new FontSettings())
+        {
+        }
+
+        internal LabelProperties(FontSettings font)
+        {
+            m_pAnimationSettings = new LabelsAnimationSettings();
+            m_pFontSettings = font;
+            m_pPrefix = "";
+            m_pSuffix = "";
+        }
 
         [Description("The animation settings of text labels."),
             Browsable(true),
@@ -382,6 +432,15 @@ namespace Dalrivex.Charting
         protected FontSettings m_pFontSettings;
         protected String m_pCaption;
 
+        public HeadingProperties()
+        {
+            m_pAnimationSettings = new LabelsAnimationSettings();
+            m_pFontSettings = new FontSettings();
+            m_pFontSettings.Height = 20;
+            m_pFontSettings.Bold = true;
+            m_pCaption = "";
+        }
+
         [Description("The animation settings of the heading."),
             Browsable(true),
             TypeConverter(typeof(NoTitleExpandableObjectConverter)),
@@ -418,6 +477,12 @@ namespace Dalrivex.Charting
         protected System.Drawing.Color m_Color;
         protected int m_nWidth;
 
+        public LineProperties()
+        {
+            m_Color = System.Drawing.Color.Black;
+            m_nWidth = 1;
+        }
+
         [ Description("The color of the line."),
             Browsable(true),
             NotifyParentProperty(true)]
@@ -449,6 +514,13 @@ namespace Dalrivex.Charting
         protected int m_nLength;
         protected int m_nWidth;
         protected TickType m_nType;
+
+        public TickProperties()
+        {
+            m_nLength = 4;
+            m_nWidth = 1;
+            m_nType = TickType.Outside;
+        }
 
         [ Description("The length of the tick line."),
             Browsable(true),
@@ -494,6 +566,16 @@ namespace Dalrivex.Charting
         protected TickProperties m_pMinorTickProps;
         protected LabelProperties m_pLabelProps;
         protected AxisAnimationSettings m_pAnimationSettings;
+
+        public AxisProperties()
+        {
+            m_nLabelsMargin = 4;
+            m_pMajorTickProps = new TickProperties();
+            m_pMinorTickProps = new TickProperties();
+            m_pMinorTickProps.Length = 2;
+            m_pLabelProps = new LabelProperties();
+            m_pAnimationSettings = new AxisAnimationSettings();
+        }
 
 
         [ Description("The animation settings of the chart axis."),

@@ -16,7 +16,7 @@ namespace Dalrivex.Charting.Components
 		{
 			m_pProps = new LegendProperties();
 			m_pItems = new System.Collections.ArrayList();
-			m_pLabels = new CLabels(this, new LabelProperties());
+			m_pLabels = new CLabels(this, new LabelProperties(m_pProps.Font));
 		}
 		public CViewLegend(CViewLegend pOldLegend) : base(pOldLegend)
 		{

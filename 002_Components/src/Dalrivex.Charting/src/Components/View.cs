@@ -92,12 +92,31 @@ namespace Dalrivex.Charting.Components
 		{ 
 			return m_Rectangle; 
 		}
+		public override bool IsWroteToSWF()
+		{
+			return IsWroteToSWFEx() && m_pLabels.IsWroteToSWF();
+		}
 		public override void Initialize()
 		{
-			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+			InitData();
+			InitAxes();
+			m_pLabels.FrameRate = m_nFrameRate;
+			m_pLabels.Depth = m_nDepth;
+			InitLabels();
+			InitAnimation( m_pProps.Animation, m_pProps.Animation.Type != ViewAnimation.NoAnimation );
 		}
+		/// <summary>
+		/// The views call this before and after drawing their own frame: the first call of a frame
+		/// writes the sub-components, a second call of the same frame steps the view's own items.
+		/// </summary>
 		public override void WriteSWFFrame( uint frameNumber )
 		{ 	
+			if( frameNumber == m_nLastFrame )
+			{
+				base.WriteSWFFrame( frameNumber );
+				return;
+			}
+			m_nLastFrame = frameNumber;
 			if( frameNumber == 0 )
 			{
 				Initialize();
@@ -111,6 +130,8 @@ namespace Dalrivex.Charting.Components
 		{
 			return value.ToString( m_pProps.DecimalFormat );
 		}
+		protected virtual void InitAxes()
+		{}
 		protected virtual void InitLabels()
 		{}
 		protected virtual void InitData()

@@ -116,7 +116,9 @@ namespace Dalrivex.Charting.Components
 
 		protected unsafe void WriteTag(bool isVertical, bool isAppearing, Point from, Point to)
 		{
-			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+			FDTDefineMorphShape* pMorph = MorphShapeCreateLineTag(isAppearing, from, to, BeginPoint, EndPoint, m_pProps);
+			WriteTicks(isVertical, pMorph);
+			Module.PlaceObject(m_pSWFBuilder, (FDT*)pMorph, (int)m_nDepth, 0, 255);
 		}
 
 
@@ -347,7 +349,7 @@ namespace Dalrivex.Charting.Components
 		#region Overriden methods
 		public override void Initialize()
 		{
-			InitAnimation(m_pProps.Animation.Start,m_pProps.Animation.End);
+			InitAnimation(m_pProps.Animation, m_pProps.Animation.Type != AxisAnimation.NoAnimation);
 			m_pLabels.FrameRate = m_nFrameRate;
 			m_pLabels.Depth = m_nDepth-1;
 		}

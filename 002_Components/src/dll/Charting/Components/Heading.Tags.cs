@@ -8,7 +8,8 @@ namespace Dalrivex.Charting.Components
 	{
 		protected unsafe void WriteTextTag()
 		{
-			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+			PlaceText(StringCreateTag(m_pProps.Text, m_pProps.Font), StringSize(m_pProps.Text, m_pProps.Font, 0),
+				m_HeadingPoint, 0, (int)m_nDepth);
 		}
 	}
 }

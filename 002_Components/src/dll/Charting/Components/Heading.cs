@@ -29,7 +29,7 @@ namespace Dalrivex.Charting.Components
 		#region Overriden methods
 		public override void Initialize()
 		{
-			InitAnimation(m_pProps.Animation.Start, m_pProps.Animation.End);
+			InitAnimation(m_pProps.Animation, m_pProps.Animation.Type != LabelsAnimation.NoAnimation);
 			Point Center = StringPoint(m_pProps.Text, m_pProps.Font, m_Point,0);
 			m_HeadingPoint = Center;
 		}

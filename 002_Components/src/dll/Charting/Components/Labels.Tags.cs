@@ -19,7 +19,12 @@ namespace Dalrivex.Charting.Components
 
 		protected unsafe void WriteTextTags()
 		{
-			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+			for (int i = 0; i < m_pStringsPoints.Count; i++)
+			{
+				string text = m_pStrings[i] as string;
+				PlaceText(StringCreateTag(text, m_pProps), StringSize(text, m_pProps, 0),
+					(Point)m_pStringsPoints[i], m_nDegRotation, (int)m_nDepth - i);
+			}
 		}
 	}
 }

@@ -67,7 +67,7 @@ namespace Dalrivex.Charting.Components
 
 			if (count == 0)
 				return;
-			InitAnimation(m_pProps.Animation.Start, m_pProps.Animation.End);
+			InitAnimation(m_pProps.Animation, m_pProps.Animation.Type != LabelsAnimation.NoAnimation);
 			switch (m_pProps.RotationMode)
 			{
 				case LabelsRotationMode.Automatic :

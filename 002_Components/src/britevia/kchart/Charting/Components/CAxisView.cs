@@ -12,7 +12,7 @@ namespace Dalrivex.Charting.Components
 		{
 		}
 
-		protected abstract void		InitAxes();
+		protected abstract override void		InitAxes();
 
 		///<summary>
 		///Sets the minimum, maximum and major unit of the value axis and returns its labels.
@@ -20,7 +20,54 @@ namespace Dalrivex.Charting.Components
 		///<returns>Labels of the value axis.</returns>
 		protected System.Collections.ArrayList NumAxisGenerateLabels()
 		{
-			throw new NotImplementedException("Chart components: every chart type and every animation draws");
+			System.Collections.ArrayList labels = new System.Collections.ArrayList();
+			double min = 0, max = 0, step = m_pProps.NumAxisMajorUnits;
+
+			foreach (double value in m_pData)
+			{
+				min = Math.Min(min, value);
+				max = Math.Max(max, value);
+			}
+			if (step == 0)
+			{
+				// A round step of 1, 2 or 5 times a power of ten giving at most 5 steps
+				double raw = (max > min ? max - min : 1) / 5;
+				step = Math.Pow(10, Math.Floor(Math.Log10(raw)));
+				step *= (raw > 5 * step) ? 10 : (raw > 2 * step) ? 5 : (raw > step) ? 2 : 1;
+			}
+			m_fNumAxisMajorUnits = step;
+			m_fNumAxisMinValue = Math.Floor(min / step) * step;
+			m_fNumAxisMaxValue = Math.Ceiling(max / step) * step;
+			int count = (int)Math.Round((m_fNumAxisMaxValue - m_fNumAxisMinValue) / step);
+			for (int i = 0; i <= count; i++)
+			{
+				labels.Add(DoubleToFormattedString(m_fNumAxisMinValue + i * step));
+			}
+			return labels;
+		}
+
+		///<summary>
+		///Initializes the view, then its grids, and gives the axes and grids their depths
+		///below the labels and items of the view, and the frame rate.
+		///</summary>
+		public override void Initialize()
+		{
+			base.Initialize();
+			InitGrids();
+			uint depth = m_nDepth - m_pLabels.DepthLayers() - (uint)m_pData.Length;
+			m_pHorizontalAxis.Depth = depth;
+			depth -= m_pHorizontalAxis.DepthLayers();
+			m_pVerticalAxis.Depth = depth;
+			depth -= m_pVerticalAxis.DepthLayers();
+			m_pVerticalGrid.Depth = depth;
+			m_pHorizontalGrid.Depth = depth - m_pVerticalGrid.DepthLayers();
+			m_pHorizontalAxis.FrameRate = m_pVerticalAxis.FrameRate = m_nFrameRate;
+			m_pVerticalGrid.FrameRate = m_pHorizontalGrid.FrameRate = m_nFrameRate;
+		}
+
+		public override bool IsWroteToSWF()
+		{
+			return base.IsWroteToSWF() && m_pHorizontalAxis.IsWroteToSWF() && m_pVerticalAxis.IsWroteToSWF() && m_pVerticalGrid.IsWroteToSWF() && m_pHorizontalGrid.IsWroteToSWF();
 		}
 
 
@@ -40,6 +87,12 @@ namespace Dalrivex.Charting.Components
 		///<param name="frameNumber">Sequence number of frame.</param>
 		public override void WriteSWFFrame(uint frameNumber)
 		{
+			if (frameNumber == m_nLastFrame)
+			{
+				base.WriteSWFFrame(frameNumber);
+				return;
+			}
+			m_nLastFrame = frameNumber;
 			if (frameNumber == 0)
 			{
 				Initialize();			  

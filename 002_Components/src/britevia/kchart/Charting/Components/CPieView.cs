@@ -39,6 +39,33 @@ namespace Dalrivex.Charting.Components
 		}
 
 		///<summary>
+		///Initializes labels, which are connected to a chart: the value of each slice, inside it.
+		///</summary>
+		protected override unsafe void InitLabels()
+		{
+			int i, nRadius;
+			double fStartAngle, fSweepAngle;
+
+			m_pLabels.Strings.Clear();
+			m_pLabels.Points.Clear();
+
+			for (i = 0; i < m_pData.GetLength(0); i++)
+			{
+				Point center = GetPie(i, &nRadius, &fStartAngle, &fSweepAngle);
+				if (!center.IsEmpty && m_pProps.ViewItems[i].Enabled)
+				{
+					m_pLabels.Strings.Add( DoubleToFormattedString(m_pData[i, 0]) );
+					fStartAngle += fSweepAngle / 2;
+					m_pLabels.Points.Add(new Point(center.X + (int)(nRadius * 0.65 * Math.Sin(fStartAngle)), 
+						center.Y - (int)(nRadius * 0.65 * Math.Cos(fStartAngle))));
+				}
+			}
+
+			m_pLabels.xAlign = LabelAlignX.LabelXCenter;
+			m_pLabels.yAlign = LabelAlignY.LabelYCenter;
+		}
+
+		///<summary>
 		///Create SWF tags for view with defined frameNumber.
 		///</summary>
 		///<param name="frameNumber">Number of frame. Only frames, which are greater or are equal to
