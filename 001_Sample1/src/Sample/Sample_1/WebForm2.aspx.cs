@@ -86,10 +86,10 @@ namespace Sample1
                     Flashchart1.Type = ChartType.Column;
                 else
                     if (RadioButtonAccumulated.Checked == true)
-                        Flashchart1.Type = ChartType.ColumnAccumulated;
+                        Flashchart1.Type = ChartType.ColumnSum;
                     else
                         if (RadioButtonAccumulatedNorm.Checked == true)
-                            Flashchart1.Type = ChartType.ColumnAccumulatedNormalized;
+                            Flashchart1.Type = ChartType.ColumnNormalizedSum;
             }
             else
                 if (String.Compare(charttype, "Row", false) == 0)
@@ -98,10 +98,10 @@ namespace Sample1
                     Flashchart1.Type = ChartType.Row;
                 else
                     if (RadioButtonAccumulated.Checked == true)
-                        Flashchart1.Type = ChartType.RowAccumulated;
+                        Flashchart1.Type = ChartType.RowSum;
                     else
                         if (RadioButtonAccumulatedNorm.Checked == true)
-                            Flashchart1.Type = ChartType.RowAccumulatedNormalized;
+                            Flashchart1.Type = ChartType.RowNormalizedSum;
             }
             else
                 if (String.Compare(charttype, "Line", false) == 0)
@@ -110,10 +110,10 @@ namespace Sample1
                     Flashchart1.Type = ChartType.Line;
                 else
                     if (RadioButtonAccumulated.Checked == true)
-                        Flashchart1.Type = ChartType.LineAccumulated;
+                        Flashchart1.Type = ChartType.LineSum;
                     else
                         if (RadioButtonAccumulatedNorm.Checked == true)
-                            Flashchart1.Type = ChartType.LineAccumulatedNormalized;
+                            Flashchart1.Type = ChartType.LineNormalizedSum;
             }
             else
                 if (String.Compare(charttype, "Area", false) == 0)
@@ -122,10 +122,10 @@ namespace Sample1
                     Flashchart1.Type = ChartType.Area;
                 else
                     if (RadioButtonAccumulated.Checked == true)
-                        Flashchart1.Type = ChartType.AreaAccumulated;
+                        Flashchart1.Type = ChartType.AreaSum;
                     else
                         if (RadioButtonAccumulatedNorm.Checked == true)
-                            Flashchart1.Type = ChartType.AreaAccumulatedNormalized;
+                            Flashchart1.Type = ChartType.AreaNormalizedSum;
             }
             else
                 if (String.Compare(charttype, "Pie", false) == 0)
@@ -138,88 +138,88 @@ namespace Sample1
 
             if (String.Compare(chartanimtype, "No animation", false) == 0)
             {
-                Flashchart1.View.Animation.Type = ViewAnimation.None;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.None;
+                Flashchart1.View.Animation.Type = ViewAnimation.NoAnimation;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.NoAnimation;
             }
             else if (String.Compare(chartanimtype, "Appear together", false) == 0)
             {
                 Flashchart1.View.Animation.Type = ViewAnimation.AppearTogether;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.AppearTogether;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.Appear;
             }
             else if (String.Compare(chartanimtype, "Appear sequential", false) == 0)
             {
                 Flashchart1.View.Animation.Type = ViewAnimation.AppearSequential;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.AppearSequential;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.AppearForward;
             }
             else if (String.Compare(chartanimtype, "Grow together", false) == 0)
             {
                 Flashchart1.View.Animation.Type = ViewAnimation.GrowTogether;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.AppearTogether;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.Appear;
             }
             else if (String.Compare(chartanimtype, "Grow sequential", false) == 0)
             {
                 Flashchart1.View.Animation.Type = ViewAnimation.GrowSequential;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.AppearSequential;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.AppearForward;
             }
             else if (String.Compare(chartanimtype, "Lines draw together", false) == 0)
             {
-                Flashchart1.View.Animation.Type = ViewAnimation.LinesDrawTogether;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.None;
+                Flashchart1.View.Animation.Type = ViewAnimation.LineDrawTogether;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.NoAnimation;
             }
             else if (String.Compare(chartanimtype, "Lines draw sequential", false) == 0)
             {
-                Flashchart1.View.Animation.Type = ViewAnimation.LinesDrawSequential;
-                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.None;
+                Flashchart1.View.Animation.Type = ViewAnimation.LineDrawSequential;
+                Flashchart1.View.Labels.Animation.Type = LabelsAnimation.NoAnimation;
             }
 
             axisanim = DropDownListHAxisAnimation.SelectedItem.Text;
 
             if (String.Compare(axisanim, "No animation", false) == 0)
-                Flashchart1.View.HorizontalAxis.Animation.Type = AxisAnimation.None;
+                Flashchart1.View.HorizontalAxis.Animation.Type = AxisAnimation.NoAnimation;
             else if (String.Compare(axisanim, "Appear", false) == 0)
             {
                 Flashchart1.View.HorizontalAxis.Animation.Type = AxisAnimation.Appear;
-                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.AppearTogether;
+                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.Appear;
             }
             else if (String.Compare(axisanim, "Middle draw", false) == 0)
             {
                 Flashchart1.View.HorizontalAxis.Animation.Type = AxisAnimation.MiddleDraw;
-                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.AppearTogether;
+                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.Appear;
             }
             else if (String.Compare(axisanim, "Slide forward", false) == 0)
             {
                 Flashchart1.View.HorizontalAxis.Animation.Type = AxisAnimation.SlideForward;
-                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.AppearSequential;
+                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.AppearForward;
             }
             else if (String.Compare(axisanim, "Slide backward", false) == 0)
             {
                 Flashchart1.View.HorizontalAxis.Animation.Type = AxisAnimation.SlideBackward;
-                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.AppearReverse;
+                Flashchart1.View.HorizontalAxis.Labels.Animation.Type = LabelsAnimation.AppearBackward;
             }
 
             vaxisanim = DropDownListVAxisAnimation.SelectedItem.Text;
 
             if (String.Compare(vaxisanim, "No animation", false) == 0)
-                Flashchart1.View.VerticalAxis.Animation.Type = AxisAnimation.None;
+                Flashchart1.View.VerticalAxis.Animation.Type = AxisAnimation.NoAnimation;
             else if (String.Compare(vaxisanim, "Appear", false) == 0)
             {
                 Flashchart1.View.VerticalAxis.Animation.Type = AxisAnimation.Appear;
-                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.AppearTogether;
+                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.Appear;
             }
             else if (String.Compare(vaxisanim, "Middle draw", false) == 0)
             {
                 Flashchart1.View.VerticalAxis.Animation.Type = AxisAnimation.MiddleDraw;
-                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.AppearTogether;
+                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.Appear;
             }
             else if (String.Compare(vaxisanim, "Slide forward", false) == 0)
             {
                 Flashchart1.View.VerticalAxis.Animation.Type = AxisAnimation.SlideForward;
-                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.AppearSequential;
+                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.AppearForward;
             }
             else if (String.Compare(vaxisanim, "Slide backward", false) == 0)
             {
                 Flashchart1.View.VerticalAxis.Animation.Type = AxisAnimation.SlideBackward;
-                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.AppearReverse;
+                Flashchart1.View.VerticalAxis.Labels.Animation.Type = LabelsAnimation.AppearBackward;
             }
 
             Flashchart1.View.Labels.Enabled = CheckBoxChartLabels.Checked;
