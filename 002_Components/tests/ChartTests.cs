@@ -124,13 +124,12 @@ namespace Dalrivex.Charting.Tests
 		public void ColumnsStandAtTheirValuesOrStacked(ChartType type)
 		{
 			int[][] cells = Cells(Render(Chart(type))).Select(t => t.EndBounds).ToArray();
-			// xmin, xmax, ymin, ymax; the first column stands on the zero line
-			int y0 = cells[0][3];
-			double unit = 0;
-			for (int i = 0, k = 0; i < 4; i++)
+			// the low and high end of each column, category by category, series by series
+			List<double[]> ends = new List<double[]>();
+			for (int i = 0; i < 4; i++)
 			{
 				double positive = 0, negative = 0, total = Values.Sum(v => Math.Abs(v[i])), scale = (type == ChartType.ColumnNormalizedSum) ? 100 / total : 1;
-				for (int j = 0; j < 3; j++, k++)
+				for (int j = 0; j < 3; j++)
 				{
 					double value = Values[j][i], low = Math.Min(0, value), high = Math.Max(0, value);
 					if (type != ChartType.Column)
@@ -140,13 +139,21 @@ namespace Dalrivex.Charting.Tests
 						positive += Math.Max(0, value);
 						negative += Math.Min(0, value);
 					}
-					if (k == 0)
-						unit = (y0 - cells[0][2]) / (high * scale);
-					Assert.InRange(cells[k][2], y0 - high * scale * unit - 8, y0 - high * scale * unit + 8);
-					Assert.InRange(cells[k][3], y0 - low * scale * unit - 8, y0 - low * scale * unit + 8);
-					if (j > 0)
-						Assert.True(type == ChartType.Column ? cells[k][0] > cells[k - 1][0] : cells[k][0] == cells[k - 1][0]);
+					ends.Add(new[] { low * scale, high * scale });
 				}
+			}
+			// xmin, xmax, ymin, ymax; the first column stands on the zero line. Each end is drawn at the zero line plus its value
+			// times the unit, truncated to a twip; a unit taken over the farthest end is off by under a twip at any value, so 2 twips
+			// hold for any layout (NormalizedSum cuts percents to hundredths: under 0.6 twip more in this 6000-twip movie, and both
+			// truncations go toward the zero line, so together they stay under 2)
+			int y0 = cells[0][3];
+			double unit = cells.Max(c => Math.Max(y0 - c[2], c[3] - y0)) / ends.Max(e => Math.Max(-e[0], e[1]));
+			for (int k = 0; k < 12; k++)
+			{
+				Assert.InRange(cells[k][2], y0 - ends[k][1] * unit - 2, y0 - ends[k][1] * unit + 2);
+				Assert.InRange(cells[k][3], y0 - ends[k][0] * unit - 2, y0 - ends[k][0] * unit + 2);
+				if (k % 3 > 0)
+					Assert.True(type == ChartType.Column ? cells[k][0] > cells[k - 1][0] : cells[k][0] == cells[k - 1][0]);
 			}
 		}
 

@@ -99,6 +99,13 @@ namespace Dalrivex.Charting.Tests
 			return new[] { from, from + v };
 		}
 
+		// The farthest any value reaches from the zero line. Each end is drawn at the zero line plus its value times the unit,
+		// truncated to a twip: a unit taken over that farthest reach is off by under a twip at any value, so 2 twips hold for any layout
+		static double Farthest(bool sum)
+		{
+			return Enumerable.Range(0, 12).Max(k => Math.Abs(Stacked(k % 3, k / 3, sum)[1]));
+		}
+
 		[Theory]
 		[InlineData(ChartType.Line)]
 		[InlineData(ChartType.LineSum)]
@@ -106,11 +113,14 @@ namespace Dalrivex.Charting.Tests
 		public void LinesPassThroughTheirValuesAndAreasFillDownToTheZeroLine(ChartType type)
 		{
 			bool area = type == ChartType.AreaSum;
+			SwfReader s = Render(type);
 			// a polyline through the four values; an area: the zero line, the values, the zero line, back
-			List<List<int[]>> lines = Shapes(Render(type), area ? 7 : 4);
+			List<List<int[]>> lines = Shapes(s, area ? 7 : 4);
 			Assert.Equal(3, lines.Count);
 			List<int[]> first = lines[0].Skip(area ? 1 : 0).ToList();
-			double unit = (first[0][1] - first[1][1]) / (Values[0][1] - Values[0][0]), zero = first[0][1] + Values[0][0] * unit;
+			// the zero line is the horizontal axis, the one morph that starts with a horizontal edge
+			int zero = s.Tags.FindAll(t => t.Code == 46).Select(EndPoints).Single(p => p[0][1] == p[1][1])[0][1];
+			double unit = lines.SelectMany(l => l).Max(p => Math.Abs(zero - p[1])) / Farthest(type != ChartType.Line);
 			for (int j = 0; j < 3; j++)
 			{
 				List<int[]> line = lines[j].Skip(area ? 1 : 0).Take(4).ToList();
@@ -123,7 +133,7 @@ namespace Dalrivex.Charting.Tests
 				if (area)
 				{
 					Assert.Equal(new[] { line[0][0], line[3][0] }, new[] { lines[j][0][0], lines[j][5][0] });
-					Assert.All(new[] { lines[j][0][1], lines[j][5][1] }, y => Assert.InRange(y, zero - 2, zero + 2));
+					Assert.Equal(new[] { zero, zero }, new[] { lines[j][0][1], lines[j][5][1] });
 				}
 			}
 		}
@@ -157,7 +167,7 @@ namespace Dalrivex.Charting.Tests
 			// category by category, series by series; x from the zero line
 			int[][] bars = Shapes(Render(type), 5).Select(p => new[] { p.Min(q => q[0]), p.Max(q => q[0]) }).ToArray();
 			Assert.Equal(12, bars.Length);
-			double zero = bars[0][0], unit = (bars[0][1] - zero) / Values[0][0];
+			double zero = bars[0][0], unit = bars.Max(b => Math.Max(zero - b[0], b[1] - zero)) / Farthest(type == ChartType.RowSum);
 			for (int i = 0, k = 0; i < 4; i++)
 				for (int j = 0; j < 3; j++, k++)
 				{
