@@ -152,7 +152,7 @@ namespace Dalrivex.Charting.Components
 						int nSign = 1;
 						if (Math.Sign(m_pData[nIndex, i]) <= -1)
 							nSign = -nSign;
-						Point pt = new Point((m_pLabels.StringSize(nIndex * nVCount + i).Width * nSign) / 2 + rc.Right, (rc.Bottom + rc.Top) / 2);
+						Point pt = new Point((m_pLabels.StringSize(m_pLabels.Strings.Count - 1).Width * nSign) / 2 + rc.Right, (rc.Bottom + rc.Top) / 2);
 						m_pLabels.Points.Add(pt);
 					}
 				}
@@ -219,7 +219,7 @@ namespace Dalrivex.Charting.Components
 						Rectangle rc = GetRectangle(j, i);
 						Rectangle rect = rc;
 						WriteTag(false, j, i, rect);
-						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - j - (int)m_pLabels.DepthLayers(), 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - nInnerCount * j - i - (int)m_pLabels.DepthLayers(), 65535);
 					}
 				m_nCurrentItem = ItemsCount();
 			}
@@ -408,7 +408,7 @@ namespace Dalrivex.Charting.Components
 						Rectangle rc = GetRectangle(j, i);
 						Rectangle rect = rc;
 						WriteTag(false, j, i, rect);
-						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - i - j - (int)m_pLabels.DepthLayers(), 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - nInnerCount * j - i - (int)m_pLabels.DepthLayers(), 65535);
 					}
 				m_nCurrentItem = ItemsCount();
 			}

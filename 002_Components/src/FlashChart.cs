@@ -361,6 +361,7 @@ namespace Dalrivex.Charting
 
 		public override void DataBind()
 		{
+			base.DataBind();
 			Data.SetDataBinding(DataSource, this.DataMember);
 		}
 

@@ -103,6 +103,22 @@ namespace Dalrivex.Charting.Tests
 			Assert.True(view[LegendPlacement.Bottom].Y == all.Y && view[LegendPlacement.Bottom].Bottom < all.Bottom);
 		}
 
+		[Theory]
+		[InlineData(ChartType.Column)]
+		[InlineData(ChartType.Row)]
+		public void AxesWithoutLabelsSpanTheView(ChartType type)
+		{
+			FlashChart c = Chart(type);
+			c.View.VerticalAxis.Labels.Enabled = c.View.HorizontalAxis.Labels.Enabled = false;
+			c.PreRender();
+			File.Delete(c.CurrentMoviePath());
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			CNonAxisView view = (CNonAxisView)typeof(FlashChart).GetField("m_pView", flags).GetValue(c);
+			CAxis v = (CAxis)typeof(CNonAxisView).GetField("m_pVerticalAxis", flags).GetValue(view), h = (CAxis)typeof(CNonAxisView).GetField("m_pHorizontalAxis", flags).GetValue(view);
+			Assert.Equal(view.ViewRectangle, System.Drawing.Rectangle.Union(new System.Drawing.Rectangle(v.BeginPoint, new System.Drawing.Size(0, v.EndPoint.Y - v.BeginPoint.Y)),
+				new System.Drawing.Rectangle(h.BeginPoint, new System.Drawing.Size(h.EndPoint.X - h.BeginPoint.X, 0))));
+		}
+
 		[Fact]
 		public void FlashPlayerEmbedsItsMovieWithItsOptions()
 		{
@@ -158,7 +174,21 @@ namespace Dalrivex.Charting.Tests
 		}
 
 		[Theory]
+		[InlineData(ChartType.Column)]
+		[InlineData(ChartType.ColumnSum)]
+		[InlineData(ChartType.Row)]
+		public void ValueLabelsOfADisabledItemAreLeftOutAndTheOthersStay(ChartType type)
+		{
+			FlashChart off = Chart(type);
+			off.View.ViewItems[0].Enabled = false;
+			// after the heading, the value labels category by category, series by series: each text where it is placed
+			Func<SwfReader, int, string[]> labels = (s, n) => s.Tags.FindAll(t => t.Code == 33).Skip(1).Take(n).Select(t => t.Text + " " + string.Join(",", PlacesOf(s, t.Id)[0].Matrix)).ToArray();
+			Assert.Equal(labels(Render(Chart(type)), 12).Where((l, k) => k % 3 > 0), labels(Render(off), 8));
+		}
+
+		[Theory]
 		[InlineData(ChartType.Column, ViewAnimation.NoAnimation, 1)]
+		[InlineData(ChartType.ColumnSum, ViewAnimation.NoAnimation, 1)]
 		[InlineData(ChartType.Column, ViewAnimation.AppearTogether, 36)]
 		[InlineData(ChartType.Column, ViewAnimation.AppearSequential, 36)]
 		[InlineData(ChartType.Column, ViewAnimation.GrowTogether, 36)]
@@ -178,11 +208,12 @@ namespace Dalrivex.Charting.Tests
 			for (int k = 0; k < 12; k++)
 			{
 				Assert.Equal(finished[k].EndBounds, cells[k].EndBounds);
+				// ending at 65535; animated: placed at Start (Sequential: one after another), at ratio 0
+				List<SwfTag> places = PlacesOf(s, cells[k].Id);
+				Assert.Equal(65535, places.Last().Ratio);
 				if (animation == ViewAnimation.NoAnimation)
 					continue;
-				// placed at Start (Sequential: one after another), at ratio 0, moved on to 65535
-				List<SwfTag> places = PlacesOf(s, cells[k].Id);
-				Assert.Equal(new[] { 0, 65535 }, new[] { places.First().Ratio, places.Last().Ratio });
+				Assert.Equal(0, places.First().Ratio);
 				Assert.True(animation.ToString().EndsWith("Sequential") ? places[0].Frame >= 12 : places[0].Frame == 12);
 				Assert.True(places.Last().Frame <= 35);
 				Assert.True(animation.ToString().StartsWith("Grow") ? cells[k].Bounds[3] - cells[k].Bounds[2] <= 2 : cells[k].Bounds.SequenceEqual(cells[k].EndBounds));

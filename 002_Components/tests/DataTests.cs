@@ -63,6 +63,11 @@ namespace Dalrivex.Charting.Tests
 				Assert.Equal(new[] { 10.5, 0 }, d.DataSeries[0].Values);
 				Assert.Equal(new[] { 20.0, 5 }, d.DataSeries[1].Values);
 			}
+			// a source given by a binding expression, which the page sets as the chart binds
+			FlashChart bound = new FlashChart();
+			bound.DataBinding += delegate { bound.DataSource = Sales(); };
+			bound.DataBind();
+			Assert.Equal(new[] { "Apples", "Pears" }, Captions(bound.Data.DataCategories.Captions));
 		}
 
 		[Fact]

@@ -200,9 +200,9 @@ namespace Dalrivex.Charting.Tests
 						Assert.True(t.Id != 0 || t.Ratio >= ratio[t.Depth], type + " " + animation);
 						ratio[t.Depth] = t.Ratio;
 					}
-					// NoAnimation: the finished chart in the one frame; else moving from Start (frame 20) until End (frame 60), ending finished
+					// NoAnimation: the finished chart in the one frame, every morph at 65535; else moving from Start (frame 20) until End (frame 60), ending finished
 					if (animation == ViewAnimation.NoAnimation)
-						Assert.Equal(1, s.FrameCount);
+						Assert.True(s.FrameCount == 1 && ratio.Values.All(r => r == 65535), type + " " + animation);
 					else
 						Assert.True(first == 20 && last < 60 && s.FrameCount <= 60 && s.FrameCount > 40 && ratio.Values.All(r => r == 65535), type + " " + animation);
 				}

@@ -82,6 +82,7 @@ namespace Dalrivex.Charting.Tests
 		{
 			FlashChart first = Changed(new FlashChart());
 			string path = Path.GetTempFileName();
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
 			try
 			{
 				using (StreamWriter w = new StreamWriter(path))
@@ -99,9 +100,16 @@ namespace Dalrivex.Charting.Tests
 				Assert.Equal(LegendPlacement.Bottom, second.Legend.Placement);
 				Assert.Equal(Color.FromArgb(0x33, 0x66, 0x99).ToArgb(), second.View.ViewItems[1].Area.Color.ToArgb());
 				Assert.Equal(Movie(first, "StyleFirst"), Movie(second, "StyleSecond"));
+
+				// a server whose culture uses decimal commas reads the same file
+				System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+				FlashChart third = new FlashChart();
+				third.LoadStyle(path);
+				Assert.Equal(2.5, third.View.Animation.End);
 			}
 			finally
 			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 				File.Delete(path);
 			}
 		}

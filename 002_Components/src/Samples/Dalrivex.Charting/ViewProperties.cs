@@ -379,7 +379,7 @@ namespace Dalrivex.Charting
 		/// </summary>
 		public virtual object SyncRoot 
 		{ 
-			get { return null; }
+			get { return m_pItemsCollection.SyncRoot; }
 		}
 
 		/// <summary>

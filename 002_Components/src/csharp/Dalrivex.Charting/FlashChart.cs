@@ -113,7 +113,7 @@ namespace Dalrivex.Charting {
 		/// <returns><strong>true</strong> if the collection is synchronized; otherwise, <strong>false</strong>.</returns>
 		public virtual bool IsSynchronized {
 			get {				
-				return true;
+				return false;
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace Dalrivex.Charting {
 		/// <returns>An object that can be used to synchronize access to the collection.</returns>
 		public virtual object SyncRoot {
 			get {				
-				return null;
+				return m_pCollection;
 			}
 		}
 
@@ -470,7 +470,7 @@ namespace Dalrivex.Charting {
 		/// <returns>An object that can be used to synchronize access to the collection.</returns>
 		public virtual object SyncRoot {
 			get {				
-				return null;
+				return m_pCollection;
 			}
 		}
 

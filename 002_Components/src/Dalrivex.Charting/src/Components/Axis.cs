@@ -48,6 +48,10 @@ namespace Dalrivex.Charting.Components
 			}
 			Initialize();
 			Rectangle lblRect = m_pLabels.ComponentRectangle();
+			if( lblRect.IsEmpty )
+			{
+				lblRect.Location = m_pntBegin;
+			}
 			Rectangle rect = lblRect;
 			Point lastPnt = EndPoint;
 			int endX;
@@ -142,10 +146,10 @@ namespace Dalrivex.Charting.Components
 									WriteTag( false, false, new Point( BeginPoint.X + ((int)Length >> 1) - 1,BeginPoint.Y ), new Point( BeginPoint.X + ((int)Length >> 1) + 1,BeginPoint.Y ) );
 									break;		
 								case (int)AxisAnimation.SlideForward:
-									WriteTag( false, false, new Point( BeginPoint.X,BeginPoint.Y ), new Point( BeginPoint.X,BeginPoint.Y + 1 ) );
+									WriteTag( false, false, new Point( BeginPoint.X,BeginPoint.Y ), new Point( BeginPoint.X + 1,BeginPoint.Y ) );
 									break;
 								case (int)AxisAnimation.SlideBackward:
-									WriteTag( false, false, new Point( EndPoint.X,EndPoint.Y ), new Point( EndPoint.X,EndPoint.Y - 1 ) );
+									WriteTag( false, false, new Point( EndPoint.X,EndPoint.Y ), new Point( EndPoint.X - 1,EndPoint.Y ) );
 									break;
 								default:
 									WriteTag( false, false, BeginPoint,EndPoint ); 

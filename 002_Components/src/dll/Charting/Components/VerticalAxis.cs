@@ -50,6 +50,8 @@ namespace Dalrivex.Charting.Components
 
 			Initialize();
 			Rectangle LabelsRectangle = m_pLabels.ComponentRectangle();
+			if (LabelsRectangle.IsEmpty)
+				LabelsRectangle.Location = m_pntBegin;
 			Rectangle Rect = Rectangle.Empty;
 			int top, bottom, x, y;
 			bottom = (LabelsRectangle.Bottom > EndPoint.Y ? LabelsRectangle.Bottom : EndPoint.Y);

@@ -61,7 +61,7 @@ namespace Dalrivex.Charting.Components
 						System.Int32	yCoef = (System.Math.Sign(m_pData[i, j]) <= -1) ? -1 : 1;
 					
 						currCenter = new Point();
-						labelSize = m_pLabels.StringSize(nRow + j);
+						labelSize = m_pLabels.StringSize(m_pLabels.Strings.Count - 1);
 
 						currCenter = new Point((rect.Right + rect.Left) / 2, rect.Bottom - labelSize.Height * yCoef / 2);
 						m_pLabels.Points.Add(currCenter);
@@ -144,7 +144,7 @@ namespace Dalrivex.Charting.Components
 
 						WriteTag(false, i, j, rect);
 
-						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - j - i - (int)m_pLabels.DepthLayers(), 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - l * i - j - (int)m_pLabels.DepthLayers(), 65535);
 					}
 
 				}

@@ -60,7 +60,7 @@ namespace Dalrivex.Charting.Serializers
 
         public double ReadDoubleAttribute( string name )
         {
-            return Convert.ToDouble(ReadAttribute(name));
+            return Convert.ToDouble(ReadAttribute(name), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public bool ReadBoolAttribute( string name )

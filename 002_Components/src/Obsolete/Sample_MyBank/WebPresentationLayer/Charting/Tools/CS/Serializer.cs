@@ -107,7 +107,7 @@ namespace Dalrivex.Charting.Serializers
         public void WriteAttribute( string name, double value )
         {
             this.TryToWrite();
-            m_pWriter.WriteAttributeString(name, Convert.ToString(value));
+            m_pWriter.WriteAttributeString(name, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
         }
         public void WriteAttribute( string name, bool value )
         {
