@@ -50,6 +50,12 @@ namespace Dalrivex.Charting.Tests
 			return Morphs(s).Skip(Morphs(s).Count - 12).ToList();
 		}
 
+		// A field of the chart, its view or an axis, that the movie is laid out by
+		static object Field(Type type, object o, string name)
+		{
+			return type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+		}
+
 		// The placement of a character and every later change at its depth
 		static List<SwfTag> PlacesOf(SwfReader s, int id)
 		{
@@ -93,7 +99,7 @@ namespace Dalrivex.Charting.Tests
 			{
 				c.Legend.Placement = placement;
 				c.PreRender();
-				view[placement] = ((CNonAxisView)typeof(FlashChart).GetField("m_pView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(c)).ViewRectangle;
+				view[placement] = ((CNonAxisView)Field(typeof(FlashChart), c, "m_pView")).ViewRectangle;
 			}
 			File.Delete(c.CurrentMoviePath());
 			System.Drawing.Rectangle all = view[LegendPlacement.None];
@@ -112,9 +118,8 @@ namespace Dalrivex.Charting.Tests
 			c.View.VerticalAxis.Labels.Enabled = c.View.HorizontalAxis.Labels.Enabled = false;
 			c.PreRender();
 			File.Delete(c.CurrentMoviePath());
-			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-			CNonAxisView view = (CNonAxisView)typeof(FlashChart).GetField("m_pView", flags).GetValue(c);
-			CAxis v = (CAxis)typeof(CNonAxisView).GetField("m_pVerticalAxis", flags).GetValue(view), h = (CAxis)typeof(CNonAxisView).GetField("m_pHorizontalAxis", flags).GetValue(view);
+			CNonAxisView view = (CNonAxisView)Field(typeof(FlashChart), c, "m_pView");
+			CAxis v = (CAxis)Field(typeof(CNonAxisView), view, "m_pVerticalAxis"), h = (CAxis)Field(typeof(CNonAxisView), view, "m_pHorizontalAxis");
 			Assert.Equal(view.ViewRectangle, System.Drawing.Rectangle.Union(new System.Drawing.Rectangle(v.BeginPoint, new System.Drawing.Size(0, v.EndPoint.Y - v.BeginPoint.Y)),
 				new System.Drawing.Rectangle(h.BeginPoint, new System.Drawing.Size(h.EndPoint.X - h.BeginPoint.X, 0))));
 		}

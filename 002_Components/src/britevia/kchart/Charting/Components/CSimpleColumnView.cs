@@ -35,8 +35,7 @@ namespace Dalrivex.Charting.Components
 		protected override void			InitLabels()
 		{
 			int				i,
-				j,
-				nRow;
+				j;
 			Size			labelSize;
 			Point			currCenter;
 
@@ -45,7 +44,6 @@ namespace Dalrivex.Charting.Components
 
 			m_pLabels.Strings.Clear();
 			m_pLabels.Points.Clear();
-			nRow = 0;
 
 			for (i = 0; i < nSeriesCount; i++)
 			{
@@ -68,8 +66,6 @@ namespace Dalrivex.Charting.Components
 					}
 
 				}
-
-				nRow += nCategoryCount;
 			}
 
 			m_pLabels.xAlign = LabelAlignX.LabelXCenter;

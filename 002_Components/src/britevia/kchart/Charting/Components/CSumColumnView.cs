@@ -36,8 +36,7 @@ namespace Dalrivex.Charting.Components
 		protected override void			InitLabels()
 		{
 			int				i, 
-				j,
-				nRow;
+				j;
 
 			Size			labelSize;
 			Point			currCenter;
@@ -47,7 +46,6 @@ namespace Dalrivex.Charting.Components
 
 			m_pLabels.Strings.Clear();
 			m_pLabels.Points.Clear();
-			nRow = 0;
 
 			for (i = 0; i < nSeriesCount; i++)
 			{
@@ -70,8 +68,6 @@ namespace Dalrivex.Charting.Components
 					}
 
 				}
-
-				nRow += nCategoryCount;
 				
 			}
 
