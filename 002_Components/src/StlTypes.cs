@@ -33,10 +33,10 @@ namespace std
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bf { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bg { }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct bi { }
-	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct bj { }
-	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bk { }
+	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct _String_val { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_char { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct c { }
-	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct d { }
+	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct basic_string { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct forward_iterator_tag { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct logic_error { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct length_error { }

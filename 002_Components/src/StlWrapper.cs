@@ -70,55 +70,55 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe uint std_string_size(std.d* e);
+	public static extern unsafe uint std_string_size(std.basic_string* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* std_string_c_str(std.d* e);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.bk* std_allocator_char_constructor(std.bk* e);
+	public static extern unsafe sbyte* std_string_c_str(std.basic_string* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.bk* std_allocator_char_constructor(std.bk* e, std.bk* source);
+	public static extern unsafe std.allocator_char* std_allocator_char_constructor(std.allocator_char* e);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.allocator_char* std_allocator_char_constructor(std.allocator_char* e, std.allocator_char* source);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* std_string_Myptr(std.d* e);
+	public static extern unsafe sbyte* std_string_Myptr(std.basic_string* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void std_allocator_char_deallocate(std.bk* e, sbyte* _Ptr, uint _Count);
+	public static extern unsafe void std_allocator_char_deallocate(std.allocator_char* e, sbyte* _Ptr, uint _Count);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern unsafe bool std_string_Inside(std.d* e, sbyte* _Ptr);
+	public static extern unsafe bool std_string_Inside(std.basic_string* e, sbyte* _Ptr);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe uint std_allocator_char_max_size(std.bk* e);
+	public static extern unsafe uint std_allocator_char_max_size(std.allocator_char* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.bj* std_String_val_constructor(std.bj* e, std.bk* _Al);
+	public static extern unsafe std._String_val* std_String_val_constructor(std._String_val* e, std.allocator_char* _Al);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void std_string_Eos(std.d* e, uint _Newsize);
+	public static extern unsafe void std_string_Eos(std.basic_string* e, uint _Newsize);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe uint std_string_max_size(std.d* e);
+	public static extern unsafe uint std_string_max_size(std.basic_string* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* std_allocator_char_allocate(std.bk* e, uint _Count, void* hint);
+	public static extern unsafe sbyte* std_allocator_char_allocate(std.allocator_char* e, uint _Count, void* hint);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -143,20 +143,20 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void std_string_Tidy(std.d* e, bool _Built);
+	public static extern unsafe void std_string_Tidy(std.basic_string* e, bool _Built);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void std_string_Copy(std.d* e, uint p1, uint p2);
+	public static extern unsafe void std_string_Copy(std.basic_string* e, uint p1, uint p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void std_string_destructor(std.d* e);
+	public static extern unsafe void std_string_destructor(std.basic_string* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern unsafe bool std_string_Grow(std.d* e, uint _Newsize, bool _Trim);
+	public static extern unsafe bool std_string_Grow(std.basic_string* e, uint _Newsize, bool _Trim);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -168,7 +168,7 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* std_string_data(std.d* e);
+	public static extern unsafe sbyte* std_string_data(std.basic_string* e);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -188,34 +188,34 @@ internal partial class Module
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.d* std_string_erase(std.d* e, uint _Off, uint _Count);
+	public static extern unsafe std.basic_string* std_string_erase(std.basic_string* e, uint _Off, uint _Count);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.d* std_string_assign(std.d* e, std.d* _Right, uint _Roff, uint _Count);
+	public static extern unsafe std.basic_string* std_string_assign(std.basic_string* e, std.basic_string* _Right, uint _Roff, uint _Count);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.d* std_string_assign(std.d* e, sbyte* _Ptr, uint _Count);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SpecialName]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.d* std_string_constructor(std.d* e, std.d* _Right);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.d* std_string_assign(std.d* e, sbyte* _Ptr);
+	public static extern unsafe std.basic_string* std_string_assign(std.basic_string* e, sbyte* _Ptr, uint _Count);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.logic_error* std_logic_error_constructor(std.logic_error* e, std.d* _Message);
+	public static extern unsafe std.basic_string* std_string_constructor(std.basic_string* e, std.basic_string* _Right);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.basic_string* std_string_assign(std.basic_string* e, sbyte* _Ptr);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.length_error* std_length_error_constructor(std.length_error* e, std.d* _Message);
+	public static extern unsafe std.logic_error* std_logic_error_constructor(std.logic_error* e, std.basic_string* _Message);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SpecialName]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe std.length_error* std_length_error_constructor(std.length_error* e, std.basic_string* _Message);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -251,7 +251,7 @@ internal partial class Module
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe std.d* std_string_constructor(std.d* e, sbyte* _Ptr);
+	public static extern unsafe std.basic_string* std_string_constructor(std.basic_string* e, sbyte* _Ptr);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SpecialName]
