@@ -6,8 +6,8 @@ namespace std
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Lockit { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _Nonscalar_ptr_iterator_tag { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Timevec { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct a { }
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct aw { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct vector_uint_iterator { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct vector_uint { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ax { }
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
@@ -18,8 +18,8 @@ namespace std
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct az { }
-	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct b { }
-	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ba { }
+	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct vector_uint_const_iterator { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _Vector_alloc { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bb { }
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -35,7 +35,7 @@ namespace std
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct bi { }
 	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct _String_val { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_char { }
-	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct c { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_uint { }
 	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct basic_string { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct forward_iterator_tag { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)] internal struct logic_error { }

@@ -382,13 +382,13 @@ internal partial class Module
 
 	#region _Vector_val
 
-	public static unsafe std.a* std__Vector_val__Myfirst_const(std.aw* e, std.a* result)
+	public static unsafe std.vector_uint_iterator* std__Vector_val__Myfirst_const(std.vector_uint* e, std.vector_uint_iterator* result)
 	{
 		*((int*)result) = *(int*)((byte*)e + 4);
 		return result;
 	}
 
-	public static unsafe uint std__Vector_val__Mysize_const(std.aw* e)
+	public static unsafe uint std__Vector_val__Mysize_const(std.vector_uint* e)
 	{
 		uint __first = *(uint*)((byte*)e + 4);
 		int size;
@@ -399,7 +399,7 @@ internal partial class Module
 		return (uint)size;
 	}
 
-	public static unsafe uint std__Vector_val__Max_size_const(std.aw* e)
+	public static unsafe uint std__Vector_val__Max_size_const(std.vector_uint* e)
 	{
 		return 0x3fffffff;
 	}
@@ -409,22 +409,22 @@ internal partial class Module
 	#region allocator
 
 	[SpecialName]
-	public static unsafe std.c* std__allocator__op_assign(std.c* e, std.c* source)
+	public static unsafe std.allocator_uint* std__allocator__op_assign(std.allocator_uint* e, std.allocator_uint* source)
 	{
 		return e;
 	}
 
-	public static unsafe uint* std__allocator__Allocate(std.c* e, uint _Count, void* hint)
+	public static unsafe uint* std__allocator__Allocate(std.allocator_uint* e, uint _Count, void* hint)
 	{
 		return (uint*)Module.@new(_Count << 2);
 	}
 
-	public static unsafe void std__allocator__Deallocate(std.c* e, uint* _Ptr, uint _Count)
+	public static unsafe void std__allocator__Deallocate(std.allocator_uint* e, uint* _Ptr, uint _Count)
 	{
 		Module.delete((void*)_Ptr);
 	}
 
-	public static unsafe uint std__allocator__Max_size_const(std.c* e)
+	public static unsafe uint std__allocator__Max_size_const(std.allocator_uint* e)
 	{
 		return 0x3fffffff;
 	}
@@ -434,7 +434,7 @@ internal partial class Module
 	#region vector
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool std__vector__Buy(std.aw* e, uint _Capacity)
+	public static unsafe bool std__vector__Buy(std.vector_uint* e, uint _Capacity)
 	{
 		*(int*)((byte*)e + 4) = 0;
 		*(int*)((byte*)e + 8) = 0;
@@ -456,11 +456,11 @@ internal partial class Module
 		return true;
 	}
 
-	public static unsafe void std__vector__Destroy(std.aw* e, uint* _First, uint* _Last)
+	public static unsafe void std__vector__Destroy(std.vector_uint* e, uint* _First, uint* _Last)
 	{
 	}
 
-	public static unsafe void std__vector__Tidy(std.aw* e)
+	public static unsafe void std__vector__Tidy(std.vector_uint* e)
 	{
 		uint __first = *(uint*)((byte*)e + 4);
 		if (__first != 0)
@@ -471,25 +471,25 @@ internal partial class Module
 	}
 
 	[SpecialName]
-	public static unsafe std.ba* std__Vector_alloc__Vector_alloc(std.ba* e, std.c* _Al)
+	public static unsafe std._Vector_alloc* std__Vector_alloc__Vector_alloc(std._Vector_alloc* e, std.allocator_uint* _Al)
 	{
 		return e;
 	}
 
 	[SpecialName]
-	public static unsafe std.b* std__vector_const_iterator__op_assign(std.b* e, /* const*/ std.b* _Iter)
+	public static unsafe std.vector_uint_const_iterator* std__vector_const_iterator__op_assign(std.vector_uint_const_iterator* e, /* const*/ std.vector_uint_const_iterator* _Iter)
 	{
 		*((int*)e) = *((int*)_Iter);
 		return e;
 	}
 
-	public static unsafe uint* std__vector_const_iterator__Myptr(/* const*/ std.b* e)
+	public static unsafe uint* std__vector_const_iterator__Myptr(/* const*/ std.vector_uint_const_iterator* e)
 	{
 		return *(uint**)e;
 	}
 
 	[SpecialName]
-	public static unsafe std.a* std__vector_iterator__constructor(std.a* e, /* const*/ uint* _Ptr)
+	public static unsafe std.vector_uint_iterator* std__vector_iterator__constructor(std.vector_uint_iterator* e, /* const*/ uint* _Ptr)
 	{
 		*(uint**)e = _Ptr;
 		return e;
@@ -502,7 +502,7 @@ internal partial class Module
 		std__list__Tidy(e);
 	}
 
-	public static unsafe std.a* std__Vector_val__Mylast(std.aw* e, std.a* result)
+	public static unsafe std.vector_uint_iterator* std__Vector_val__Mylast(std.vector_uint* e, std.vector_uint_iterator* result)
 	{
 		*((int*)result) = *(int*)((byte*)e + 8);
 		return result;
@@ -639,12 +639,12 @@ internal partial class Module
 		return (uint*)Module.@new(_Count << 2);
 	}
 
-	public static unsafe uint* std__vector__Ucopy(std.aw* e, std.a _First, std.a _Last, uint* _Ptr)
+	public static unsafe uint* std__vector__Ucopy(std.vector_uint* e, std.vector_uint_iterator _First, std.vector_uint_iterator _Last, uint* _Ptr)
 	{
-		return std__Uninitialized_copy(_First, _Last, _Ptr, (std.c*)e);
+		return std__Uninitialized_copy(_First, _Last, _Ptr, (std.allocator_uint*)e);
 	}
 
-	public static unsafe void std__Destroy_range(uint* _First, uint* _Last, std.c* _Al)
+	public static unsafe void std__Destroy_range(uint* _First, uint* _Last, std.allocator_uint* _Al)
 	{
 	}
 
@@ -691,13 +691,13 @@ internal partial class Module
 	{
 	}
 
-	public static unsafe uint* std__Uninitialized_copy(std.a _First, std.a _Last, uint* _Dest, std.c* _Al)
+	public static unsafe uint* std__Uninitialized_copy(std.vector_uint_iterator _First, std.vector_uint_iterator _Last, uint* _Dest, std.allocator_uint* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag category = default(std._Nonscalar_ptr_iterator_tag);
 		return std__Uninit_copy(_First, _Last, _Dest, _Al, category);
 	}
 
-	public static unsafe std._Nonscalar_ptr_iterator_tag std__Ptr_cat(std.a* first, uint** dest)
+	public static unsafe std._Nonscalar_ptr_iterator_tag std__Ptr_cat(std.vector_uint_iterator* first, uint** dest)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
@@ -707,40 +707,40 @@ internal partial class Module
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	public static unsafe void std__Destroy_range(uint* _First, uint* _Last, std.c* _Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe void std__Destroy_range(uint* _First, uint* _Last, std.allocator_uint* _Al, std._Nonscalar_ptr_iterator_tag category)
 	{
 	}
 
-	public static unsafe void std__allocator__Construct(std.c* e, uint* _Ptr, uint* _Val)
+	public static unsafe void std__allocator__Construct(std.allocator_uint* e, uint* _Ptr, uint* _Val)
 	{
 		void* __placement = Module.@new(4, _Ptr);
 		if (__placement != null)
 			*((int*)__placement) = *((int*)_Val);
 	}
 
-	public static unsafe void std__allocator__Destroy(std.c* e, uint* _Ptr)
+	public static unsafe void std__allocator__Destroy(std.allocator_uint* e, uint* _Ptr)
 	{
 	}
 
-	public static unsafe uint* std__vector_iterator__deref(std.a* e)
+	public static unsafe uint* std__vector_iterator__deref(std.vector_uint_iterator* e)
 	{
 		return *(uint**)e;
 	}
 
-	public static unsafe std.a* std__vector_iterator__increment(std.a* e)
+	public static unsafe std.vector_uint_iterator* std__vector_iterator__increment(std.vector_uint_iterator* e)
 	{
 		*(int*)e = *(int*)e + 4;
 		return e;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool std__vector_iterator__op_equality(std.a* e, std.a* _Right)
+	public static unsafe bool std__vector_iterator__op_equality(std.vector_uint_iterator* e, std.vector_uint_iterator* _Right)
 	{
 		return *(int*)e == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool std__vector_iterator__op_inequality(std.a* e, std.a* _Right)
+	public static unsafe bool std__vector_iterator__op_inequality(std.vector_uint_iterator* e, std.vector_uint_iterator* _Right)
 	{
 		return !(*(int*)e == *(int*)_Right);
 	}
@@ -791,7 +791,7 @@ internal partial class Module
 			*(int*)((byte*)locimp + 4) += 1;
 	}
 
-	public static unsafe void std__vector__Xlen(std.aw* e)
+	public static unsafe void std__vector__Xlen(std.vector_uint* e)
 	{
 		throw new System.ArgumentOutOfRangeException("vector<T> too long");
 	}
@@ -842,7 +842,7 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe uint* std__Uninit_copy(std.a _First, std.a _Last, uint* _Dest, std.c* _Al, std._Nonscalar_ptr_iterator_tag category)
+	public static unsafe uint* std__Uninit_copy(std.vector_uint_iterator _First, std.vector_uint_iterator _Last, uint* _Dest, std.allocator_uint* _Al, std._Nonscalar_ptr_iterator_tag category)
 	{
 		for (; std__vector_iterator__op_inequality(&_First, &_Last); std__vector_iterator__increment(&_First), _Dest++)
 			std__allocator__Construct(_Al, _Dest, std__vector_iterator__deref(&_First));
