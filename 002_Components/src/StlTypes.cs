@@ -11,7 +11,7 @@ namespace std
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ax { }
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct ay
+	internal struct list_AddRemoveEvent
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iterator { }
 		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
@@ -20,18 +20,18 @@ namespace std
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct az { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct vector_uint_const_iterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _Vector_alloc { }
-	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bb { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_AddRemoveEvent { }
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct bc
+	internal struct _List_nod
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 20)] internal struct _Node { }
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bd { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct be { }
-	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bf { }
-	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct bg { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_list_node { }
+	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_list_node_ptr { }
 	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct bi { }
 	[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct _String_val { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_char { }

@@ -497,7 +497,7 @@ internal partial class Module
 
 	#endregion
 
-	public static unsafe void std__list__destructor(std.ay* e)
+	public static unsafe void std__list__destructor(std.list_AddRemoveEvent* e)
 	{
 		std__list__Tidy(e);
 	}
@@ -517,7 +517,7 @@ internal partial class Module
 	}
 
 	[SpecialName]
-	public static unsafe std.bd* std__allocator__rebind_constructor(std.bd* e, std.bb* _Al)
+	public static unsafe std.bd* std__allocator__rebind_constructor(std.bd* e, std.allocator_AddRemoveEvent* _Al)
 	{
 		return e;
 	}
@@ -526,84 +526,84 @@ internal partial class Module
 
 	#region list
 
-	public static unsafe std.bc._Node** std__list__Nextnode(std.bc._Node* _Pnode)
+	public static unsafe std._List_nod._Node** std__list__Nextnode(std._List_nod._Node* _Pnode)
 	{
-		return (std.bc._Node**)_Pnode;
+		return (std._List_nod._Node**)_Pnode;
 	}
 
-	public static unsafe std.bc._Node** std__list__Prevnode(std.bc._Node* _Pnode)
+	public static unsafe std._List_nod._Node** std__list__Prevnode(std._List_nod._Node* _Pnode)
 	{
-		return (std.bc._Node**)((byte*)_Pnode + 4);
+		return (std._List_nod._Node**)((byte*)_Pnode + 4);
 	}
 
-	public static unsafe std.ay.iterator* std__list__end(std.ay* e, std.ay.iterator* __result)
+	public static unsafe std.list_AddRemoveEvent.iterator* std__list__end(std.list_AddRemoveEvent* e, std.list_AddRemoveEvent.iterator* __result)
 	{
 		*((int*)__result) = *(int*)((byte*)e + 4);
 		return __result;
 	}
 
-	public static unsafe std.ay.const_iterator* std__list__end(std.ay* e, std.ay.const_iterator* __result)
+	public static unsafe std.list_AddRemoveEvent.const_iterator* std__list__end(std.list_AddRemoveEvent* e, std.list_AddRemoveEvent.const_iterator* __result)
 	{
 		*((int*)__result) = *(int*)((byte*)e + 4);
 		return __result;
 	}
 
 	[SpecialName]
-	public static unsafe std.be* std__allocator__rebind_constructor(std.be* e, std.bb* _Al)
+	public static unsafe std.be* std__allocator__rebind_constructor(std.be* e, std.allocator_AddRemoveEvent* _Al)
 	{
 		return e;
 	}
 
 	[SpecialName]
-	public static unsafe std.bb* std__allocator__op_assign(std.bb* e, std.bb* source)
+	public static unsafe std.allocator_AddRemoveEvent* std__allocator__op_assign(std.allocator_AddRemoveEvent* e, std.allocator_AddRemoveEvent* source)
 	{
 		return e;
 	}
 
-	public static unsafe std.bc._Node* std__allocator__Allocate(std.bf* e, uint _Count, void* hint)
+	public static unsafe std._List_nod._Node* std__allocator__Allocate(std.allocator_list_node* e, uint _Count, void* hint)
 	{
-		return (std.bc._Node*)Module.@new(_Count * 20);
+		return (std._List_nod._Node*)Module.@new(_Count * 20);
 	}
 
-	public static unsafe void std__allocator__Deallocate(std.bf* e, std.bc._Node* _Ptr, uint _Count)
+	public static unsafe void std__allocator__Deallocate(std.allocator_list_node* e, std._List_nod._Node* _Ptr, uint _Count)
 	{
 		Module.delete((void*)_Ptr);
 	}
 
-	public static unsafe void std__allocator__Construct(std.bg* e, std.bc._Node** _Ptr, std.bc._Node** _Val)
+	public static unsafe void std__allocator__Construct(std.allocator_list_node_ptr* e, std._List_nod._Node** _Ptr, std._List_nod._Node** _Val)
 	{
 		void* __placement = Module.@new(4, _Ptr);
 		if (__placement != null)
 			*((int*)__placement) = *((int*)_Val);
 	}
 
-	public static unsafe void std__allocator__Destroy(std.bg* e, std.bc._Node** _Ptr)
+	public static unsafe void std__allocator__Destroy(std.allocator_list_node_ptr* e, std._List_nod._Node** _Ptr)
 	{
 	}
 
 	[SpecialName]
-	public static unsafe std.bc* std__allocator__rebind_constructor(std.bc* e, std.bb* _Al)
+	public static unsafe std._List_nod* std__allocator__rebind_constructor(std._List_nod* e, std.allocator_AddRemoveEvent* _Al)
 	{
 		return e;
 	}
 
 	[SpecialName]
-	public static unsafe std.ay.const_iterator* std__list_const_iterator__constructor(std.ay.const_iterator* e, std.bc._Node* _Pnode)
+	public static unsafe std.list_AddRemoveEvent.const_iterator* std__list_const_iterator__constructor(std.list_AddRemoveEvent.const_iterator* e, std._List_nod._Node* _Pnode)
 	{
-		*(std.bc._Node**)e = _Pnode;
+		*(std._List_nod._Node**)e = _Pnode;
 		return e;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool std__list_const_iterator__op_inequality(std.ay.const_iterator* e, /* const*/ std.ay.const_iterator* _Right)
+	public static unsafe bool std__list_const_iterator__op_inequality(std.list_AddRemoveEvent.const_iterator* e, /* const*/ std.list_AddRemoveEvent.const_iterator* _Right)
 	{
 		return !(*(int*)e == *(int*)_Right);
 	}
 
 	[SpecialName]
-	public static unsafe std.ay.iterator* std__list_iterator__constructor(std.ay.iterator* e, std.bc._Node* _Pnode)
+	public static unsafe std.list_AddRemoveEvent.iterator* std__list_iterator__constructor(std.list_AddRemoveEvent.iterator* e, std._List_nod._Node* _Pnode)
 	{
-		*(std.bc._Node**)e = _Pnode;
+		*(std._List_nod._Node**)e = _Pnode;
 		return e;
 	}
 
@@ -611,23 +611,23 @@ internal partial class Module
 	public static unsafe std.az* std__list_wrapper__copy_constructor(std.az* e, std.az* source)
 	{
 		*(int*)e = *(int*)source;
-		std__list__copy_constructor((std.ay*)((byte*)e + 4), (std.ay*)((byte*)source + 4));
+		std__list__copy_constructor((std.list_AddRemoveEvent*)((byte*)e + 4), (std.list_AddRemoveEvent*)((byte*)source + 4));
 		return e;
 	}
 
-	public static unsafe void std__allocator__Destroy(std.bf* e, std.bc._Node* _Ptr)
+	public static unsafe void std__allocator__Destroy(std.allocator_list_node* e, std._List_nod._Node* _Ptr)
 	{
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool std__list_const_iterator__op_equality(std.ay.const_iterator* e, std.ay.const_iterator* _Right)
+	public static unsafe bool std__list_const_iterator__op_equality(std.list_AddRemoveEvent.const_iterator* e, std.list_AddRemoveEvent.const_iterator* _Right)
 	{
 		return *(int*)e == *(int*)_Right;
 	}
 
-	public static unsafe std.bc._Node* std__list_const_iterator__Mynode(std.ay.const_iterator* e)
+	public static unsafe std._List_nod._Node* std__list_const_iterator__Mynode(std.list_AddRemoveEvent.const_iterator* e)
 	{
-		return *(std.bc._Node**)e;
+		return *(std._List_nod._Node**)e;
 	}
 
 	#endregion
@@ -648,31 +648,31 @@ internal partial class Module
 	{
 	}
 
-	public static unsafe void std__list__insert(std.ay* e, std.ay.iterator _Where, std.ay.const_iterator _First, std.ay.const_iterator _Last)
+	public static unsafe void std__list__insert(std.list_AddRemoveEvent* e, std.list_AddRemoveEvent.iterator _Where, std.list_AddRemoveEvent.const_iterator _First, std.list_AddRemoveEvent.const_iterator _Last)
 	{
 		std.forward_iterator_tag category = default(std.forward_iterator_tag);
 		std__list__Insert_range(e, _Where, _First, _Last, category);
 	}
 
 	[SpecialName]
-	public static unsafe std.bg* std__allocator__rebind_constructor(std.bg* e, std.bb* source)
+	public static unsafe std.allocator_list_node_ptr* std__allocator__rebind_constructor(std.allocator_list_node_ptr* e, std.allocator_AddRemoveEvent* source)
 	{
 		return e;
 	}
 
-	public static unsafe std.bc._Node* std__Allocate(uint _Count, std.bc._Node* hint)
+	public static unsafe std._List_nod._Node* std__Allocate(uint _Count, std._List_nod._Node* hint)
 	{
-		return (std.bc._Node*)Module.@new(_Count * 20);
+		return (std._List_nod._Node*)Module.@new(_Count * 20);
 	}
 
-	public static unsafe void std__Construct(std.bc._Node** _Ptr, std.bc._Node** _Val)
+	public static unsafe void std__Construct(std._List_nod._Node** _Ptr, std._List_nod._Node** _Val)
 	{
 		void* __placement = Module.@new(4, _Ptr);
 		if (__placement != null)
 			*((int*)__placement) = *((int*)_Val);
 	}
 
-	public static unsafe void std__Destroy(std.bc._Node** _Ptr)
+	public static unsafe void std__Destroy(std._List_nod._Node** _Ptr)
 	{
 	}
 
@@ -682,12 +682,12 @@ internal partial class Module
 	}
 
 	[SpecialName]
-	public static unsafe std.bf* std__allocator__rebind_constructor(std.bf* e, std.bb* source)
+	public static unsafe std.allocator_list_node* std__allocator__rebind_constructor(std.allocator_list_node* e, std.allocator_AddRemoveEvent* source)
 	{
 		return e;
 	}
 
-	public static unsafe void std__Destroy(std.bc._Node* _Ptr)
+	public static unsafe void std__Destroy(std._List_nod._Node* _Ptr)
 	{
 	}
 
@@ -745,27 +745,27 @@ internal partial class Module
 		return !(*(int*)e == *(int*)_Right);
 	}
 
-	public static unsafe AddRemoveEvent* std__list_const_iterator__deref(std.ay.const_iterator* e)
+	public static unsafe AddRemoveEvent* std__list_const_iterator__deref(std.list_AddRemoveEvent.const_iterator* e)
 	{
-		return (AddRemoveEvent*)((byte*)*(std.bc._Node**)e + 8);
+		return (AddRemoveEvent*)((byte*)*(std._List_nod._Node**)e + 8);
 	}
 
-	public static unsafe AddRemoveEvent* std__list__Myval(std.bc._Node* _Pnode)
+	public static unsafe AddRemoveEvent* std__list__Myval(std._List_nod._Node* _Pnode)
 	{
 		return (AddRemoveEvent*)((byte*)_Pnode + 8);
 	}
 
-	public static unsafe uint std__list__size(std.ay* e)
+	public static unsafe uint std__list__size(std.list_AddRemoveEvent* e)
 	{
 		return (uint)(*(int*)((byte*)e + 8));
 	}
 
-	public static unsafe uint std__list__max_size(std.ay* e)
+	public static unsafe uint std__list__max_size(std.list_AddRemoveEvent* e)
 	{
 		return 357913941;
 	}
 
-	public static unsafe uint std__allocator__Max_size_const(std.bb* e)
+	public static unsafe uint std__allocator__Max_size_const(std.allocator_AddRemoveEvent* e)
 	{
 		return 357913941;
 	}
@@ -796,13 +796,13 @@ internal partial class Module
 		throw new System.ArgumentOutOfRangeException("vector<T> too long");
 	}
 
-	public static unsafe void std__list__Tidy(std.ay* e)
+	public static unsafe void std__list__Tidy(std.list_AddRemoveEvent* e)
 	{
-		std.bc._Node* head = *(std.bc._Node**)((byte*)e + 4);
-		std.bc._Node* node = *std__list__Nextnode(head);
+		std._List_nod._Node* head = *(std._List_nod._Node**)((byte*)e + 4);
+		std._List_nod._Node* node = *std__list__Nextnode(head);
 		while (node != head)
 		{
-			std.bc._Node* next = *std__list__Nextnode(node);
+			std._List_nod._Node* next = *std__list__Nextnode(node);
 			Module.delete(node);
 			node = next;
 		}
@@ -811,28 +811,28 @@ internal partial class Module
 		*(int*)((byte*)e + 8) = 0;
 	}
 
-	public static unsafe std.ay* std__list__copy_constructor(std.ay* e, std.ay* source)
+	public static unsafe std.list_AddRemoveEvent* std__list__copy_constructor(std.list_AddRemoveEvent* e, std.list_AddRemoveEvent* source)
 	{
-		std.bc._Node* head = (std.bc._Node*)Module.@new(20);
+		std._List_nod._Node* head = (std._List_nod._Node*)Module.@new(20);
 		*std__list__Nextnode(head) = head;
 		*std__list__Prevnode(head) = head;
-		*(std.bc._Node**)((byte*)e + 4) = head;
+		*(std._List_nod._Node**)((byte*)e + 4) = head;
 		*(int*)((byte*)e + 8) = 0;
-		std.ay.iterator where;
-		std.ay.const_iterator first, last;
+		std.list_AddRemoveEvent.iterator where;
+		std.list_AddRemoveEvent.const_iterator first, last;
 		std__list_iterator__constructor(&where, head);
-		std__list_const_iterator__constructor(&first, *std__list__Nextnode(*(std.bc._Node**)((byte*)source + 4)));
+		std__list_const_iterator__constructor(&first, *std__list__Nextnode(*(std._List_nod._Node**)((byte*)source + 4)));
 		std__list__end(source, &last);
 		std__list__insert(e, where, first, last);
 		return e;
 	}
 
-	public static unsafe void std__list__Insert_range(std.ay* e, std.ay.iterator _Where, std.ay.const_iterator _First, std.ay.const_iterator _Last, std.forward_iterator_tag category)
+	public static unsafe void std__list__Insert_range(std.list_AddRemoveEvent* e, std.list_AddRemoveEvent.iterator _Where, std.list_AddRemoveEvent.const_iterator _First, std.list_AddRemoveEvent.const_iterator _Last, std.forward_iterator_tag category)
 	{
-		std.bc._Node* where = *(std.bc._Node**)&_Where;
-		for (; std__list_const_iterator__op_inequality(&_First, &_Last); *(std.bc._Node**)&_First = *std__list__Nextnode(std__list_const_iterator__Mynode(&_First)))
+		std._List_nod._Node* where = *(std._List_nod._Node**)&_Where;
+		for (; std__list_const_iterator__op_inequality(&_First, &_Last); *(std._List_nod._Node**)&_First = *std__list__Nextnode(std__list_const_iterator__Mynode(&_First)))
 		{
-			std.bc._Node* node = (std.bc._Node*)Module.@new(20);
+			std._List_nod._Node* node = (std._List_nod._Node*)Module.@new(20);
 			*std__list__Myval(node) = *std__list_const_iterator__deref(&_First);
 			*std__list__Nextnode(node) = where;
 			*std__list__Prevnode(node) = *std__list__Prevnode(where);
