@@ -17,7 +17,7 @@ namespace std
 		[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct const_iterator { }
 	}
 
-	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct az { }
+	[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct list_wrapper { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct vector_uint_const_iterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _Vector_alloc { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator_AddRemoveEvent { }

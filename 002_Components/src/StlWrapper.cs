@@ -608,7 +608,7 @@ internal partial class Module
 	}
 
 	[SpecialName]
-	public static unsafe std.az* std__list_wrapper__copy_constructor(std.az* e, std.az* source)
+	public static unsafe std.list_wrapper* std__list_wrapper__copy_constructor(std.list_wrapper* e, std.list_wrapper* source)
 	{
 		*(int*)e = *(int*)source;
 		std__list__copy_constructor((std.list_AddRemoveEvent*)((byte*)e + 4), (std.list_AddRemoveEvent*)((byte*)source + 4));
