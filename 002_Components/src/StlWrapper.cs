@@ -954,12 +954,12 @@ internal partial class Module
 
 	public static unsafe Rectangle GetTextRectangle(SWFBuilder* swfBuilder, string text, Point point, FontSettings font, int degRotation)
 	{
-		Size fontSize = MeasureText(swfBuilder, text, font, 0);
+		Size textSize = MeasureText(swfBuilder, text, font, 0);
 		if (degRotation == 0)
-			return new Rectangle(point.X, point.Y, fontSize.Width, fontSize.Height);
+			return new Rectangle(point.X, point.Y, textSize.Width, textSize.Height);
 
 		Size resultSize = MeasureText(swfBuilder, text, font, degRotation);
-		return new Rectangle(fontSize.Width/2 - resultSize.Width/2 + point.X, fontSize.Height/2 - resultSize.Height/2 + point.Y, resultSize.Width, resultSize.Height);
+		return new Rectangle(textSize.Width/2 - resultSize.Width/2 + point.X, textSize.Height/2 - resultSize.Height/2 + point.Y, resultSize.Width, resultSize.Height);
 	}
 
 	public static unsafe FDTDefineText2* CreateText(SWFBuilder* swfBuilder, string text, FontSettings font)
