@@ -364,9 +364,9 @@ internal partial class Module
 	[SpecialName]
 	public static unsafe std.locale* std__locale__op_assign(std.locale* e, /* const*/ std.locale* _Right)
 	{
-		int ____locimp = *((int*)_Right);
-		*((int*)e) = ____locimp;
-		Module.std_Lockit_addref(____locimp);
+		int locimp = *((int*)_Right);
+		*((int*)e) = locimp;
+		Module.std__locale__Locimp_Incref(locimp);
 		return e;
 	}
 
@@ -785,7 +785,7 @@ internal partial class Module
 
 	#region std helpers
 
-	public static unsafe void std_Lockit_addref(int locimp)
+	public static unsafe void std__locale__Locimp_Incref(int locimp)
 	{
 		if (locimp != 0)
 			*(int*)((byte*)locimp + 4) += 1;
