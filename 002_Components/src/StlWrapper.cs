@@ -372,10 +372,10 @@ internal partial class Module
 
 	#endregion
 
-	public static unsafe void* FSWFBuilder_deleting_destructor(SWFBuilder* p, uint which)
+	public static unsafe void* FSWFBuilder_deleting_destructor(SWFBuilder* p, uint flags)
 	{
 		FSWFBuilder_destructor(p);
-		if ((which & 1) != 0)
+		if ((flags & 1) != 0)
 			Module.delete(p);
 		return p;
 	}
