@@ -992,13 +992,13 @@ internal partial class Module
 	{
 		unsafe
 		{
-			void* fakePtr = Module.@new(20);
+			void* memory = Module.@new(20);
 			bool objectCreatedSuccessfully = false;
 			try
 			{
-				if (fakePtr != null)
+				if (memory != null)
 				{
-					FColor* result = FColor_init((FColor*)fakePtr, color.R, color.G, color.B);
+					FColor* result = FColor_init((FColor*)memory, color.R, color.G, color.B);
 					objectCreatedSuccessfully = true;
 					return result;
 				}
@@ -1011,7 +1011,7 @@ internal partial class Module
 			finally
 			{
 				if (!objectCreatedSuccessfully)
-					Module.delete(fakePtr);
+					Module.delete(memory);
 			}
 		}
 	}
@@ -1020,13 +1020,13 @@ internal partial class Module
 	{
 		unsafe
 		{
-			void* fakePtr = Module.@new(20);
+			void* memory = Module.@new(20);
 			bool objectCreatedSuccessfully = false;
 			try
 			{
-				if (fakePtr != null)
+				if (memory != null)
 				{
-					FColor* result = FColor_init((FColor*)fakePtr, color.R, color.G, color.B, color.A);
+					FColor* result = FColor_init((FColor*)memory, color.R, color.G, color.B, color.A);
 					objectCreatedSuccessfully = true;
 					return result;
 				}
@@ -1039,7 +1039,7 @@ internal partial class Module
 			finally
 			{
 				if (!objectCreatedSuccessfully)
-					Module.delete(fakePtr);
+					Module.delete(memory);
 			}
 		}
 	}
