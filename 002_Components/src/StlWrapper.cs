@@ -936,8 +936,7 @@ internal partial class Module
 				default:
 					return (FFillStyle*)FSWFBuilder_createSolidFillStyle(swfBuilder, CreateFColor(areaSettings.Color));
 			}
-			Color endColor = areaSettings.SecondaryColor;
-			return (FFillStyle*)FSWFBuilder_createGradientFillStyle(swfBuilder, negWidth, negHeight, rect.Width, rect.Height, centerX, centerY, CreateFColor(areaSettings.Color), CreateFColor(endColor));
+			return (FFillStyle*)FSWFBuilder_createGradientFillStyle(swfBuilder, negWidth, negHeight, rect.Width, rect.Height, centerX, centerY, CreateFColor(areaSettings.Color), CreateFColor(areaSettings.SecondaryColor));
 		}
 		return null;
 	}
@@ -946,8 +945,7 @@ internal partial class Module
 	{
 		if (swfBuilder != null && lineProperties != null)
 		{
-			Color lineColor = lineProperties.Color;
-			return FSWFBuilder_createLineW(swfBuilder, point1.X, point1.Y, point2.X, point2.Y, lineProperties.WidthInTwips, CreateFColor(lineColor));
+			return FSWFBuilder_createLineW(swfBuilder, point1.X, point1.Y, point2.X, point2.Y, lineProperties.WidthInTwips, CreateFColor(lineProperties.Color));
 		}
 		return null;
 	}
@@ -969,8 +967,7 @@ internal partial class Module
 			sbyte* swfFontNamePtr = CreateNativeStr(font.Name);
 			sbyte* swfTextPtr = CreateNativeStr(text);
 			int swfFontPtr = FSWFBuilder_getFontPtr(swfBuilder, swfFontNamePtr, font.Bold, font.Italic);
-			Color fontColor = font.Color;
-			FDTDefineText2* retPtr = FSWFBuilder_createSimpleText(swfBuilder, swfTextPtr, CreateFColor(fontColor), swfFontPtr, font.HeightInTwips);
+			FDTDefineText2* retPtr = FSWFBuilder_createSimpleText(swfBuilder, swfTextPtr, CreateFColor(font.Color), swfFontPtr, font.HeightInTwips);
 			Module.delete(swfTextPtr);
 			Module.delete(swfFontNamePtr);
 			return retPtr;
