@@ -179,7 +179,7 @@ namespace Dalrivex.Charting.Components
 				{
 					int borderSize;
 					AreaProperties bgProps;
-					FDTDefineShape* pShape2I;
+					FDTDefineShape* pBackground;
 					System.Drawing.Color col;
 					FFillStyle* pFill;
 					System.Drawing.Size size = ComponentSize();
@@ -213,9 +213,9 @@ namespace Dalrivex.Charting.Components
 					{
 						borderSize = -1;
 					}
-					pShape2I = Module.FSWFBuilder_createShapePack( m_pSWFBuilder, m_Point.X, m_Point.Y, m_Point.X + size.Width, m_Point.Y + size.Height, 
+					pBackground = Module.FSWFBuilder_createShapePack( m_pSWFBuilder, m_Point.X, m_Point.Y, m_Point.X + size.Width, m_Point.Y + size.Height, 
 						borderSize, Module.CreateFColor( color ), pFill );
-					Module.PlaceObject( m_pSWFBuilder, (FDT*)pShape2I, -1 - (int)m_pLabels.DepthLayers() + (int)m_nDepth, 0, 255 );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)pBackground, -1 - (int)m_pLabels.DepthLayers() + (int)m_nDepth, 0, 255 );
 					WriteTags();
 				}
 				base.WriteSWFFrame( frameNumber );
@@ -260,12 +260,12 @@ namespace Dalrivex.Charting.Components
 					{
 						props = null;
 					}
-					FDTDefineShape* p;
+					FDTDefineShape* pMarker;
 					Rectangle rect;
 					rect = new Rectangle();
 					rect = new Rectangle( xCoord, yCoord, fsize, fsize );
-					p = ShapeCreateRectangleTag( rect, item, props );
-					Module.PlaceObject( m_pSWFBuilder, (FDT*)p, (int)m_nDepth, 0, 255 );
+					pMarker = ShapeCreateRectangleTag( rect, item, props );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)pMarker, (int)m_nDepth, 0, 255 );
 					yCoord += incrementY;
 				}
 			}
@@ -311,7 +311,7 @@ namespace Dalrivex.Charting.Components
 					System.Drawing.Color colFill;
 					System.Drawing.Color color;
 					System.Drawing.Color col;
-					FDTDefineShape* p;
+					FDTDefineShape* pMarker;
 					colFill = new System.Drawing.Color();
 					color = new System.Drawing.Color();
 					col = new System.Drawing.Color();
@@ -320,9 +320,9 @@ namespace Dalrivex.Charting.Components
 					fillStyle = (FFillStyle*)Module.FSWFBuilder_createSolidFillStyle( m_pSWFBuilder, Module.CreateFColor( color ) );
 					colFill = item.Color;
 					color = colFill;
-					p = Module.FSWFBuilder_createShapePack( m_pSWFBuilder, xCoord, yCoord, xCoord + fsize, yCoord + fsize, item.WidthInTwips, 
+					pMarker = Module.FSWFBuilder_createShapePack( m_pSWFBuilder, xCoord, yCoord, xCoord + fsize, yCoord + fsize, item.WidthInTwips, 
 						Module.CreateFColor( color ), fillStyle );
-					Module.PlaceObject( m_pSWFBuilder, (FDT*)p, (int)m_nDepth, 0, 255 );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)pMarker, (int)m_nDepth, 0, 255 );
 					yCoord += incrementY;
 				}
 			}
