@@ -51,7 +51,7 @@ namespace Dalrivex.Charting.Components
 				try
 				{
 					if (styleChangeRecordPtr != null)
-						styleChangeRecord = Module.FShapeRecChange_init ((FShapeRecChange *)styleChangeRecordPtr, 0, 0, 0, 0, (uint)(1), tickX, point.Y, 0, 0, 0, null, null);
+						styleChangeRecord = Module.FShapeRecChange_init ((FShapeRecChange *)styleChangeRecordPtr, 0, 0, 0, 0, 1, tickX, point.Y, 0, 0, 0, null, null);
 					styleChangeCreated = true;
 				}
 				finally 
@@ -85,7 +85,7 @@ namespace Dalrivex.Charting.Components
 				try
 				{
 					if (styleChangeRecordPtr != null)
-						styleChangeRecord = Module.FShapeRecChange_init ((FShapeRecChange *)styleChangeRecordPtr, 0, 0, 0, 0, (uint)(1), point.X, tickY, 0, 0, 0, null, null);
+						styleChangeRecord = Module.FShapeRecChange_init ((FShapeRecChange *)styleChangeRecordPtr, 0, 0, 0, 0, 1, point.X, tickY, 0, 0, 0, null, null);
 					styleChangeCreated = true;
 				}
 				finally 
@@ -329,7 +329,7 @@ namespace Dalrivex.Charting.Components
 					case 0:
 						return 0;
 					case 1:
-						return (uint)(m_nLength - m_nEdgeTicksMargin*2);
+						return m_nLength - m_nEdgeTicksMargin*2;
 					default:
 						return (double)(m_nLength - m_nEdgeTicksMargin*2)/(majorTicksCount-1);
 				}

@@ -201,7 +201,7 @@ namespace Dalrivex.Charting.Components
 					rect = new Rectangle();
 					col = new System.Drawing.Color();
 					rect = new Rectangle( m_Point,size );
-					pFill = (FFillStyle*)Module.CreateFillStyleObj( m_pSWFBuilder, rect, bgProps );
+					pFill = Module.CreateFillStyleObj( m_pSWFBuilder, rect, bgProps );
 					col = m_pProps.Border.Color;
 					System.Drawing.Color color;
 					color = col;
