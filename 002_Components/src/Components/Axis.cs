@@ -61,19 +61,19 @@ namespace Dalrivex.Charting.Components
 				}
 				*edgeRecords = (FShapeRec *)styleChangeRecord;
 
-				void *lineCharRecord = Module.@new (36);
+				void *lineRecordPtr = Module.@new (36);
 				FShapeRecEdgeStraight *lineRecord = null;
 				bool lineCreated = false;
 				try
 				{
-					if (lineCharRecord != null)
-						lineRecord = Module.FShapeRecEdgeStraight_init ((FShapeRecEdgeStraight *)lineCharRecord, lengthInTwips, 0);
+					if (lineRecordPtr != null)
+						lineRecord = Module.FShapeRecEdgeStraight_init ((FShapeRecEdgeStraight *)lineRecordPtr, lengthInTwips, 0);
 					lineCreated = true;
 				}
 				finally 
 				{
 					if (!lineCreated)
-						Module.delete (lineCharRecord);
+						Module.delete (lineRecordPtr);
 				}
 				*(edgeRecords + 1) = (FShapeRec *)lineRecord;
 			}
@@ -95,19 +95,19 @@ namespace Dalrivex.Charting.Components
 				}
 				*edgeRecords = (FShapeRec *)styleChangeRecord;
 
-				void *lineCharRecord = Module.@new (36);
+				void *lineRecordPtr = Module.@new (36);
 				FShapeRecEdgeStraight *lineRecord = null;
 				bool lineCreated = false;
 				try
 				{
-					if (lineCharRecord != null)
-						lineRecord = Module.FShapeRecEdgeStraight_init ((FShapeRecEdgeStraight *)lineCharRecord, 0, lengthInTwips);
+					if (lineRecordPtr != null)
+						lineRecord = Module.FShapeRecEdgeStraight_init ((FShapeRecEdgeStraight *)lineRecordPtr, 0, lengthInTwips);
 					lineCreated = true;
 				}
 				finally 
 				{
 					if (!lineCreated)
-						Module.delete (lineCharRecord);
+						Module.delete (lineRecordPtr);
 				}
 				*(edgeRecords + 1) = (FShapeRec *)lineRecord;
 			}
