@@ -124,14 +124,14 @@ namespace Dalrivex.Charting.Components
 								WriteTag(true,false,startPoint, endPoint);
 								break;
 							case AxisAnimation.SlideBackward:
-								Point startPointVanishFw = new Point(EndPoint.X, EndPoint.Y-1);
-								Point endPointVanishFw = new Point(EndPoint.X, EndPoint.Y);
-								WriteTag(true,false,endPointVanishFw, startPointVanishFw);
+								Point backwardTo = new Point(EndPoint.X, EndPoint.Y-1);
+								Point backwardFrom = new Point(EndPoint.X, EndPoint.Y);
+								WriteTag(true,false,backwardFrom, backwardTo);
 								break;
 							case AxisAnimation.SlideForward:
-								Point startPointVanish = new Point(BeginPoint.X, BeginPoint.Y + 1);
-								Point endPointVanish = new Point(BeginPoint.X, BeginPoint.Y);
-								WriteTag(true,false, endPointVanish,startPointVanish );
+								Point forwardTo = new Point(BeginPoint.X, BeginPoint.Y + 1);
+								Point forwardFrom = new Point(BeginPoint.X, BeginPoint.Y);
+								WriteTag(true,false, forwardFrom,forwardTo );
 								break;
 						default:
 							WriteTag(true,false,BeginPoint,EndPoint);
