@@ -30,8 +30,7 @@ namespace Dalrivex.Charting.Components
 		public override void Initialize()
 		{
 			InitAnimation(m_pProps.Animation, m_pProps.Animation.Type != LabelsAnimation.NoAnimation);
-			Point Center = StringPoint(m_pProps.Text, m_pProps.Font, m_Point,0);
-			m_HeadingPoint = Center;
+			m_HeadingPoint = StringPoint(m_pProps.Text, m_pProps.Font, m_Point,0);
 		}
 		public override bool IsWroteToSWF()
 		{
