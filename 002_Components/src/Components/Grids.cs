@@ -142,7 +142,7 @@ namespace Dalrivex.Charting.Components
 		{
 			double startX;
 			int vlinesCount;
-			int linelength;
+			int lineTop;
 			double lineOffset;
 			int stripe;
 			uint counter;
@@ -183,7 +183,7 @@ namespace Dalrivex.Charting.Components
 				vlinesCount = (int)m_nMajorCount - 1;
 			}
 			startX = m_pntFirstLine.X;
-			linelength = m_pntFirstLine.Y;
+			lineTop = m_pntFirstLine.Y;
 			if( vlinesCount > 0 )
 			{
 				incrementX = (int)lineOffset;
@@ -192,7 +192,7 @@ namespace Dalrivex.Charting.Components
 				do
 				{
 					stripe--;
-					r = new Rectangle( (int)startX, linelength, incrementX, (int)m_nLength );
+					r = new Rectangle( (int)startX, lineTop, incrementX, (int)m_nLength );
 					if( 0 == stripe % 2 && m_pProps.OddStripes.Enabled )
 					{
 						shape = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
@@ -209,16 +209,16 @@ namespace Dalrivex.Charting.Components
 							Module.PlaceObject( m_pSWFBuilder, (FDT*)shape2, (int)m_nDepth - 1, 0, 255 );
 						}
 					}
-					pnt2 = new Point( (int)startX, (int)( m_nLength + linelength ) );
-					pnt1 = new Point( (int)startX, (int)( linelength ) );
+					pnt2 = new Point( (int)startX, (int)( m_nLength + lineTop ) );
+					pnt1 = new Point( (int)startX, lineTop );
 					shape3 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
 					Module.PlaceObject( m_pSWFBuilder, (FDT*)shape3, (int)m_nDepth, 0, 255 );
 					startX += lineOffset;
 					counter--;
 				}while( counter > 0 );
 			}
-			pnt2 = new Point( (int)startX, ( (int)m_nLength + linelength ) );
-			pnt1 = new Point( (int)startX, ( linelength ) );
+			pnt2 = new Point( (int)startX, ( (int)m_nLength + lineTop ) );
+			pnt1 = new Point( (int)startX, lineTop );
 			shape4 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
 			Module.PlaceObject( m_pSWFBuilder, (FDT*)shape4, (int)m_nDepth, 0, 255 );
 		}
@@ -253,7 +253,7 @@ namespace Dalrivex.Charting.Components
 		{
 			double startY;
 			int hlinesCount;
-			int linelength;
+			int lineLeft;
 			double lineOffset;
 			int stripe;
 			uint counter;
@@ -293,7 +293,7 @@ namespace Dalrivex.Charting.Components
 				lineOffset = m_fMajorStep;
 				hlinesCount = (int)m_nMajorCount - 1;
 			}
-			linelength = m_pntFirstLine.X;
+			lineLeft = m_pntFirstLine.X;
 			startY = m_pntFirstLine.Y;
 			if( hlinesCount > 0 )
 			{
@@ -303,7 +303,7 @@ namespace Dalrivex.Charting.Components
 				do
 				{
 					stripe--;
-					r = new Rectangle( linelength, (int)startY, (int)m_nLength, incrementY );
+					r = new Rectangle( lineLeft, (int)startY, (int)m_nLength, incrementY );
 					if( 0 == stripe % 2 && m_pProps.OddStripes.Enabled )
 					{
 						shape = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
@@ -314,16 +314,16 @@ namespace Dalrivex.Charting.Components
 						shape2 = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
 						Module.PlaceObject( m_pSWFBuilder, (FDT*)shape2, (int)m_nDepth - 1, 0, 255 );
 					}
-					pnt2 = new Point( (int)( m_nLength + linelength ), (int)startY );
-					pnt1 = new Point( (int)( linelength ), (int)startY );
+					pnt2 = new Point( (int)( m_nLength + lineLeft ), (int)startY );
+					pnt1 = new Point( lineLeft, (int)startY );
 					shape3 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
 					Module.PlaceObject( m_pSWFBuilder, (FDT*)shape3, (int)m_nDepth, 0, 255 );
 					startY += lineOffset;
 					counter--;
 				}while( counter > 0 );
 			}
-			pnt2 = new Point( (int)( m_nLength + linelength ), (int)startY );
-			pnt1 = new Point( (int)( linelength ), (int)startY );
+			pnt2 = new Point( (int)( m_nLength + lineLeft ), (int)startY );
+			pnt1 = new Point( lineLeft, (int)startY );
 			shape4 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
 			Module.PlaceObject( m_pSWFBuilder, (FDT*)shape4, (int)m_nDepth, 0, 255 );
 		}
