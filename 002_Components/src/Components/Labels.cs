@@ -55,8 +55,8 @@ namespace Dalrivex.Charting.Components
 			int count;
 			int i;
 			Rectangle currentString, nextString, intersect;
-			int defaultWidth;
-			int defaultChar = 0;
+			int maxOverlapWidth;
+			int maxOverlapIndex = 0;
 
 			if (m_pStrings.Count < m_pPoints.Count)
 				count = m_pStrings.Count;
@@ -74,30 +74,30 @@ namespace Dalrivex.Charting.Components
 					m_nDegRotation = 0;
 					Rectangle firstString = StringRectangle(0);
 					Rectangle currString;
-					defaultWidth = 0;
+					maxOverlapWidth = 0;
 					intersect = firstString;
 					for(i = 1; i < count; i++)
 					{
 						currString = StringRectangle(i);
 						nextString = currString;
 						currString = Rectangle.Intersect(intersect,nextString);
-						if (currString.Width > defaultWidth)
+						if (currString.Width > maxOverlapWidth)
 						{
-							defaultChar = i-1;
-							defaultWidth = currString.Width;
+							maxOverlapIndex = i-1;
+							maxOverlapWidth = currString.Width;
 						}
 						intersect = nextString;
 
 					}
 
-					if (defaultWidth == 0)
+					if (maxOverlapWidth == 0)
 						break;
 
 					while (m_nDegRotation> - 90)
 					{
 						m_nDegRotation-=5;
-						nextString = StringRectangle(defaultChar+1);
-						currentString = StringRectangle(defaultChar);
+						nextString = StringRectangle(maxOverlapIndex+1);
+						currentString = StringRectangle(maxOverlapIndex);
 						intersect = Rectangle.Intersect(currentString, nextString);
 						if (intersect.Width == 0)
 							break;
