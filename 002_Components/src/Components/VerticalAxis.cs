@@ -76,16 +76,14 @@ namespace Dalrivex.Charting.Components
 		public override void Initialize()
 		{
 			m_pLabels.Points.Clear();
-			Point LabelsPoints;
-			Point point = Tick(TicksCount-1);
-			LabelsPoints = point;
-			LabelsPoints.X-= m_pProps.LabelsMarginInTwips;
+			Point labelPoint = Tick(TicksCount-1);
+			labelPoint.X-= m_pProps.LabelsMarginInTwips;
 			if (m_nAxisLabelType == AxisLabelType.LabelsBetweenTicks)
-				LabelsPoints.Y-=(int)(MajorUnitLength*0.5);
+				labelPoint.Y-=(int)(MajorUnitLength*0.5);
 			for(int i = 0; i < MajorTicksCount; i++)
 			{
-				m_pLabels.Points.Add(LabelsPoints);
-				LabelsPoints.Y-= (int)MajorUnitLength;
+				m_pLabels.Points.Add(labelPoint);
+				labelPoint.Y-= (int)MajorUnitLength;
 			}
 			m_pLabels.xAlign = LabelAlignX.LabelXRight;
 			m_pLabels.yAlign = LabelAlignY.LabelYCenter;
