@@ -156,16 +156,16 @@ namespace Dalrivex.Charting.Components
 			r = new Rectangle();
 			if( GridLineType.MajorMinor == m_pProps.Type )
 			{
-				uint dx;
+				uint divisions;
 				if( m_nMinorCount > 0 )
 				{
-					dx = m_nMinorCount + 1;
+					divisions = m_nMinorCount + 1;
 				}
 				else
 				{ 
-					dx = 1;
+					divisions = 1;
 				}
-				lineOffset = m_fMajorStep / dx;
+				lineOffset = m_fMajorStep / divisions;
 				uint count;
 				if( m_nMinorCount > 0 )
 				{
@@ -267,16 +267,16 @@ namespace Dalrivex.Charting.Components
 			r = new Rectangle();
 			if( GridLineType.MajorMinor == m_pProps.Type )
 			{
-				uint dx;
+				uint divisions;
 				if( m_nMinorCount > 0 )
 				{
-					dx = m_nMinorCount + 1;
+					divisions = m_nMinorCount + 1;
 				}
 				else
 				{ 
-					dx = 1;
+					divisions = 1;
 				}
-				lineOffset = m_fMajorStep / dx;
+				lineOffset = m_fMajorStep / divisions;
 				uint count;
 				if( m_nMinorCount > 0 )
 				{
