@@ -137,18 +137,18 @@ namespace Dalrivex.Charting.Components
 						}
 						else
 						{
-							switch( (int)m_pProps.Animation.Type )
+							switch( m_pProps.Animation.Type )
 							{ 
-								case (int)AxisAnimation.Appear:
+								case AxisAnimation.Appear:
 									WriteTag( false, true, BeginPoint, EndPoint );
 									break;
-								case (int)AxisAnimation.MiddleDraw:
+								case AxisAnimation.MiddleDraw:
 									WriteTag( false, false, new Point( BeginPoint.X + ((int)Length >> 1) - 1,BeginPoint.Y ), new Point( BeginPoint.X + ((int)Length >> 1) + 1,BeginPoint.Y ) );
 									break;		
-								case (int)AxisAnimation.SlideForward:
+								case AxisAnimation.SlideForward:
 									WriteTag( false, false, new Point( BeginPoint.X,BeginPoint.Y ), new Point( BeginPoint.X + 1,BeginPoint.Y ) );
 									break;
-								case (int)AxisAnimation.SlideBackward:
+								case AxisAnimation.SlideBackward:
 									WriteTag( false, false, new Point( EndPoint.X,EndPoint.Y ), new Point( EndPoint.X - 1,EndPoint.Y ) );
 									break;
 								default:
