@@ -134,7 +134,6 @@ namespace Dalrivex.Charting.Components
 			}
 			Initialize();
 			Rectangle rect;
-			rect = new Rectangle();
 			rect = new Rectangle( m_pntFirstLine.X, m_pntFirstLine.Y, (int)( ( m_nMajorCount - 1 ) * m_fMajorStep ), (int)m_nLength ); 
 			return rect;
 		}
@@ -245,7 +244,6 @@ namespace Dalrivex.Charting.Components
 			}
 			Initialize();
 			Rectangle rect;
-			rect = new Rectangle();
 			rect = new Rectangle( m_pntFirstLine.X, m_pntFirstLine.Y, (int)m_nLength, (int)( ( m_nMajorCount - 1 ) * m_fMajorStep ) );				
 			return rect;
 		}
