@@ -12,8 +12,7 @@ namespace Dalrivex.Charting.Components
 		{
 			get
 			{ 
-				Point pnt = new Point();
-				pnt = m_pntBegin;
+				Point pnt = m_pntBegin;
 				pnt.X += (int)m_nLength;
 				return pnt;
 			}
@@ -95,10 +94,7 @@ namespace Dalrivex.Charting.Components
 		{
 			m_pLabels.Points.Clear();
 			Point pnt;
-			Point tickPnt;
-			tickPnt = new Point();
-			tickPnt = Tick( 0 );
-			pnt = tickPnt;
+			pnt = Tick( 0 );
 			pnt.Y += m_pProps.LabelsMarginInTwips;
 			if( AxisLabelType.LabelsBetweenTicks == m_nAxisLabelType )
 			{
