@@ -33,7 +33,7 @@ namespace Dalrivex.Charting
             Browsable(true),
             NotifyParentProperty(true)]
         public System.Drawing.Color Color {
-            get{ System.Drawing.Color c = m_Color;return c; }
+            get{ return m_Color; }
             set{ m_Color = value; }
         }
 
@@ -113,7 +113,7 @@ namespace Dalrivex.Charting
             Browsable(true),
             NotifyParentProperty(true)]
         public System.Drawing.Color SecondaryColor {
-            get{ System.Drawing.Color c = m_SecondaryColor;return c; }
+            get{ return m_SecondaryColor; }
             set{ m_SecondaryColor = value; }
         }
 
@@ -487,7 +487,7 @@ namespace Dalrivex.Charting
             Browsable(true),
             NotifyParentProperty(true)]
         public System.Drawing.Color Color {
-            get{ System.Drawing.Color c = m_Color;return c; }
+            get{ return m_Color; }
             set{ m_Color = value; }
         }
 
