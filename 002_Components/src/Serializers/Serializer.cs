@@ -136,8 +136,7 @@ namespace Dalrivex.Charting.Serializers
 
         public  System.Drawing.Color ConvertToColor( int value )
         {
-            Color c = Color.FromArgb(value);
-            return (Color)c;
+            return Color.FromArgb(value);
         }
 
         public  FillType ConvertToFillType( 
