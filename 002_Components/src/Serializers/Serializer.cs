@@ -117,16 +117,16 @@ namespace Dalrivex.Charting.Serializers
         public void WriteAttribute( string name, int value, bool isHex )
         {
             this.TryToWrite();
-            string v;
+            string text;
             if (isHex)
             {
-                v = Convert.ToString(value, 16);
+                text = Convert.ToString(value, 16);
             }
             else
             {
-                v = Convert.ToString(value);
+                text = Convert.ToString(value);
             }
-            m_pWriter.WriteAttributeString(name, v);
+            m_pWriter.WriteAttributeString(name, text);
         }
         public void WriteAttribute( string name, string value )
         {
