@@ -436,7 +436,7 @@ namespace Dalrivex.Charting
 
 			set
 			{
-				Width = Unit.Pixel((int)Math.Abs((int)value));
+				Width = Unit.Pixel(Math.Abs(value));
 			}
 		}
 
@@ -458,7 +458,7 @@ namespace Dalrivex.Charting
 
 			set
 			{
-				Height = Unit.Pixel((int)Math.Abs((int)value));
+				Height = Unit.Pixel(Math.Abs(value));
 			}
 		}
 
