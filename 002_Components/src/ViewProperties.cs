@@ -413,8 +413,7 @@ namespace Dalrivex.Charting
 
 			for (int i = 0, n = this.Count; n > 0; i++, n--)
 			{
-				object tmpObj = this[i];
-				array.SetValue(tmpObj, index + i);
+				array.SetValue(this[i], index + i);
 			}
 		}
 		
