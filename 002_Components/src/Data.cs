@@ -210,11 +210,11 @@ namespace Dalrivex.Charting {
 				throw new ArgumentNullException("obj is a null reference.");
 			}
 			if (index >= 0 && index < this.Count) {
-				DataCategoriesItem op = obj as DataCategoriesItem;
-				if (op == null) {
+				DataCategoriesItem category = obj as DataCategoriesItem;
+				if (category == null) {
 					throw new InvalidCastException("The type of the obj is not valid.");
 				}					
-				m_pCollection.set_CategoriesItem(index, op);
+				m_pCollection.set_CategoriesItem(index, category);
 			} else {
 				throw new ArgumentOutOfRangeException("index is not a valid index.");
 			}
@@ -240,11 +240,11 @@ namespace Dalrivex.Charting {
 			if (value == null) {
 				throw new ArgumentNullException("value is a null reference.");
 			}
-			DataCategoriesItem op = value as DataCategoriesItem;
-			if (op == null) {
+			DataCategoriesItem category = value as DataCategoriesItem;
+			if (category == null) {
 				throw new InvalidCastException("The type of the value is not valid.");
 			}
-			return m_pCollection.AddCategory(op);
+			return m_pCollection.AddCategory(category);
 		}
 		
 		/// <summary>
@@ -290,11 +290,11 @@ namespace Dalrivex.Charting {
 		/// <exception cref="System.ArgumentOutOfRangeException">index is not a valid index in the System.Collections.IList. </exception>
 		public virtual void Insert(int index, object value) {
 			if (index >= 0 && index <= this.Count) {
-				DataCategoriesItem op = value as DataCategoriesItem;
-				if (op == null) {
+				DataCategoriesItem category = value as DataCategoriesItem;
+				if (category == null) {
 					throw new InvalidCastException("The type of the value is not valid.");
 				}
-				m_pCollection.InsertCategory(index, op);
+				m_pCollection.InsertCategory(index, category);
 			} else {
 				throw new ArgumentOutOfRangeException("index is not a valid index.");
 			}
@@ -554,11 +554,11 @@ namespace Dalrivex.Charting {
 				throw new ArgumentNullException("obj is a null reference.");
 			}
 			if (index >= 0 && index < this.Count) {
-				DataSeriesItem od = obj as DataSeriesItem;
-				if (od == null) {
+				DataSeriesItem series = obj as DataSeriesItem;
+				if (series == null) {
 					throw new InvalidCastException("The type of the obj is not valid.");
 				}
-				m_pCollection.set_SeriesItem(index, od);
+				m_pCollection.set_SeriesItem(index, series);
 			} else {
 				throw new ArgumentOutOfRangeException("index is not a valid index.");
 			}
@@ -585,19 +585,19 @@ namespace Dalrivex.Charting {
 			if (value == null) {
 				throw new ArgumentNullException("value is a null reference.");
 			}
-			DataSeriesItem od = value as DataSeriesItem;
+			DataSeriesItem series = value as DataSeriesItem;
 
-			if (od == null) {
+			if (series == null) {
 				throw new InvalidCastException("The type of the value is not valid.");	
 			}
-			if (!od.DataAssigned) {
+			if (!series.DataAssigned) {
 				double[] values = new double[m_pCollection.CategoriesCount];
 				for (int i = 0; i < m_pCollection.CategoriesCount; i+=1) {
 					values[i] = 0.0;				
 				}
-				od.Values = values;		
+				series.Values = values;		
 			}
-			return m_pCollection.AddSeries(od);
+			return m_pCollection.AddSeries(series);
 		}
 		
 		/// <summary>
@@ -646,18 +646,18 @@ namespace Dalrivex.Charting {
 		/// <exception cref="System.ArgumentOutOfRangeException">index is not a valid index in the System.Collections.IList. </exception>
 		public virtual void Insert(int index, object value) {
 			if (index >= 0 && index <= this.Count) {
-				DataSeriesItem od = value as DataSeriesItem;
-				if (od == null) {
+				DataSeriesItem series = value as DataSeriesItem;
+				if (series == null) {
 					throw new InvalidCastException("The type of the value is not valid.");
 				}
-				if (!od.DataAssigned) {
+				if (!series.DataAssigned) {
 					double[] values = new double[m_pCollection.CategoriesCount];
 					for (int i = 0; i < m_pCollection.CategoriesCount; i+=1) {
 						values[i] = 0.0;				
 					}
-					od.Values = values;
+					series.Values = values;
 				}
-				m_pCollection.InsertSeries(index, od);
+				m_pCollection.InsertSeries(index, series);
 			} else {
 				throw new ArgumentOutOfRangeException("index is not a valid index.");
 			}
