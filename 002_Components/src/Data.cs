@@ -159,8 +159,7 @@ namespace Dalrivex.Charting {
 			}
 			int i;
 			for (i = index; i < this.Count + index; i++)	{
-				object element = get_Item(i - index);
-				((System.Collections.IList)array)[i] = element;
+				((System.Collections.IList)array)[i] = get_Item(i - index);
 			}
 		}
 
@@ -504,8 +503,7 @@ namespace Dalrivex.Charting {
 			}
 			int i;
 			for (i = index; i < this.Count + index; i++)	{
-				object element = get_Item(i - index);
-				((System.Collections.IList)array)[i] = element;
+				((System.Collections.IList)array)[i] = get_Item(i - index);
 			}
 		}
 
