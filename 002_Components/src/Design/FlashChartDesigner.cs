@@ -120,7 +120,7 @@ namespace Dalrivex.Charting.Design
 					new BindableAttribute(true),
 					new TypeConverterAttribute(typeof(System.Web.UI.Design.DataSourceConverter)),
 					new DescriptionAttribute("The data source of the chart."),
-					new PersistenceModeAttribute(PersistenceMode.Attribute) as Attribute,
+					new PersistenceModeAttribute(PersistenceMode.Attribute),
 					new DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Visible)
 				});
 		}

@@ -46,7 +46,7 @@ namespace Dalrivex.Charting.Design
 			FlashChart pChart = component as FlashChart;
 			if(pChart != null && pChart.Designer != null)
 			{
-				DataBinding pBinding = ((HtmlControlDesigner)pChart.Designer).DataBindings["DataSource"];
+				DataBinding pBinding = pChart.Designer.DataBindings["DataSource"];
 				if (pBinding != null)
 					return pBinding.Expression;
 			}
@@ -64,15 +64,15 @@ namespace Dalrivex.Charting.Design
 
 				if(pValue.Length > 0)
 				{
-					DataBinding pBinding = ((HtmlControlDesigner)pChart.Designer).DataBindings["DataSource"];
+					DataBinding pBinding = pChart.Designer.DataBindings["DataSource"];
 					if (pBinding == null)
 						pBinding = new DataBinding("DataSource", typeof(object), pValue);
 					else 
 						pBinding.Expression = pValue;
-					((HtmlControlDesigner)pChart.Designer).DataBindings.Add(pBinding);
+					pChart.Designer.DataBindings.Add(pBinding);
 				}
 				else
-					((HtmlControlDesigner)pChart.Designer).DataBindings.Remove("DataSource");
+					pChart.Designer.DataBindings.Remove("DataSource");
 
 				pChart.Designer.OnDataSourceChanged();
 				pChart.Designer.IsDirty = true;
