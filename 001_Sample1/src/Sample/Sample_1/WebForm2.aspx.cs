@@ -50,17 +50,17 @@ namespace Sample1
         {
             Flashchart1.Heading.Text = "Incomes during 2002 year";
 
-            System.Data.OleDb.OleDbDataAdapter OleDbSelectCommand1;
+            System.Data.OleDb.OleDbDataAdapter OleDbDataAdapter1;
             System.Data.OleDb.OleDbConnection OleDbConnection1 = new
                 System.Data.OleDb.OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Server.MapPath("db/sales.mdb") + ";");
 
-            OleDbSelectCommand1 = new System.Data.OleDb.OleDbDataAdapter("SELECT Product, FirstQ2002 As [1Q2002], SecondQ2002 As [2Q2002], ThirdQ2002 As [3Q2002], FourthQ2002 As [4Q2002]" +
+            OleDbDataAdapter1 = new System.Data.OleDb.OleDbDataAdapter("SELECT Product, FirstQ2002 As [1Q2002], SecondQ2002 As [2Q2002], ThirdQ2002 As [3Q2002], FourthQ2002 As [4Q2002]" +
                 "FROM Sale", OleDbConnection1);
 
             try
             {
                 System.Data.DataTable dt = new DataTable();
-                OleDbSelectCommand1.Fill(dt);
+                OleDbDataAdapter1.Fill(dt);
 
                 Flashchart1.DataSource = dt;
                 Flashchart1.DataMember = "";
