@@ -104,13 +104,13 @@ namespace Dalrivex.Charting.Components.Interop
 					for (int i = 0; i < pts.Length; i++)
 					{
 						double[] pt = { pts[i].X, pts[i].Y - m_fAscent };
-						if ((types[i] & 7) == 0)
+						if (((PathPointType)types[i] & PathPointType.PathTypeMask) == PathPointType.Start)
 						{
 							contours.Add(p = new SwfPath());
 							p.m_bClosed = true;
 							p.m_pSegs.Add(pt);
 						}
-						else if ((types[i] & 7) == 3 && i + 2 < pts.Length)
+						else if (((PathPointType)types[i] & PathPointType.PathTypeMask) == PathPointType.Bezier3 && i + 2 < pts.Length)
 						{
 							// a cubic curve, split in two halves, each drawn as a quadratic one
 							double[] a = p.m_pSegs[p.m_pSegs.Count - 1], b = pt, d = new double[] { pts[i + 2].X, pts[i + 2].Y - m_fAscent };
