@@ -859,8 +859,8 @@ internal partial class Module
 		{
 			int centerX;
 			int centerY;
-			bool negWidth = true;
-			bool negHeight = true;
+			bool linear = true;
+			bool vertical = true;
 			switch (areaSettings.FillStyle)
 			{
 				case FillType.LinearGradientVertical:
@@ -869,21 +869,21 @@ internal partial class Module
 					break;
 
 				case FillType.LinearGradientHorizontal:
-					negHeight = false;
+					vertical = false;
 					centerX = (rect.Right + rect.Left) / 2;
 					centerY = (rect.Bottom + rect.Top) / 2;
 					break;
 
 				case FillType.RadialGradientCenter:
-					negWidth = false;
-					negHeight = false;
+					linear = false;
+					vertical = false;
 					centerX = (rect.Right + rect.Left) / 2;
 					centerY = (rect.Bottom + rect.Top) / 2;
 					break;
 
 				case FillType.RadialGradientTopLeft:
-					negWidth = false;
-					negHeight = false;
+					linear = false;
+					vertical = false;
 					if (rect.Left < rect.Right)
 						centerX = rect.Left;
 					else
@@ -895,8 +895,8 @@ internal partial class Module
 					break;
 
 				case FillType.RadialGradientTopRight:
-					negWidth = false;
-					negHeight = false;
+					linear = false;
+					vertical = false;
 					if (rect.Left > rect.Right)
 						centerX = rect.Left;
 					else
@@ -908,8 +908,8 @@ internal partial class Module
 					break;
 
 				case FillType.RadialGradientBottomLeft:
-					negWidth = false;
-					negHeight = false;
+					linear = false;
+					vertical = false;
 					if (rect.Left < rect.Right)
 						centerX = rect.Left;
 					else
@@ -921,8 +921,8 @@ internal partial class Module
 					break;
 
 				case FillType.RadialGradientBottomRight:
-					negWidth = false;
-					negHeight = false;
+					linear = false;
+					vertical = false;
 					if (rect.Left > rect.Right)
 						centerX = rect.Left;
 					else
@@ -936,7 +936,7 @@ internal partial class Module
 				default:
 					return (FFillStyle*)FSWFBuilder_createSolidFillStyle(swfBuilder, CreateFColor(areaSettings.Color));
 			}
-			return (FFillStyle*)FSWFBuilder_createGradientFillStyle(swfBuilder, negWidth, negHeight, rect.Width, rect.Height, centerX, centerY, CreateFColor(areaSettings.Color), CreateFColor(areaSettings.SecondaryColor));
+			return (FFillStyle*)FSWFBuilder_createGradientFillStyle(swfBuilder, linear, vertical, rect.Width, rect.Height, centerX, centerY, CreateFColor(areaSettings.Color), CreateFColor(areaSettings.SecondaryColor));
 		}
 		return null;
 	}
@@ -1013,7 +1013,7 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe FColor* CreateFColor2(Color color)
+	public static unsafe FColor* CreateFColorWithAlpha(Color color)
 	{
 		unsafe
 		{
@@ -1106,11 +1106,11 @@ internal partial class Module
 			return null;
 		int alpha = isAppearing ? 0 : 255;
 		if (areaSettings.FillStyle == FillType.Solid)
-			return (FMorphFillStyle*)FSWFBuilder_createMorphSolidFillStyle(swfBuilder, CreateFColor2(Color.FromArgb(alpha, areaSettings.Color)), CreateFColor(areaSettings.Color));
+			return (FMorphFillStyle*)FSWFBuilder_createMorphSolidFillStyle(swfBuilder, CreateFColorWithAlpha(Color.FromArgb(alpha, areaSettings.Color)), CreateFColor(areaSettings.Color));
 		Point center1 = GradientCenter(Normalize(rect1), areaSettings.FillStyle), center2 = GradientCenter(Normalize(rect2), areaSettings.FillStyle);
 		return (FMorphFillStyle*)FSWFBuilder_createMorphGradientFillStyle(swfBuilder, areaSettings.FillStyle < FillType.RadialGradientCenter, areaSettings.FillStyle == FillType.LinearGradientVertical,
 			rect1.Width, rect1.Height, center1.X, center1.Y, rect2.Width, rect2.Height, center2.X, center2.Y,
-			CreateFColor2(Color.FromArgb(alpha, areaSettings.Color)), CreateFColor2(Color.FromArgb(alpha, areaSettings.SecondaryColor)), CreateFColor(areaSettings.Color), CreateFColor(areaSettings.SecondaryColor));
+			CreateFColorWithAlpha(Color.FromArgb(alpha, areaSettings.Color)), CreateFColorWithAlpha(Color.FromArgb(alpha, areaSettings.SecondaryColor)), CreateFColor(areaSettings.Color), CreateFColor(areaSettings.SecondaryColor));
 	}
 
 	/// <summary>
@@ -1136,7 +1136,7 @@ internal partial class Module
 	{
 		bool line = lineProperties != null && lineProperties.Enabled;
 		return CreateMorphShape(swfBuilder, path1, path2, MorphFillStyleCreateTag(swfBuilder, isAppearing, rect1, rect2, areaSettings), line ? lineProperties.WidthInTwips : -1,
-			line ? CreateFColor2(Color.FromArgb(isAppearing ? 0 : 255, lineProperties.Color)) : null, line ? CreateFColor(lineProperties.Color) : null);
+			line ? CreateFColorWithAlpha(Color.FromArgb(isAppearing ? 0 : 255, lineProperties.Color)) : null, line ? CreateFColor(lineProperties.Color) : null);
 	}
 
 	public static unsafe FDTDefineMorphShape* MorphShapeCreateLineTag(SWFBuilder* swfBuilder, bool isAppearing, Point point11, Point point12, Point point21, Point point22, LineProperties lineProperties)

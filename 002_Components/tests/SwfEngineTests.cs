@@ -134,8 +134,8 @@ namespace Dalrivex.Charting.Tests
 			{
 				FDTDefineMorphShape* axis = Module.MorphShapeCreateLineTag(b, true, new Point(1000, 5000), new Point(1000, 5000),
 					new Point(1000, 5000), new Point(7000, 5000), Line(Color.Black, 1));
-				uint style = Module.FDTDefineMorphShape_getNumPointsChange(axis, 20, Module.CreateFColor2(Color.FromArgb(0, Color.Black)), 20, Module.CreateFColor(Color.Black));
-				Module.FDTDefineMorphShape_finishEndEdges(axis);
+				uint style = Module.FDTDefineMorphShape_addLineStyle(axis, 20, Module.CreateFColorWithAlpha(Color.FromArgb(0, Color.Black)), 20, Module.CreateFColor(Color.Black));
+				Module.FDTDefineMorphShape_finishStyleArrays(axis);
 				Assert.Equal(2u, style);
 				Module.FDTDefineMorphShape_addShapeRec(axis, (FShapeRec*)Module.FShapeRecChange_init((FShapeRecChange*)Module.@new(64), 0, 1, 0, 0, 0, 0, 0, 0, 0, style, null, null));
 				for (int i = 0; i < 2; i++)

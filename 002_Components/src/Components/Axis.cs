@@ -130,14 +130,14 @@ namespace Dalrivex.Charting.Components
 			Color endColor = Color.FromArgb (255, Properties.Color);
 
 
-			majorStroke = (int)Module.FDTDefineMorphShape_getNumPointsChange(pDefineShape, 
-				(uint)Properties.MajorTicks.WidthInTwips, Module.CreateFColor2(begColor), 
-				(uint)Properties.MajorTicks.WidthInTwips, Module.CreateFColor2(endColor));
-			minorStroke = (int)Module.FDTDefineMorphShape_getNumPointsChange(pDefineShape, 
-				(uint)Properties.MinorTicks.WidthInTwips, Module.CreateFColor2(begColor), 
-				(uint)Properties.MinorTicks.WidthInTwips, Module.CreateFColor2(endColor));
+			majorStroke = (int)Module.FDTDefineMorphShape_addLineStyle(pDefineShape, 
+				(uint)Properties.MajorTicks.WidthInTwips, Module.CreateFColorWithAlpha(begColor), 
+				(uint)Properties.MajorTicks.WidthInTwips, Module.CreateFColorWithAlpha(endColor));
+			minorStroke = (int)Module.FDTDefineMorphShape_addLineStyle(pDefineShape, 
+				(uint)Properties.MinorTicks.WidthInTwips, Module.CreateFColorWithAlpha(begColor), 
+				(uint)Properties.MinorTicks.WidthInTwips, Module.CreateFColorWithAlpha(endColor));
 
-			Module.FDTDefineMorphShape_finishEndEdges(pDefineShape);
+			Module.FDTDefineMorphShape_finishStyleArrays(pDefineShape);
 
 			if (Properties.MajorTicks.Enabled && Properties.MajorTicks.LengthInTwips >0)
 			{

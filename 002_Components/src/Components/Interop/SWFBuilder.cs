@@ -131,10 +131,10 @@ internal partial class Module
 	/// A gradient from startColor to endColor over a box of width x height around (centerX, centerY):
 	/// (true, true) linear from top to bottom, (true, false) linear from left to right, (false, false) radial from the centre point.
 	/// </summary>
-	public static unsafe FFillStyleGradient* FSWFBuilder_createGradientFillStyle(SWFBuilder* e, bool negWidth, bool negHeight, int width, int height, int centerX, int centerY, FColor* startColor, FColor* endColor)
+	public static unsafe FFillStyleGradient* FSWFBuilder_createGradientFillStyle(SWFBuilder* e, bool linear, bool vertical, int width, int height, int centerX, int centerY, FColor* startColor, FColor* endColor)
 	{
 		SwfMovie movie = Movie(e);
-		SwfFill fill = Gradient(negWidth, negHeight, width, height, centerX, centerY, Rgba(movie, startColor), Rgba(movie, endColor));
+		SwfFill fill = Gradient(linear, vertical, width, height, centerX, centerY, Rgba(movie, startColor), Rgba(movie, endColor));
 		return (FFillStyleGradient*)movie.Wrap(new SwfFill[] { fill, fill });
 	}
 
@@ -163,12 +163,12 @@ internal partial class Module
 	/// <summary>
 	/// A morph gradient: the gradient of createGradientFillStyle on box 1 in the start state and on box 2 in the end state.
 	/// </summary>
-	public static unsafe FMorphFillStyleGradient* FSWFBuilder_createMorphGradientFillStyle(SWFBuilder* e, bool negWidth, bool negHeight, int width1, int height1, int centerX1, int centerY1, int width2, int height2, int centerX2, int centerY2, FColor* startColor1, FColor* endColor1, FColor* startColor2, FColor* endColor2)
+	public static unsafe FMorphFillStyleGradient* FSWFBuilder_createMorphGradientFillStyle(SWFBuilder* e, bool linear, bool vertical, int width1, int height1, int centerX1, int centerY1, int width2, int height2, int centerX2, int centerY2, FColor* startColor1, FColor* endColor1, FColor* startColor2, FColor* endColor2)
 	{
 		SwfMovie movie = Movie(e);
 		return (FMorphFillStyleGradient*)movie.Wrap(new SwfFill[] {
-			Gradient(negWidth, negHeight, width1, height1, centerX1, centerY1, Rgba(movie, startColor1), Rgba(movie, endColor1)),
-			Gradient(negWidth, negHeight, width2, height2, centerX2, centerY2, Rgba(movie, startColor2), Rgba(movie, endColor2)) });
+			Gradient(linear, vertical, width1, height1, centerX1, centerY1, Rgba(movie, startColor1), Rgba(movie, endColor1)),
+			Gradient(linear, vertical, width2, height2, centerX2, centerY2, Rgba(movie, startColor2), Rgba(movie, endColor2)) });
 	}
 
 	#endregion
@@ -273,14 +273,14 @@ internal partial class Module
 	/// <summary>
 	/// Closes the style lists before records follow; the builder keeps styles and records apart until the movie is written, so nothing is left to do.
 	/// </summary>
-	public static unsafe void FDTDefineMorphShape_finishEndEdges(FDTDefineMorphShape* e)
+	public static unsafe void FDTDefineMorphShape_finishStyleArrays(FDTDefineMorphShape* e)
 	{
 	}
 
 	/// <summary>
 	/// Adds a morph line style (start width and colour, end width and colour) and returns its 1-based index.
 	/// </summary>
-	public static unsafe uint FDTDefineMorphShape_getNumPointsChange(FDTDefineMorphShape* e, uint width1, FColor* color1, uint width2, FColor* color2)
+	public static unsafe uint FDTDefineMorphShape_addLineStyle(FDTDefineMorphShape* e, uint width1, FColor* color1, uint width2, FColor* color2)
 	{
 		SwfShape shape = (SwfShape)Target(e);
 		shape.m_pLines.Add(new uint[] { width1, Rgba(shape.m_pMovie, color1), width2, Rgba(shape.m_pMovie, color2) });
