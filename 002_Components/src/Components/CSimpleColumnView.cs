@@ -121,16 +121,16 @@ namespace Dalrivex.Charting.Components
 			{
 				int				i,
 					j;
-				int				f, l;
+				int				nSeriesCount, nCategoryCount;
 
-				f = m_pData.GetLength(0);
-				l = m_pData.GetLength(1);
+				nSeriesCount = m_pData.GetLength(0);
+				nCategoryCount = m_pData.GetLength(1);
 				// Innovation of each point...
 
-				for (i = 0; i < f; i++)
+				for (i = 0; i < nSeriesCount; i++)
 				{
 					
-					for (j = 0; j < l; j++)
+					for (j = 0; j < nCategoryCount; j++)
 					{						
 						Rectangle		to = GetRectangle(i, j);
 						Rectangle		rect = to;
@@ -140,7 +140,7 @@ namespace Dalrivex.Charting.Components
 
 						WriteTag(false, i, j, rect);
 
-						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - l * i - j - (int)m_pLabels.DepthLayers(), 65535);
+						Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - nCategoryCount * i - j - (int)m_pLabels.DepthLayers(), 65535);
 					}
 
 				}
