@@ -35,7 +35,7 @@ namespace Dalrivex.Charting.Components
 			int nWidthCorrection;
 			int nHeightCorrection;
 			int nHeightCorrection2;
-			Size categoryAxisSize;
+			Size hAxisSize;
       
 			if (m_pProps.NumAxisMinorUnits < 2)
 				m_pHorizontalAxis.MinorTicksCount = 0;
@@ -45,13 +45,13 @@ namespace Dalrivex.Charting.Components
 			m_pHorizontalAxis.LabelsPosition = AxisLabelType.LabelsOnTicks;
 			m_pHorizontalAxis.Length = (uint)m_Rectangle.Width;
 
-			categoryAxisSize = m_pHorizontalAxis.ComponentSize();
+			hAxisSize = m_pHorizontalAxis.ComponentSize();
 			m_pVerticalAxis.LabelsPosition = AxisLabelType.LabelsBetweenTicks;
-			m_pVerticalAxis.Length = (uint)(m_Rectangle.Height - categoryAxisSize.Height);
-			Size sz = m_pVerticalAxis.ComponentSize();
+			m_pVerticalAxis.Length = (uint)(m_Rectangle.Height - hAxisSize.Height);
+			Size vAxisSize = m_pVerticalAxis.ComponentSize();
 
-			nHeightCorrection2 = categoryAxisSize.Width - m_Rectangle.Width;
-			nWidthCorrection = sz.Width - (int) (m_pHorizontalAxis.MajorUnitLength * NumAxisGetZeroIndex() ) ;
+			nHeightCorrection2 = hAxisSize.Width - m_Rectangle.Width;
+			nWidthCorrection = vAxisSize.Width - (int) (m_pHorizontalAxis.MajorUnitLength * NumAxisGetZeroIndex() ) ;
 
 			nHeightCorrection2 = (nHeightCorrection2 <= 0) ? 0 : nHeightCorrection2;
 			nWidthCorrection = (nWidthCorrection <= 0) ? 0 : nWidthCorrection;
@@ -60,10 +60,10 @@ namespace Dalrivex.Charting.Components
       
 			nHeightCorrection = (nHeightCorrection > nWidthCorrection) ? nHeightCorrection : nWidthCorrection;
 			m_pHorizontalAxis.BeginPoint = new Point(m_Rectangle.X + nHeightCorrection, 
-				m_Rectangle.Bottom - categoryAxisSize.Height);
+				m_Rectangle.Bottom - hAxisSize.Height);
       
 			Point pt = m_pHorizontalAxis.MajorTick((uint) NumAxisGetZeroIndex());
-			pt.Y -= m_Rectangle.Height - categoryAxisSize.Height;
+			pt.Y -= m_Rectangle.Height - hAxisSize.Height;
 			m_pVerticalAxis.BeginPoint = pt;
 		}
 
