@@ -258,10 +258,10 @@ namespace Dalrivex.Charting.Components
 			}
 
 			int				k, 
-				l;
+				end;
 			
-			l = ((int)m_nCurrentItem + 1) * nLength;
-			for (k = (int)m_nCurrentItem * nLength; k < l; k++)
+			end = ((int)m_nCurrentItem + 1) * nLength;
+			for (k = (int)m_nCurrentItem * nLength; k < end; k++)
 			{
 				Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - k - (int)m_pLabels.DepthLayers(), (int)(this.CurrentRatio() * 65535));
 			}
@@ -354,10 +354,10 @@ namespace Dalrivex.Charting.Components
 
 			// A temporal shift of points of each column is being organized from the bottom upwards. 
 			// Shift is started from leftmost column and is finished by rightmost columns.		
-			int			k, length;
+			int			k, end;
 			
-			length = ((int)m_nCurrentItem + 1) * nCategoryCount;
-			for (k = (int)m_nCurrentItem * nCategoryCount; k < length; k++)
+			end = ((int)m_nCurrentItem + 1) * nCategoryCount;
+			for (k = (int)m_nCurrentItem * nCategoryCount; k < end; k++)
 			{
 				Module.PlaceObject( m_pSWFBuilder, (int)m_nDepth - k - (int)m_pLabels.DepthLayers(), (int)(this.CurrentRatio() * 65535) );
 			}
