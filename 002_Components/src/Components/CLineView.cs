@@ -154,14 +154,14 @@ namespace Dalrivex.Charting.Components
 				int nX = pt.X + nMajorUnitLength / 2;
 				pt = m_pHorizontalAxis.Tick(0);
 				int nY = pt.Y + 1;
-				int nCount2;
+				int nPointCount;
 				uint j;
 				ArrayList list;
 				Point pt2;
 
-				nCount2 = m_pData.GetLength(0);
+				nPointCount = m_pData.GetLength(0);
 				list = new ArrayList();
-				for (j = (uint)nCount2; j > 0; --j)
+				for (j = (uint)nPointCount; j > 0; --j)
 				{
 					pt2 = new Point(nX, nY);
 					list.Add(pt2);
@@ -184,16 +184,16 @@ namespace Dalrivex.Charting.Components
 				uint j;
 				int nX, nY;
 				ArrayList list;
-				int nMajorUnitLength, nCount2;
+				int nMajorUnitLength, nPointCount;
 				Point pt = m_pHorizontalAxis.Tick(0);
 				nX = pt.X;
 				pt = m_pHorizontalAxis.Tick(0);
 				nY = pt.Y + 1;
 				nMajorUnitLength = (int)m_pHorizontalAxis.MajorUnitLength;
 				nX += nMajorUnitLength / 2;
-				nCount2 = m_pData.GetLength(0);
+				nPointCount = m_pData.GetLength(0);
 				list = new ArrayList();
-				for (j = (uint)nCount2; j > 0; --j)
+				for (j = (uint)nPointCount; j > 0; --j)
 				{
 					Point pt2 = new Point(nX, nY);
 					list.Add(pt2);
