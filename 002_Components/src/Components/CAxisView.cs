@@ -124,34 +124,22 @@ namespace Dalrivex.Charting.Components
 		///</summary>
 		protected void		InitGrids()
 		{
-			Point left, 
-				right,
-				top,
-				bottom,
-				best,
-				difference,
-				bestV,
-				differenceV;
+			Point vAxisBegin, 
+				hAxisFirstTick,
+				hAxisBegin,
+				vAxisFirstTick;
 
-			difference = new Point();
-			bottom = m_pVerticalAxis.Tick(0);								
-			best = bottom;
-			top = m_pHorizontalAxis.BeginPoint;
-			bestV = top;
-			difference = new Point(bestV.X, best.Y);
-			m_pHorizontalGrid.FirstLinePoint = difference;
+			vAxisFirstTick = m_pVerticalAxis.Tick(0);								
+			hAxisBegin = m_pHorizontalAxis.BeginPoint;
+			m_pHorizontalGrid.FirstLinePoint = new Point(hAxisBegin.X, vAxisFirstTick.Y);
 			m_pHorizontalGrid.Length = m_pHorizontalAxis.Length;
 			m_pHorizontalGrid.MajorLinesCount = m_pVerticalAxis.MajorTicksCount;
 			m_pHorizontalGrid.MajorLinesStep = m_pVerticalAxis.MajorUnitLength;
 			m_pHorizontalGrid.MinorLinesCount = m_pVerticalAxis.MinorTicksCount;
 
-			differenceV = new Point();
-			left = m_pVerticalAxis.BeginPoint;
-			difference = left;
-			right = m_pHorizontalAxis.Tick(0);					
-			best = right;
-			differenceV = new Point(best.X, difference.Y);						
-			m_pVerticalGrid.FirstLinePoint = differenceV;
+			vAxisBegin = m_pVerticalAxis.BeginPoint;
+			hAxisFirstTick = m_pHorizontalAxis.Tick(0);					
+			m_pVerticalGrid.FirstLinePoint = new Point(hAxisFirstTick.X, vAxisBegin.Y);
 			m_pVerticalGrid.Length = m_pVerticalAxis.Length;
 			m_pVerticalGrid.MajorLinesCount = m_pHorizontalAxis.MajorTicksCount;
 			m_pVerticalGrid.MajorLinesStep = m_pHorizontalAxis.MajorUnitLength;
