@@ -138,25 +138,25 @@ namespace Dalrivex.Charting.Components
 		{}
 		protected void InitDataSum()
 		{
-			int count1, count2;
-			double sumBAZ, sumABZ;
-			count1 = m_pData.GetLength( 0 );
-			count2 = m_pData.GetLength( 1 );
-			for( int i = 0; i < count1; i++ )
+			int countI, countJ;
+			double negativeSum, positiveSum;
+			countI = m_pData.GetLength( 0 );
+			countJ = m_pData.GetLength( 1 );
+			for( int i = 0; i < countI; i++ )
 			{
-				sumABZ = 0;
-				sumBAZ = 0;
-				for( int j = 0; j < count2; j++ )
+				positiveSum = 0;
+				negativeSum = 0;
+				for( int j = 0; j < countJ; j++ )
 				{
 					if( m_pData[ i, j ] >= 0 )
 					{
-						sumABZ += m_pData[ i, j ];
-						m_pData[ i, j ] = sumABZ;
+						positiveSum += m_pData[ i, j ];
+						m_pData[ i, j ] = positiveSum;
 					}
 					else
 					{
-						sumBAZ += m_pData[ i, j ];
-						m_pData[ i, j ] = sumBAZ;
+						negativeSum += m_pData[ i, j ];
+						m_pData[ i, j ] = negativeSum;
 					}
 				}
 			}
