@@ -53,12 +53,10 @@ namespace Dalrivex.Charting.Components
 					{
 						m_pLabels.Strings.Add( DoubleToFormattedString(m_pData[i, j]) );
 						
-						Rectangle fullRect = GetRectangle(i, j);
-						Rectangle rect = fullRect;
+						Rectangle rect = GetRectangle(i, j);
 
-						System.Int32	yCoef = (System.Math.Sign(m_pData[i, j]) <= -1) ? -1 : 1;
+						int	yCoef = (System.Math.Sign(m_pData[i, j]) <= -1) ? -1 : 1;
 					
-						currCenter = new Point();
 						labelSize = m_pLabels.StringSize(m_pLabels.Strings.Count - 1);
 
 						currCenter = new Point((rect.Right + rect.Left) / 2, rect.Bottom - labelSize.Height * yCoef / 2);
