@@ -75,10 +75,7 @@ namespace Dalrivex.Charting.Components
 		protected unsafe void	WriteTag(bool isAppearing, int nSeries, int nCategory, Rectangle fromRect)
 		{
 			
-			Rectangle		to = new Rectangle();
-
-			to = GetRectangle(nSeries, nCategory);
-			Rectangle rect = to;
+			Rectangle rect = GetRectangle(nSeries, nCategory);
 
 			if (!rect.IsEmpty)
 			{
@@ -100,7 +97,7 @@ namespace Dalrivex.Charting.Components
 
 					pMorph = MorphShapeCreateRectangleTag(isAppearing, fromRect, rect, viewItem, areaProp);
 
-					Module.PlaceObject(m_pSWFBuilder, (FDT *) pMorph, (int)m_nDepth - m_pData.GetLength(1)*nSeries - (int)nCategory - (int)m_pLabels.DepthLayers(), 0, 255);
+					Module.PlaceObject(m_pSWFBuilder, (FDT *) pMorph, (int)m_nDepth - m_pData.GetLength(1)*nSeries - nCategory - (int)m_pLabels.DepthLayers(), 0, 255);
 				}
 			}
 		}

@@ -85,8 +85,7 @@ namespace Dalrivex.Charting.Components
 			AreaProperties ap;
 			if (item.Enabled)
 			{
-				Rectangle rc = GetRectangle(nSeries, nCategory);
-				Rectangle rect = rc;
+				Rectangle rect = GetRectangle(nSeries, nCategory);
 				if (!rect.IsEmpty)
 				{
 					if (item.Area.Enabled)
