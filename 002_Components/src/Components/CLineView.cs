@@ -85,7 +85,7 @@ namespace Dalrivex.Charting.Components
 				nY = pt.Y;
 				nCount = m_pData.GetLength(0);
 				nMajorUnitLength = (int)m_pHorizontalAxis.MajorUnitLength;
-				fAxisMajorUnitLength = (m_pVerticalAxis.MajorUnitLength / (double)m_fNumAxisMajorUnits);
+				fAxisMajorUnitLength = (m_pVerticalAxis.MajorUnitLength / m_fNumAxisMajorUnits);
 				nX += nMajorUnitLength / 2;
 				for (i = 0; i < nCount; ++i)
 				{

@@ -378,7 +378,7 @@ namespace Dalrivex.Charting.Components
 				nY = pt.Y + nHeight / 2;
 				int nOffset;
 				if (Math.Abs(nLeft - nRight) > 0)
-					nOffset = (int)m_pProps.ViewItems[nCategory].WidthInTwips  / 2 ;
+					nOffset = m_pProps.ViewItems[nCategory].WidthInTwips  / 2 ;
 				else
 					nOffset = 0;
 				pt = m_pVerticalAxis.MajorTick(m_pVerticalAxis.MajorTicksCount + j);
