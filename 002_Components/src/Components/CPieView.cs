@@ -134,7 +134,7 @@ namespace Dalrivex.Charting.Components
 			}
 
 			double fAll = 0,
-				fLeast = 0,
+				fBefore = 0,
 				fStartAngle, 
 				fSweepAngle,
 				fCenterX,
@@ -143,7 +143,7 @@ namespace Dalrivex.Charting.Components
 			Point center;
 			int nMin, i;
 			fAll = 0;
-			fLeast = 0;
+			fBefore = 0;
 
 			// Calculation of angles for each series.
 
@@ -172,7 +172,7 @@ namespace Dalrivex.Charting.Components
 				fAll = Math.Abs(m_pData[i,0]) + fAll;
 					if (i < series)
 					{
-						fLeast = Math.Abs(m_pData[i,0]) + fLeast; 
+						fBefore = Math.Abs(m_pData[i,0]) + fBefore; 
 					}
 				
 			}
@@ -215,7 +215,7 @@ namespace Dalrivex.Charting.Components
 					unit = 1/(fAll);
 
 					// Sector's initial angle
-					fStartAngle = unit * Module.PI * fLeast * 2; 
+					fStartAngle = unit * Module.PI * fBefore * 2; 
 						
 					// Sector's angle size
 					fSweepAngle = Math.Abs(m_pData[series,0] * unit) * Module.PI * 2;
