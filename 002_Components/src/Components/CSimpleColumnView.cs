@@ -97,7 +97,7 @@ namespace Dalrivex.Charting.Components
 			// Length of fractional part of view with "Numeric" status in one point of axis
 			double			unit = m_pVerticalAxis.MajorUnitLength / m_fNumAxisMajorUnits;
 
-			int				columnOffset = (int) ( (m_pHorizontalAxis.MajorUnitLength - wAllColumns) / (m_pData.GetLength(1) + 1) ),
+			int				columnWidth = (int) ( (m_pHorizontalAxis.MajorUnitLength - wAllColumns) / (m_pData.GetLength(1) + 1) ),
 				columnStep = (int) (m_pHorizontalAxis.MajorUnitLength / (m_pData.GetLength(1) + 1) );
 			
 			int				height = (int) (-(m_pData[nSeries, nCategory] * unit));
@@ -106,7 +106,7 @@ namespace Dalrivex.Charting.Components
 			
 				yOffset = m_pHorizontalAxis.MajorTick((uint)nSeries).Y;
 			
-			to = new Rectangle(x, yOffset, columnOffset, height);
+			to = new Rectangle(x, yOffset, columnWidth, height);
 
 			return to;
 		}
