@@ -165,32 +165,32 @@ namespace Dalrivex.Charting.Components
 		protected void InitDataNormSum()
 		{ 
 			int countI, countJ;
-			double nextValueAZ;
+			double runningSum;
 			int j;
 			double abSum;
 			int i;
-			double nextValueBZ;
+			double negativeSum;
 			countI = m_pData.GetLength( 0 );
 			countJ = m_pData.GetLength( 1 );
 			for( i = 0; i < countI; i++ )
 			{
-				nextValueBZ = 0;
+				negativeSum = 0;
 				abSum = 0;
 				for( j = 0; j < countJ; j++ )
 				{
 					if( m_pData[ i, j ] >= 0 )
 					{
 						abSum += m_pData[ i, j ];
-						nextValueAZ = abSum;
+						runningSum = abSum;
 					}
 					else
 					{
-						nextValueBZ += m_pData[ i, j ];
-						nextValueAZ = nextValueBZ;
+						negativeSum += m_pData[ i, j ];
+						runningSum = negativeSum;
 					}
-					m_pData[ i, j ] = nextValueAZ;
+					m_pData[ i, j ] = runningSum;
 				}
-				abSum += Math.Abs( nextValueBZ );
+				abSum += Math.Abs( negativeSum );
 				if( abSum == 0 )
 				{
 					continue;
