@@ -33,8 +33,8 @@ namespace Dalrivex.Charting.Components
 		protected override void InitAxes()
 		{
 			int nWidthCorrection;
-			int nHeightCorrection;
-			int nHeightCorrection2;
+			int nXCorrection;
+			int nWidthOverhang;
 			Size hAxisSize;
       
 			if (m_pProps.NumAxisMinorUnits < 2)
@@ -50,16 +50,16 @@ namespace Dalrivex.Charting.Components
 			m_pVerticalAxis.Length = (uint)(m_Rectangle.Height - hAxisSize.Height);
 			Size vAxisSize = m_pVerticalAxis.ComponentSize();
 
-			nHeightCorrection2 = hAxisSize.Width - m_Rectangle.Width;
+			nWidthOverhang = hAxisSize.Width - m_Rectangle.Width;
 			nWidthCorrection = vAxisSize.Width - (int) (m_pHorizontalAxis.MajorUnitLength * NumAxisGetZeroIndex() ) ;
 
-			nHeightCorrection2 = (nHeightCorrection2 <= 0) ? 0 : nHeightCorrection2;
+			nWidthOverhang = (nWidthOverhang <= 0) ? 0 : nWidthOverhang;
 			nWidthCorrection = (nWidthCorrection <= 0) ? 0 : nWidthCorrection;
-			m_pHorizontalAxis.Length -= (uint)nWidthCorrection + (uint)nHeightCorrection2;
-			nHeightCorrection = nHeightCorrection2 / 2;
+			m_pHorizontalAxis.Length -= (uint)nWidthCorrection + (uint)nWidthOverhang;
+			nXCorrection = nWidthOverhang / 2;
       
-			nHeightCorrection = (nHeightCorrection > nWidthCorrection) ? nHeightCorrection : nWidthCorrection;
-			m_pHorizontalAxis.BeginPoint = new Point(m_Rectangle.X + nHeightCorrection, 
+			nXCorrection = (nXCorrection > nWidthCorrection) ? nXCorrection : nWidthCorrection;
+			m_pHorizontalAxis.BeginPoint = new Point(m_Rectangle.X + nXCorrection, 
 				m_Rectangle.Bottom - hAxisSize.Height);
       
 			Point pt = m_pHorizontalAxis.MajorTick((uint) NumAxisGetZeroIndex());
