@@ -177,8 +177,8 @@ namespace Dalrivex.Charting.Components
 				int i;
 				int nCount = m_pData.GetLength(1);
 				uint j;
-				int nX, nY, nWidth, nHeight;
-				int nMajorUnitLength;
+				int nX, nY, nWidth, nBarStep;
+				int nBarHeight;
 				double fAxisMajorUnitLength;
 				Point pt;
         
@@ -188,16 +188,16 @@ namespace Dalrivex.Charting.Components
 				fAxisMajorUnitLength = m_pHorizontalAxis.MajorUnitLength / m_fNumAxisMajorUnits;
 				nWidth = (int)(m_pData[nSeries, nCategory] * fAxisMajorUnitLength);
 
-				nMajorUnitLength = (int)((m_pVerticalAxis.MajorUnitLength - nOffset) / (m_pData.GetLength(1) + 1));
-				nHeight = (int)(m_pVerticalAxis.MajorUnitLength / (m_pData.GetLength(1) + 1));
+				nBarHeight = (int)((m_pVerticalAxis.MajorUnitLength - nOffset) / (m_pData.GetLength(1) + 1));
+				nBarStep = (int)(m_pVerticalAxis.MajorUnitLength / (m_pData.GetLength(1) + 1));
         
 				j = (uint)(-1 - nSeries);
 				pt = m_pVerticalAxis.MajorTick(m_pVerticalAxis.MajorTicksCount + j);
 				nX = pt.X;
 				pt = m_pVerticalAxis.MajorTick(m_pVerticalAxis.MajorTicksCount + j);
-				nY = pt.Y + nHeight / -2 - (nCategory + 1) * nHeight;
+				nY = pt.Y + nBarStep / -2 - (nCategory + 1) * nBarStep;
         
-				return new Rectangle(nX , nY, nWidth, nMajorUnitLength);
+				return new Rectangle(nX , nY, nWidth, nBarHeight);
 			}
 			return Rectangle.Empty;
 		}
