@@ -132,17 +132,17 @@ namespace Dalrivex.Charting.Components
 		protected override void InitLabels()
 		{
 			int i, nIndex;
-			int nVCount;
-			int nHCount;
+			int nCategoryCount;
+			int nSeriesCount;
       
-			nHCount = m_pData.GetLength(0);
-			nVCount = m_pData.GetLength(1);
+			nSeriesCount = m_pData.GetLength(0);
+			nCategoryCount = m_pData.GetLength(1);
       
 			m_pLabels.Strings.Clear();
 			m_pLabels.Points.Clear();
-			for (nIndex = 0; nIndex < nHCount; ++nIndex)
+			for (nIndex = 0; nIndex < nSeriesCount; ++nIndex)
 			{
-				for(i = 0; i < nVCount; ++i)
+				for(i = 0; i < nCategoryCount; ++i)
 				{
 					if (m_pProps.ViewItems[i].Enabled)
 					{
