@@ -240,9 +240,9 @@ namespace Dalrivex.Charting.Components
 						WriteTag(true, j, i, rect);
 					}
 			}
-			uint nOffset;
+			uint nSeriesLeft;
 			int column;
-			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
+			for (j = 0, column = 0, nSeriesLeft = (uint)nOuterCount; nSeriesLeft > 0; --nSeriesLeft, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
 					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
 						(int)(CurrentRatio() * 65535) );
@@ -280,9 +280,9 @@ namespace Dalrivex.Charting.Components
 						WriteTag(false, j, i, tmpRect );
 					}
 			}
-			uint nOffset;
+			uint nSeriesLeft;
 			int column;
-			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
+			for (j = 0, column = 0, nSeriesLeft = (uint)nOuterCount; nSeriesLeft > 0; --nSeriesLeft, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
 					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
 						(int) (CurrentRatio() * 65535) );
@@ -429,9 +429,9 @@ namespace Dalrivex.Charting.Components
 						WriteTag(true, j, i, rect);
 					}
 			}
-			uint nOffset;
+			uint nSeriesLeft;
 			int column;
-			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
+			for (j = 0, column = 0, nSeriesLeft = (uint)nOuterCount; nSeriesLeft > 0; --nSeriesLeft, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
 					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), (int) (CurrentRatio() * 65535) );
 		}
@@ -479,9 +479,9 @@ namespace Dalrivex.Charting.Components
 						WriteTag(false, j, i, tmpRect );
 					}
 			}
-			uint nOffset;
+			uint nSeriesLeft;
 			int column;
-			for (j = 0, column = 0, nOffset = (uint)nOuterCount; nOffset > 0; --nOffset, ++j, column = j * nInnerCount)
+			for (j = 0, column = 0, nSeriesLeft = (uint)nOuterCount; nSeriesLeft > 0; --nSeriesLeft, ++j, column = j * nInnerCount)
 				for (i = 0; i < nInnerCount; ++i)
 					Module.PlaceObject(m_pSWFBuilder, (int)m_nDepth - column - i - (int)m_pLabels.DepthLayers(), 
 						(int) (CurrentRatio() * 65535) );
