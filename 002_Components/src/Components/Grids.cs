@@ -145,10 +145,10 @@ namespace Dalrivex.Charting.Components
 			double lineOffset;
 			int stripe;
 			uint counter;
-			FDTDefineShape* shape;
-			FDTDefineShape* shape2;
-			FDTDefineShape* shape3;
-			FDTDefineShape* shape4;
+			FDTDefineShape* oddStripe;
+			FDTDefineShape* evenStripe;
+			FDTDefineShape* gridLine;
+			FDTDefineShape* lastLine;
 			int incrementX;
 			Point pnt1, pnt2;
 			Rectangle r;
@@ -194,32 +194,32 @@ namespace Dalrivex.Charting.Components
 					r = new Rectangle( (int)startX, lineTop, incrementX, (int)m_nLength );
 					if( 0 == stripe % 2 && m_pProps.OddStripes.Enabled )
 					{
-						shape = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
-						if( shape != null )
+						oddStripe = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
+						if( oddStripe != null )
 						{ 
-							Module.PlaceObject( m_pSWFBuilder, (FDT*)shape, (int)m_nDepth - 1, 0, 255 );
+							Module.PlaceObject( m_pSWFBuilder, (FDT*)oddStripe, (int)m_nDepth - 1, 0, 255 );
 						}
 					}
 					else if( 1 == stripe % 2 && m_pProps.EvenStripes.Enabled )
 					{
-						shape2 = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
-						if( shape2 != null )
+						evenStripe = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
+						if( evenStripe != null )
 						{ 
-							Module.PlaceObject( m_pSWFBuilder, (FDT*)shape2, (int)m_nDepth - 1, 0, 255 );
+							Module.PlaceObject( m_pSWFBuilder, (FDT*)evenStripe, (int)m_nDepth - 1, 0, 255 );
 						}
 					}
 					pnt2 = new Point( (int)startX, (int)( m_nLength + lineTop ) );
 					pnt1 = new Point( (int)startX, lineTop );
-					shape3 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
-					Module.PlaceObject( m_pSWFBuilder, (FDT*)shape3, (int)m_nDepth, 0, 255 );
+					gridLine = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)gridLine, (int)m_nDepth, 0, 255 );
 					startX += lineOffset;
 					counter--;
 				}while( counter > 0 );
 			}
 			pnt2 = new Point( (int)startX, ( (int)m_nLength + lineTop ) );
 			pnt1 = new Point( (int)startX, lineTop );
-			shape4 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
-			Module.PlaceObject( m_pSWFBuilder, (FDT*)shape4, (int)m_nDepth, 0, 255 );
+			lastLine = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+			Module.PlaceObject( m_pSWFBuilder, (FDT*)lastLine, (int)m_nDepth, 0, 255 );
 		}
 	}
 
@@ -255,10 +255,10 @@ namespace Dalrivex.Charting.Components
 			double lineOffset;
 			int stripe;
 			uint counter;
-			FDTDefineShape* shape;
-			FDTDefineShape* shape2;
-			FDTDefineShape* shape3;
-			FDTDefineShape* shape4;
+			FDTDefineShape* oddStripe;
+			FDTDefineShape* evenStripe;
+			FDTDefineShape* gridLine;
+			FDTDefineShape* lastLine;
 			int incrementY;
 			Point pnt1, pnt2;
 			Rectangle r;
@@ -304,26 +304,26 @@ namespace Dalrivex.Charting.Components
 					r = new Rectangle( lineLeft, (int)startY, (int)m_nLength, incrementY );
 					if( 0 == stripe % 2 && m_pProps.OddStripes.Enabled )
 					{
-						shape = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
-						Module.PlaceObject( m_pSWFBuilder, (FDT*)shape, (int)m_nDepth - 1, 0, 255 );
+						oddStripe = ShapeCreateRectangleTag( r, null, m_pProps.OddStripes );
+						Module.PlaceObject( m_pSWFBuilder, (FDT*)oddStripe, (int)m_nDepth - 1, 0, 255 );
 					}
 					else if( 1 == stripe % 2 && m_pProps.EvenStripes.Enabled )
 					{
-						shape2 = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
-						Module.PlaceObject( m_pSWFBuilder, (FDT*)shape2, (int)m_nDepth - 1, 0, 255 );
+						evenStripe = ShapeCreateRectangleTag( r, null, m_pProps.EvenStripes );
+						Module.PlaceObject( m_pSWFBuilder, (FDT*)evenStripe, (int)m_nDepth - 1, 0, 255 );
 					}
 					pnt2 = new Point( (int)( m_nLength + lineLeft ), (int)startY );
 					pnt1 = new Point( lineLeft, (int)startY );
-					shape3 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
-					Module.PlaceObject( m_pSWFBuilder, (FDT*)shape3, (int)m_nDepth, 0, 255 );
+					gridLine = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+					Module.PlaceObject( m_pSWFBuilder, (FDT*)gridLine, (int)m_nDepth, 0, 255 );
 					startY += lineOffset;
 					counter--;
 				}while( counter > 0 );
 			}
 			pnt2 = new Point( (int)( m_nLength + lineLeft ), (int)startY );
 			pnt1 = new Point( lineLeft, (int)startY );
-			shape4 = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
-			Module.PlaceObject( m_pSWFBuilder, (FDT*)shape4, (int)m_nDepth, 0, 255 );
+			lastLine = ShapeCreateLineTag( pnt1, pnt2, m_pProps );
+			Module.PlaceObject( m_pSWFBuilder, (FDT*)lastLine, (int)m_nDepth, 0, 255 );
 		}
 	}
 }
